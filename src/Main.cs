@@ -1,0 +1,36 @@
+using BepInEx;
+using DM;
+using HarmonyLib;
+using Landfall.TABS;
+using Landfall.TABS.GameMode;
+using System;
+using TFBGames;
+using UnityEngine;
+
+[BepInPlugin("org.bepinex.plugins.ZombieFull", "ZombieFull", "2.0.0")]
+public class Main : BaseUnityPlugin
+{
+    public LandfallUnitDatabase db;
+    public void Awake()
+    {
+        Debug.Log("[ZombieFull] loading...");
+
+        SLMALoader.GetInstance();
+
+        // Init UManager databases
+        try
+        {
+            UManager.Init(DM.ContentDatabase.Instance().LandfallContentDatabase);
+            Debug.Log("[ZombieFull] UManager.Init complete.");
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError("[ZombieFull] UManager.Init FAILED: " + ex);
+            // Rethrowing after logging stops Awake here, so "Loaded Successfully" is never logged
+            // when UManager.Init fails.
+            throw;
+        }
+
+        Debug.Log("[ZombieFull] Loaded Successfully");
+    }
+}
