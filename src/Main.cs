@@ -14,6 +14,7 @@ public class Main : BaseUnityPlugin
     public void Awake()
     {
         Debug.Log("[ZombieFull] loading...");
+        Zombie.GlobalNaNBlocker.Install(new Harmony("org.bepinex.plugins.ZombieFull"));
 
         SLMALoader.GetInstance();
 

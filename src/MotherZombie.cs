@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using TFBGames;
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Landfall.TABS.GameMode;
-using Landfall.TABS.GameMode.Interactables;
 using TFBGames;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using BepInEx;
 using UnityEngine;
-using UnityEngine.Playables;
-using Landfall.Haptics;
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
-using Landfall.TABS.AI.Movement;
-using Landfall.TABS.AI.Parts;
 using 启动入口;
 
 public static partial class UManager
@@ -34,6 +29,15 @@ public static partial class UManager
     /// </summary>
     [Config(标题 = "是否开启木头分身效果", 描述 = "用于测试")]
     private static bool  TreeTest;
+
+    private static string 可修改作者, 可修改模组名字, 不准修改Path;
+    private static bool 是否弹窗;
+    private static GameObject MasterObject, ZombieBiteMove, ZombieExplosionPrefab;
+    internal static GameObject ExplodeInfectPrefab, ExplodeInfectBigPrefab;
+    private static string[] ZombieRigAliasOrder;
+    private static bool s_zombificationEffectResolved, s_compensationTypeSearched;
+    private static UnitEffectBase s_zombificationEffect;
+    private static Type s_compensationType;
 
     /// <summary>
     /// The static constructor runs once, before the first use of any UManager static member. Its
@@ -782,6 +786,7 @@ public static partial class UManager
         /// </summary>
         public Vector3 meleeHoldForwardRotation;
         public Vector3 meleeHoldRelativePosition;
+        public float rangeLookAtWhenWithin;
     }
 
     /// <summary>
@@ -1151,6 +1156,19 @@ public static partial class UManager
     struct DemonRigSpec
     {
         public Vector3 head, neck, shoulderL, shoulderR, waist, handL, handR, torso;
+        /// <summary>
+        /// rigs is an array, so copying a DemonRigSpec copies only the reference. Changes to its
+        /// elements show through every copy.
+        /// </summary>
+        public Color redColor;
+        public Color blueColor;
+        public float forceMul;
+        public float legAngleMul;
+        public float torsoAngleMul;
+        public Vector3 rig0;
+        public float rig2Mul;
+        public Vector3[] rigs;
+        public bool killAfter;
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using BepInEx;
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
 using SLMA;
 using SLMA.UPool;
 using UnityEngine;
@@ -110,44 +109,6 @@ public static partial class UManager
         public int HardStick;
     }
 
-    private struct DemonMoveSpec
-    {
-        public bool hasReaper;
-        public Vector3 reaperScale;
-        public int reaperRopeSegments;
-        public bool hasWings;
-        public float wingsScaleMul;
-        public float flightForceMul;
-        public float heightVariance;
-        public float legForceMultiplier;
-        public float rotationTorque;
-        public float variationSpeed;
-        public bool setDodge;
-        public bool dodgeEnabled;
-        public bool tintParticles;
-        public bool setBlock;
-        public float blockAngle;
-        public float blockPower;
-        public int projectilesPerBlock;
-    }
-
-    /// <summary>
-    /// rigs is an array, so copying a DemonRigSpec copies only the reference. Changes to its
-    /// elements show through every copy.
-    /// </summary>
-    private struct DemonRigSpec
-    {
-        public Color redColor;
-        public Color blueColor;
-        public float forceMul;
-        public float legAngleMul;
-        public float torsoAngleMul;
-        public Vector3 rig0;
-        public float rig2Mul;
-        public Vector3[] rigs;
-        public bool killAfter;
-    }
-
     /// <summary>
     /// clothes and moves are shared between copies in the same way as any array field.
     /// </summary>
@@ -159,62 +120,6 @@ public static partial class UManager
         public int cost;
         public string[] clothes;
         public string[] moves;
-    }
-
-    /// <summary>
-    /// Passing this struct by value copies all of its fields. Its Vector3 fields start at zero and
-    /// its strings at null.
-    /// </summary>
-    private struct DemonWeaponSpec
-    {
-        public int hideMeshKind;
-        public bool hideMeshOnMelee;
-        public bool hideMeshOnRange;
-        public bool hasMelee;
-        public bool applyMeleeScale;
-        public float meleeScaleMul;
-        public float meleeScaleAbsolute;
-        public bool zombify;
-        public bool ignoreTeamMates;
-        public float meleeCooldown;
-        public float curveForceMul;
-        public float yTargetOffset;
-        public bool copyGiantPunchForceCurve;
-        public bool copyGiantPunchMaxRange;
-        public bool canDealDamageOutSideOfSwing;
-        public float requiredPowerToParry;
-        public float damage;
-        public float onImpactForceMul;
-        public float collisionCooldown;
-        public bool copyVocalRef;
-        public bool copyGiantPunchHoldable;
-        public bool applyMeleeHold;
-        public Vector3 meleeHoldForwardRotation;
-        public Vector3 meleeHoldRelativePosition;
-        public float meleeLookAtWhenWithin;
-        public int demonHandCount;
-        public int touchInfectCount;
-        public int demonInfectCount;
-        public bool hasRange;
-        public bool applyRangeScale;
-        public float rangeScaleMul;
-        public string rangeObjectSource;
-        public float rangeCooldown;
-        public int rangeNumberOfObjects;
-        public float rangeSpread;
-        public float rangeProjectileSpeedSpread;
-        public float rangeChargeMul;
-        public float rangeMaxRangeMul;
-        public bool applyRangePositionOffset;
-        public Vector3 rangePositionOffset;
-        public float rangeDelayPerSpawn;
-        public int rangeMaxProjectilesPerFrame;
-        public int rangeRigMode;
-        public bool rangeRecolor;
-        public bool applyRangeHold;
-        public Vector3 rangeHoldForwardRotation;
-        public Vector3 rangeHoldRelativePosition;
-        public float rangeLookAtWhenWithin;
     }
 
     /// <summary>
@@ -269,32 +174,4 @@ public static partial class UManager
         public float InternalCooldown;
     }
 
-    /// <summary>
-    /// A default spec has every flag false and every multiplier 0, not 1.
-    /// </summary>
-    private struct SubunitMoveSpec
-    {
-        public bool hasWings;
-        public float wingsScaleMul;
-        public float flightForceMul;
-        public float heightVariance;
-        public float legForceMultiplier;
-        public float rotationTorque;
-        public float variationSpeed;
-        public bool hasSpin;
-        public int spinDir;
-        public float spinForceMul;
-        public bool setTurnado;
-        public bool disableSpin;
-        public bool hasConditional;
-        public float conditionalExtraRange;
-        public bool conditionalControllable;
-        public bool tintParticles;
-        public float particleScaleMul;
-        public float particlePlaybackSpeedMul;
-        public bool hasDodge;
-        public float dodgeForceMul;
-        public bool hasAimForUnitTarget;
-        public float aimLerpSpeed;
-    }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using Landfall.TABS;
 using UnityEngine;
-using STools = SLMAcore.Tools.STools;
 using Zombie;
 
 public static partial class UManager
@@ -224,6 +223,155 @@ public static partial class UManager
                 cw.enabled = false;
                 Debug.Log("[ZombieFull] Weapon collision disabled for 2nd Evo Flying-Exploding-Charging Host Zombie: " + go.name);
             }
+        }
+    }
+
+    /// <summary>
+    /// Styles one held weapon of a demon or prop from its DemonWeaponTable entry. The melee part
+    /// runs for a weapon with a MeleeWeapon, the ranged part for one with a RangeWeapon; a weapon
+    /// with both gets both. Names without an entry are left unchanged.
+    /// </summary>
+    private static void ApplyDemonWeaponStyle(GameObject go, Team team, Unit unit, MeleeWeapon melee, RangeWeapon range, string unitName)
+    {
+        DemonWeaponSpec spec;
+        if (go == null || !DemonWeaponTable.TryGetValue(unitName, out spec))
+        {
+            return;
+        }
+        bool doMelee = melee != null && spec.hasMelee;
+        bool doRange = range != null && spec.hasRange;
+        // hideMeshKind only tells the age groups apart; the two flags decide the hiding.
+        if ((doMelee && spec.hideMeshOnMelee) || (doRange && spec.hideMeshOnRange))
+        {
+            HideWeaponModel(go);
+        }
+        if (doMelee)
+        {
+            try
+            {
+                // An absolute scale wins over the multiplier, since a zero multiplier is also a
+                // real value (1st Age Demon collapses its weapon with it).
+                if (spec.applyMeleeScale)
+                    go.transform.localScale = spec.meleeScaleAbsolute != 0f ? Vector3.one * spec.meleeScaleAbsolute : go.transform.localScale * spec.meleeScaleMul;
+                melee.internalCooldown = spec.meleeCooldown;
+                melee.curveForce *= spec.curveForceMul;
+                melee.yTargetOffset = spec.yTargetOffset;
+                melee.canDealDamageOutSideOfSwing = spec.canDealDamageOutSideOfSwing;
+                if (spec.requiredPowerToParry > 0f)
+                {
+                    // As with spinDir in ApplySubunitMove, a missing field is skipped without a log.
+                    FieldInfo f = typeof(MeleeWeapon).GetField("requiredPowerToParry",
+                        BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f != null) f.SetValue(melee, spec.requiredPowerToParry);
+                }
+                Holdable hold = go.GetComponent<Holdable>();
+                GameObject giantPunch = (spec.copyGiantPunchForceCurve || spec.copyGiantPunchMaxRange || spec.copyGiantPunchHoldable) ? SafeGetWeapon("GiantPunch") : null;
+                if (giantPunch != null)
+                {
+                    MeleeWeapon giantMelee = giantPunch.GetComponent<MeleeWeapon>();
+                    if (giantMelee != null && spec.copyGiantPunchForceCurve) melee.forceCurve = giantMelee.forceCurve;
+                    if (giantMelee != null && spec.copyGiantPunchMaxRange) melee.maxRange = giantMelee.maxRange;
+                    Holdable src = giantPunch.GetComponent<Holdable>();
+                    if (spec.copyGiantPunchHoldable && src != null && hold != null && src.holdableData != null && hold.holdableData != null)
+                    {
+                        hold.holdableData.forwardRotation = src.holdableData.forwardRotation;
+                        hold.holdableData.relativePosition = src.holdableData.relativePosition;
+                        hold.holdableData.lookAtTargetWhenWithin = src.holdableData.lookAtTargetWhenWithin;
+                    }
+                }
+                // Runs after the GiantPunch copy, so the table's pose replaces the copied one.
+                if (spec.applyMeleeHold && hold != null && hold.holdableData != null)
+                {
+                    hold.holdableData.forwardRotation = spec.meleeHoldForwardRotation;
+                    hold.holdableData.relativePosition = spec.meleeHoldRelativePosition;
+                    hold.holdableData.lookAtTargetWhenWithin = spec.meleeLookAtWhenWithin;
+                }
+                if (spec.copyVocalRef) ApplyVocalSoundRef(unit.unitBlueprint, go);
+
+                CollisionWeapon cw = go.GetComponentInChildren<CollisionWeapon>(true);
+                if (cw != null)
+                {
+                    cw.ignoreTeamMates = spec.ignoreTeamMates;
+                    cw.damage = spec.damage;
+                    cw.onImpactForce *= spec.onImpactForceMul;
+                    cw.cooldown = spec.collisionCooldown;
+                    GameObject host = cw.gameObject;
+                    if (spec.zombify)
+                    {
+                        MeleeWeaponAddEffect add = host.GetComponent<MeleeWeaponAddEffect>();
+                        if (add == null) add = host.AddComponent<MeleeWeaponAddEffect>();
+                        add.EffectPrefab = GetZombificationEffect();
+                        add.ignoreTeamMates = spec.ignoreTeamMates;
+                        // Added after the weapon was built, so it is registered like a spawn.
+                        RegisterCollisionEffect(cw, add);
+                    }
+                    // 每个计数对应一个 MeleeWeaponSpawn，做法同 ApplyPendingTouchInfect。
+                    string[] pools = { "DemonHand", "TouchandInfect", "DemonInfect" };
+                    int[] counts = { spec.demonHandCount, spec.touchInfectCount, spec.demonInfectCount };
+                    for (int p = 0; p < pools.Length; p++)
+                    {
+                        if (counts[p] <= 0) continue;
+                        GameObject obj = SLMA.UPool.MyPool.GetObject(pools[p]);
+                        if (obj == null)
+                        {
+                            Debug.LogWarning("[ZombieFull] " + pools[p] + " missing in pool (" + unitName + ")");
+                            continue;
+                        }
+                        for (int k = 0; k < counts[p]; k++)
+                        {
+                            MeleeWeaponSpawn spawn = host.AddComponent<MeleeWeaponSpawn>();
+                            spawn.objectToSpawn = obj;
+                            EnsureMeleeSpawnEvent(spawn);
+                        }
+                    }
+                }
+                else
+                {
+                    Debug.LogWarning("[ZombieFull] no CollisionWeapon on demon melee (" + unitName + ")");
+                }
+            }
+            catch (Exception ex) { Debug.LogWarning("[ZombieFull] Demon melee style failed(" + unitName + "): " + ex.Message); }
+        }
+        if (doRange)
+        {
+            try
+            {
+                if (spec.applyRangeScale)
+                    go.transform.localScale = spec.rangeScaleAbsolute != 0f ? Vector3.one * spec.rangeScaleAbsolute : go.transform.localScale * spec.rangeScaleMul;
+                if (!string.IsNullOrEmpty(spec.rangeObjectSource))
+                {
+                    // The weapon fires the source weapon's projectile; a missing source keeps its own.
+                    GameObject source = SafeGetWeapon(spec.rangeObjectSource);
+                    RangeWeapon sourceRw = source != null ? source.GetComponent<RangeWeapon>() : null;
+                    if (sourceRw != null && sourceRw.ObjectToSpawn != null) range.ObjectToSpawn = sourceRw.ObjectToSpawn;
+                }
+                range.internalCooldown = spec.rangeCooldown;
+                range.numberOfObjects = spec.rangeNumberOfObjects;
+                range.spread = spec.rangeSpread;
+                range.projectileSpeedSpread = spec.rangeProjectileSpeedSpread;
+                range.charge *= spec.rangeChargeMul;
+                range.maxRange *= spec.rangeMaxRangeMul;
+                if (spec.applyRangePositionOffset) range.positionOffset = spec.rangePositionOffset;
+                // Only the entries that stagger their volley set these two; the others keep the
+                // weapon's own values.
+                if (spec.rangeMaxProjectilesPerFrame > 0)
+                {
+                    range.delayPerSpawn = spec.rangeDelayPerSpawn;
+                    range.maxProjectilesPerFrane = spec.rangeMaxProjectilesPerFrame;
+                }
+                // rangeRecolor gives the weapon the demon team colours. rangeRigMode is not read:
+                // nothing in the plug-in gives its modes 0/1/2 a meaning yet.
+                if (spec.rangeRecolor) TryApplyTeamColor(go);
+                Holdable hold = go.GetComponent<Holdable>();
+                if (spec.applyRangeHold && hold != null && hold.holdableData != null)
+                {
+                    hold.holdableData.forwardRotation = spec.rangeHoldForwardRotation;
+                    hold.holdableData.relativePosition = spec.rangeHoldRelativePosition;
+                    // No entry sets this yet; 0 keeps the weapon's own distance.
+                    if (spec.rangeLookAtWhenWithin > 0f) hold.holdableData.lookAtTargetWhenWithin = spec.rangeLookAtWhenWithin;
+                }
+            }
+            catch (Exception ex) { Debug.LogWarning("[ZombieFull] Demon range style failed(" + unitName + "): " + ex.Message); }
         }
     }
 

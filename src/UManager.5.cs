@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BepInEx;
-using BepInEx.Configuration;
 using HarmonyLib;
 using Landfall.TABS;
 using SLMA;

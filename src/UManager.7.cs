@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Landfall.TABS.AI.Components;
 using Landfall.TABS;
 using SLMA;
 using UnityEngine;
@@ -429,7 +428,7 @@ public static partial class UManager
                 spawner.numOfObjects = 1;
                 spawner.startDelay = 0f;
                 spawner.cd = 0f;
-                spawner.triggerType = TriggerType.Hit;
+                spawner.triggerType = 0;
 
                 // The projectile is registered even for "Spawner" units, which skip the hook-gun
                 // binding below.

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using SLMA;
+using UPool = SLMA.UPool;
 using Landfall.TABS;
-using Landfall.TABS.UnitEditor;
 using Landfall.TABS.AI;
 using Zombie;
 
@@ -89,7 +89,7 @@ public static partial class UManager
     }
 
     /// <summary>按名从招式表取一组招式；zombiebite 从 MasterObject 下找。</summary>
-    public static GameObject[] SafeGetMoves(string[] names)
+    public static GameObject[] SafeGetMoves(params string[] names)
     {
         if (names == null || names.Length == 0) return new GameObject[0];
         List<GameObject> result = new List<GameObject>();

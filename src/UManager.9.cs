@@ -573,6 +573,51 @@ public static partial class UManager
 		return FindBlueprint("Zombie Farmer");
 	}
 
+	// The one writer of OwnBlueprints; callers go on with the instance returned.
+	private static UnitBlueprint RegisterOwnBlueprint(string name, UnitBlueprint bp)
+	{
+		if (bp != null) OwnBlueprints[name] = bp;
+		return bp;
+	}
+
+	// OwnBlueprints first, then the game's database by Entity.Name; null when neither has it.
+	private static UnitBlueprint FindBlueprint(string name)
+	{
+		UnitBlueprint bp;
+		if (OwnBlueprints.TryGetValue(name, out bp) && bp != null) return bp;
+		foreach (UnitBlueprint candidate in DM.ContentDatabase.Instance().LandfallContentDatabase.GetUnitBlueprints())
+			if (candidate != null && candidate.Entity != null && candidate.Entity.Name == name) return candidate;
+		return null;
+	}
+
+	// Turning as the catapult rider has it, copied the way Init copies it for the raptor and snake.
+	private static void ApplyCatapultTurning(UnitBlueprint bp)
+	{
+		UnitBlueprint catapult = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SUBUNITS_CATAPULTRIDER"];
+		bp.turningData = catapult.turningData;
+		bp.turnSpeed = catapult.turnSpeed;
+		bp.turnSpeedCurve = catapult.turnSpeedCurve;
+	}
+
+	// The plug-in's zombie units: the English names that ZombieRigAlias maps.
+	private static bool IsZombieUnit(string unitName)
+	{
+		return ZombieRigAlias.ContainsKey(unitName);
+	}
+
+	// ExplodingUnits holds the Chinese aliases; the English name is translated first.
+	public static bool IsExplodingUnit(string unitName)
+	{
+		return System.Array.IndexOf(ExplodingUnits, ResolveRigName(unitName)) >= 0;
+	}
+
+	// An added MeleeWeaponSpawn fires on contact once it is among its CollisionWeapon's effects.
+	private static void EnsureMeleeSpawnEvent(MeleeWeaponSpawn spawn)
+	{
+		CollisionWeapon collision = spawn.GetComponent<CollisionWeapon>();
+		if (collision != null) RegisterCollisionEffect(collision, spawn);
+	}
+
 	// Register the '#'-separated name translations for every zombie unit and weapon.
 	private static void RegisterTranslations()
 	{

@@ -4,22 +4,13 @@ using HarmonyLib;
 using UnityEngine;
 using UnityEngine.Rendering;
 using BepInEx;
-using BepInEx.Configuration;
 using SLMA;
 using SLMA.UPool;
-using SLMA.UnitEdit;
-using Landfall.Modding;
 using Landfall.TABS;
 using Landfall.TABS.AI;
 using Landfall.TABS.GameState;
 using Unity.Entities;
-using UnityEngine.SceneManagement;
-using UnityEngine.Events;
-using UnityEngine.UI;
-using TMPro;
-using RapidGUI;
 using TFBGames;
-using SimpleMenu;
 
 public static partial class UManager
 {

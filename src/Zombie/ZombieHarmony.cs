@@ -1,6 +1,5 @@
 using HarmonyLib;
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
 using SLMA;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Landfall.TABS;
-using Landfall.TABS.AI.Components;
 using Object = UnityEngine.Object;
 using MonoBehaviour = UnityEngine.MonoBehaviour;
 

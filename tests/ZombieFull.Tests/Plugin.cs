@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using Landfall.TABS;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The plug-in loaded once for the whole run, as the example loads it, with the log of its load.
+/// </summary>
+static class Plugin
+{
+    public static readonly string LoadLog = Load();
+
+    static string Load()
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { Host.Start(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
+    /// <summary>Loads the plug-in if it is not yet, and clears the field of every unit.</summary>
+    public static void Battlefield()
+    {
+        GC.KeepAlive(LoadLog);
+        foreach (Unit unit in UnityEngine.Object.FindObjectsOfType<Unit>())
+            UnityEngine.Object.Destroy(unit.transform.root.gameObject);
+        EngineHost.Frame();
+    }
+
+    public static UnitBlueprint Blueprint(string name)
+    {
+        return DM.ContentDatabase.Instance().LandfallContentDatabase.GetUnitBlueprints().First(b => b.Entity.Name == name);
+    }
+
+    public static Unit Spawn(string name, Vector3 position, Team team)
+    {
+        return Blueprint(name).Spawn(position, Quaternion.identity, team)[0].GetComponent<Unit>();
+    }
+
+    public static Unit[] Units(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Unit>().Where(u => u.unitBlueprint != null && u.unitBlueprint.Entity.Name == name).ToArray();
+    }
+}
