@@ -397,7 +397,9 @@ public static partial class UManager
         }
 
         // === TREE × 6 ===
-        for (int i = 0; i < 6; i++)
+        // Built from the top link down, as the Dragonrider chain is, so each tree's rider is
+        // registered before the tree looks it up.
+        for (int i = 5; i >= 0; i--)
         {
             try
             {
@@ -492,7 +494,8 @@ public static partial class UManager
         }
         Debug.Log("[ZombieFull] Created custom FireTornadoBase without Wings/Fly");
 
-        for (int i = 0; i < 6; i++)
+        // From the top link down, like the trees.
+        for (int i = 5; i >= 0; i--)
         {
             try
             {
@@ -501,6 +504,7 @@ public static partial class UManager
                 UnitBlueprint bp = SLMATool.CreateUnit(tornadoName,
                     null, subFaction, null);
                 bp = RegisterOwnBlueprint(tornadoName, bp);
+                bp.UnitBase = customFireTornadoBase;
                 bp.forceCost = 100;
                 bp.health = 1000;
                 // Only the first tornado is heavy and faster (mass 10, speed 2); the five linked

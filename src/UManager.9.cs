@@ -360,6 +360,12 @@ public static partial class UManager
 					// When no effect is found, the add-effect component is still present but its
 					// prefab is left unchanged.
 					if (effectPrefab != null) addEffect.EffectPrefab = effectPrefab;
+					EnsureHitEffectRegistered(proj, addEffect);
+					// The filter reads the add-effect in its Awake, so it is added after it, and
+					// turns the effect off when the hit unit is on the shooter's team.
+					Zombie.ZombieInfectionTeamFilter teamFilter = addEffect.GetComponent<Zombie.ZombieInfectionTeamFilter>();
+					if (teamFilter == null) teamFilter = addEffect.gameObject.AddComponent<Zombie.ZombieInfectionTeamFilter>();
+					teamFilter.attackerTeam = team;
 				}
 				catch (System.Exception exAdd)
 				{

@@ -1,0 +1,117 @@
+using System.Linq;
+using System.Reflection;
+using Landfall.TABS;
+using UnityEngine;
+using Xunit;
+using Zombie;
+
+public class DemonSubunitTests
+{
+    static T Private<T>(object o, string field)
+    {
+        return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+    }
+
+    [Fact]
+    public void ADemonComesOutWithItsWeaponsClothesRigsAndTeamColoursFromTheTables()
+    {
+        Plugin.Battlefield();
+        Unit demon = Host.Stage("6th Age Demon", Team.Red).Single();
+        EngineHost.Frame();
+
+        MeleeWeapon punch = (MeleeWeapon)demon.WeaponHandler.rightWeapon;
+        Assert.Equal(1.5f, punch.internalCooldown);
+        Assert.Equal(new Vector3(2f, 2f, 2f), punch.transform.localScale);
+        CollisionWeapon contact = punch.GetComponentInChildren<CollisionWeapon>();
+        Assert.Equal(500f, contact.damage);
+        CollisionWeaponEffect[] effects = Private<CollisionWeaponEffect[]>(contact, "meleeWeaponEffects");
+        Assert.IsType<Zombification>(effects.OfType<MeleeWeaponAddEffect>().Single().EffectPrefab);
+        Assert.Equal(16, effects.OfType<MeleeWeaponSpawn>().Count()); // one DemonHand, 15 TouchandInfect
+        RangeWeapon bow = (RangeWeapon)demon.WeaponHandler.leftWeapon;
+        Assert.Equal(10f, bow.internalCooldown);
+        Assert.Equal(120f, bow.maxRange);
+        Assert.DoesNotContain(bow.GetComponentsInChildren<Renderer>(true), r => r.enabled);
+
+        // Every cloth slot pink, slot 4 (which the table leaves clear) included.
+        Color pink = new Color(0.99609375f, 0.0390625f, 0.66015625f);
+        Assert.Equal(7, demon.spawnedClothes.Count);
+        Assert.All(demon.spawnedClothes, c => Assert.Equal(pink, c.GetComponentInChildren<Renderer>().sharedMaterials[0].color));
+
+        Rigidbody[] rigs = demon.GetComponentInChildren<RigidbodyHolder>().AllRigs;
+        Assert.Equal(new Vector3(2f, 2f, 1f), rigs[5].transform.localScale);
+        Assert.Equal(new Vector3(2f, 1f, 2f), rigs[10].transform.localScale);
+        Assert.False(demon.data.canFall);
+        Renderer body = demon.GetComponentInChildren<TeamColor>().GetComponent<Renderer>();
+        Assert.Equal(new Color(0.92156863f, 0.25882354f, 0.21176471f), body.sharedMaterial.color);
+    }
+
+    [Theory]
+    [InlineData("2nd Age Demon", typeof(FearEffect))]
+    [InlineData("3rd Age Demon", typeof(Zombification))]
+    public void AnAgeProjectileHitPutsItsEffectOnTheEnemiesAroundAndSparesTeammates(string demonName, System.Type effect)
+    {
+        Plugin.Battlefield();
+        Host.Stage(demonName, Team.Red);
+        Unit mate = Plugin.Spawn("Footman", new Vector3(-8f, 0f, -0.4f), Team.Red);
+        Unit[] enemies = { Plugin.Spawn("Footman", new Vector3(0f, 0f, 6f), Team.Blue), Plugin.Spawn("Footman", new Vector3(4f, 0f, 6f), Team.Blue) };
+        Host.Run(9.5f, new string[0]);
+        Assert.Empty(enemies[0].GetComponentsInChildren(effect, true));
+
+        Host.Run(1.5f, new string[0]); // the bow's first shot comes at 10 s
+        Assert.All(enemies, e => Assert.NotEmpty(e.GetComponentsInChildren(effect, true)));
+        Assert.Empty(mate.GetComponentsInChildren(effect, true));
+    }
+
+    [Fact]
+    public void AFirstAgeHarpoonInfectsTheEnemyItHitsButNotATeammate()
+    {
+        Plugin.Battlefield();
+        Unit demon = Host.Stage("1st Age Demon", Team.Red).Single();
+        Unit mate = Plugin.Spawn("Footman", new Vector3(0f, 0f, -6f), Team.Red);
+        Unit enemy = Plugin.Spawn("Footman", new Vector3(0f, 0f, 6f), Team.Blue);
+        RangeWeapon harpoon = (RangeWeapon)demon.WeaponHandler.rightWeapon;
+        foreach (Unit target in new[] { mate, enemy })
+            harpoon.SpawnProjectile(harpoon.transform.position, Quaternion.identity, target.data);
+
+        EngineHost.Frame(); // both hit; the blasts they leave go off a frame later
+        Assert.NotEmpty(enemy.GetComponentsInChildren<Zombification>(true));
+        EngineHost.Run(1f);
+        Assert.Empty(mate.GetComponentsInChildren<Zombification>(true));
+    }
+
+    [Fact]
+    public void TheEleventhAgeHitSpawnsTheDragonWithItsSabersInARing()
+    {
+        Plugin.Battlefield();
+        Host.Stage("11th Age Demon", Team.Red);
+        Unit target = Plugin.Spawn("Footman", new Vector3(0f, 0f, 10f), Team.Blue);
+        Vector3 hit = target.data.mainRig.position;
+        Host.Run(10.5f, new string[0]);
+
+        Unit dragon = Plugin.Units("Dragon").Single();
+        Assert.Equal(Team.Red, dragon.Team);
+        for (int i = 1; i <= 8; i++)
+        {
+            Unit saber = Plugin.Units("Saber" + i).Single();
+            Assert.Equal(Team.Red, saber.Team);
+            Vector3 offset = saber.transform.position - hit;
+            offset.y = 0f;
+            Assert.InRange(offset.magnitude, 4.49f, 4.51f);
+        }
+    }
+
+    [Fact]
+    public void DragonTreeAndFireTornadoComeOutCarryingTheirRiders()
+    {
+        Plugin.Battlefield();
+        Host.Stage("Dragon,Tree,Fire tornado", Team.Blue);
+
+        foreach (string rider in new[] { "Dragonrider1", "Dragonrider2", "Dragonrider3" })
+            Assert.Equal(4, Plugin.Units(rider).Count(u => u.Team == Team.Blue));
+        for (int i = 1; i <= 5; i++)
+        {
+            Assert.Equal(Team.Blue, Plugin.Units("Tree" + i).Single().Team);
+            Assert.Equal(Team.Blue, Plugin.Units("Fire tornado" + i).Single().Team);
+        }
+    }
+}
