@@ -24,7 +24,7 @@ namespace DM
         private static readonly string[,] RangeWeaponNames =
         {
             { "Throw_Potion", "P_Potion" }, { "HarpoonGun", "P_Harpoon" }, { "Bow", "P_Arrow" },
-            { "BowFirework", "P_Arrow" }, { "Chukonu", "P_Arrow" }, { "Throw_Thunderbolt", "P_Arrow" },
+            { "BowFirework", "P_Arrow" }, { "Bow_Cupid", "P_Arrow" }, { "Chukonu", "P_Arrow" }, { "Throw_Thunderbolt", "P_Arrow" },
             { "Thrown_Spear", "P_Arrow" }, { "Thrower_WheelBarrowApple", "P_Arrow" }
         };
 
