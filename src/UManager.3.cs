@@ -508,6 +508,10 @@ public static partial class UManager
         {
             return;
         }
+        // The pool's harpoon could not know its shooter, so each one fired takes the shooter's team.
+        Zombie.ZombieInfectionEffect infection = go.GetComponent<Zombie.ZombieInfectionEffect>();
+        if (infection != null)
+            infection.attackerTeam = unit.Team;
         string unitName = unit.unitBlueprint.Entity.Name;
         if (string.IsNullOrEmpty(unitName))
         {

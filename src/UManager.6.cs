@@ -448,6 +448,8 @@ public static partial class UManager
                 targetAdd = targetClaw.AddComponent<MeleeWeaponAddEffect>();
             targetAdd.EffectPrefab = sourceAdd.EffectPrefab;
             targetAdd.ignoreTeamMates = sourceAdd.ignoreTeamMates;
+            if (targetCol != null)
+                RegisterCollisionEffect(targetCol, targetAdd);
         }
 
         var sourceZombieBite = sourceClaw.GetComponent<ZombieBite>();

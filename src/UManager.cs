@@ -201,6 +201,11 @@ public static partial class UManager
         if (claw_effect == null) claw_effect = claws.AddComponent<MeleeWeaponAddEffect>();
         claw_effect.EffectPrefab = GetZombificationEffect();
         claw_effect.ignoreTeamMates = true;
+        // Added after the weapon was built, so it is registered like a spawn.
+        RegisterCollisionEffect(collisionWeapon_1, claw_effect);
+        // The bite rides on the claw: CopyClawSetup hands it on to every per-unit claw.
+        ZombieBite claw_bite = claws.AddComponent<ZombieBite>();
+        claw_bite.effect = GetZombificationEffect();
 
         // The hold pose points the claw along local right, 0.3 units forward. The unit looks at a
         // target within 3 units.
@@ -279,6 +284,9 @@ public static partial class UManager
         if (zombieProjectileEffect == null) zombieProjectileEffect = zombieProjectile.AddComponent<ZombieTeamFilteredHitEffect>();
         zombieProjectileEffect.EffectPrefab = GetZombificationEffect();
         EnsureHitEffectRegistered(zombieProjectile, zombieProjectileEffect);
+        // The spit infects the units it passes near and leaves its green trail.
+        zombieProjectile.AddComponent<ZombieSpitInfect>().effect = GetZombificationEffect();
+        zombieProjectile.AddComponent<ZombieSpitTrail>();
 
         // Rotate toward the direction of travel
         MoveTransform moveTransform = zombieProjectile.GetComponentInChildren<MoveTransform>();

@@ -7,7 +7,7 @@ namespace Zombie
 {
     /// <summary>
     /// On hit, attaches a copy of infectionEffect to the struck collider of a living unit that is
-    /// not on attackerTeam.
+    /// not on attackerTeam, or pings the infection already running in it.
     /// </summary>
     public class ZombieInfectionEffect : ProjectileHitEffect
     {
@@ -22,6 +22,13 @@ namespace Zombie
             if (unit == null) return false;
             if (unit.data == null || unit.data.Dead) return false;
             if (unit.Team == attackerTeam) return false;
+            // Several hooks in one unit turn it once.
+            Zombification running = unit.GetComponentInChildren<Zombification>();
+            if (running != null)
+            {
+                running.Ping();
+                return true;
+            }
 
             if (infectionEffect != null)
             {

@@ -49,7 +49,8 @@ namespace Zombie
             CheckHit();
         }
 
-        // Resolves the attacker's team once: the weapon's holder first, then the root unit.
+        // Resolves the attacker's team once: the weapon's holder first, then the root unit, then the
+        // projectile's TeamHolder.
         private void ResolveAttackerTeam()
         {
             if (teamResolved)
@@ -74,6 +75,15 @@ namespace Zombie
             if (owner != null && owner.data != null)
             {
                 attackerTeam = owner.Team;
+                teamResolved = true;
+                return;
+            }
+
+            // thrown: the projectile carries the thrower's side on its TeamHolder
+            TeamHolder thrown = transform.root.GetComponent<TeamHolder>();
+            if (thrown != null)
+            {
+                attackerTeam = thrown.team;
                 teamResolved = true;
                 return;
             }

@@ -61,6 +61,17 @@ namespace ZombieFull.Zombie
                 if (spawned == null)
                     return;
 
+                // The spawn takes the striker's side, so a blast that ignores teammates spares them.
+                Unit striker = transform.root.GetComponent<Unit>();
+                if (striker != null)
+                {
+                    TeamHolder holder = spawned.GetComponent<TeamHolder>();
+                    if (holder == null)
+                        holder = spawned.AddComponent<TeamHolder>();
+                    holder.team = striker.Team;
+                    holder.spawner = striker.gameObject;
+                }
+
                 spawned.SetActive(true);
 
                 if (forcePlayParticles)

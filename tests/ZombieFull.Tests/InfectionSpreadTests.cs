@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using Landfall.TABS;
+using UnityEngine;
+using Xunit;
+using Zombie;
+
+/// <summary>
+/// Infection reaching units in battles staged as the example stages them: bite, claws, potion,
+/// harpoon, spit and blasts. Units do not walk, so a unit that must stand out of some reach is
+/// moved before the battle runs.
+/// </summary>
+public class InfectionSpreadTests
+{
+    static bool Infected(Unit unit)
+    {
+        return unit.GetComponentsInChildren<Zombification>(true).Length > 0;
+    }
+
+    /// <summary>Runs the battle for that many seconds and returns what it logged.</summary>
+    static string Run(float seconds)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { Host.Run(seconds, new string[0]); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void AZombieBitesTheEnemyBesideItWhichLaterStandsOnTheZombieSide()
+    {
+        Plugin.Battlefield();
+        Host.Stage("Zombie", Team.Red);
+        Unit footman = Host.Stage("Footman", Team.Blue)[0];
+        // The claws first swing at 0.5 s: before that only the bite reaches.
+        Assert.Contains("[Zombie] Infection attached to Footman", Run(0.3f));
+        Assert.True(Infected(footman));
+        Run(30f);
+        Assert.True(footman == null, "not turned after 30 s");
+        Assert.Equal(Team.Red, Plugin.Units("Footman").Single().Team);
+    }
+
+    [Fact]
+    public void ClawsAndHarpoonsOfEitherSideInfectTheEnemyTheyHit()
+    {
+        Plugin.Battlefield();
+        Host.Stage("Zombie", Team.Red);
+        Unit clawed = Host.Stage("Footman", Team.Blue)[0];
+        // Beyond the bite (1) but within the claws (2).
+        clawed.transform.position += new Vector3(0f, 0f, 1f);
+        Assert.DoesNotContain("Infection attached", Run(1f));
+        Assert.True(Infected(clawed), "the claw did not infect");
+
+        foreach (Team side in new[] { Team.Red, Team.Blue })
+        {
+            Plugin.Battlefield();
+            Host.Stage("Seeker Zombie", side);
+            Unit hooked = Host.Stage("Footman", side == Team.Red ? Team.Blue : Team.Red)[0];
+            // Beyond claws and bite: only the three harpoons fired at 2 s reach it.
+            hooked.transform.position += new Vector3(0f, 0f, side == Team.Red ? 6f : -6f);
+            Assert.Contains("Hook hit infection -> Footman", Run(2.5f));
+            Assert.Single(hooked.GetComponentsInChildren<Zombification>(true));
+        }
+    }
+
+    [Fact]
+    public void TheSpittersThrowOfEitherSideInfectsTheEnemiesItLandsAmongAndSparesItsTeammate()
+    {
+        foreach (Team side in new[] { Team.Red, Team.Blue })
+        {
+            Team other = side == Team.Red ? Team.Blue : Team.Red;
+            Plugin.Battlefield();
+            Host.Stage("Spitter Zombie", side);
+            // Unarmed units, so that nobody dies: the target 4 m off (within the throw, beyond the
+            // claws), an enemy and a teammate of the spitter within the spit's 0.6 of its hip.
+            Unit target = Host.Stage("UNIT_SUBUNITS_CATAPULTRIDER", other)[0];
+            target.transform.position += new Vector3(0f, 0f, side == Team.Red ? 3.6f : -3.6f);
+            Unit enemy = Plugin.Spawn("UNIT_SECRET_RAPTOR", target.transform.position + new Vector3(0.4f, 0f, 0f), other);
+            Unit teammate = Plugin.Spawn("UNIT_SUBUNITS_SNAKE", target.transform.position - new Vector3(0.4f, 0f, 0f), side);
+            // The potion is thrown once its 30 s cooldown has run.
+            string log = Run(30.5f);
+            Assert.True(Infected(target) && Infected(enemy), "a " + side + " throw did not infect the enemies");
+            Assert.False(Infected(teammate), "a " + side + " throw infected the teammate");
+            // The spit found the target already infected by the potion's hit, and infected the other.
+            Assert.Contains("Spit hit infection -> UNIT_SECRET_RAPTOR", log);
+            Assert.DoesNotContain("Spit hit infection -> UNIT_SUBUNITS_CATAPULTRIDER", log);
+        }
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<TrailRenderer>(), t => t.name == "ZombieTrailRuntime" && t.startColor.g > 0.8f);
+    }
+
+    [Fact]
+    public void TheGiantClawSpawnsAnInfectingBlastWhereItStrikes()
+    {
+        Plugin.Battlefield();
+        Unit giant = Host.Stage("Giant Zombie", Team.Red)[0];
+        Unit struck = Host.Stage("Footman", Team.Blue)[0];
+        // The giant's hip is 5 m up: the footman is raised within its claws, and an unarmed enemy
+        // stands within the blast (3) of the strike, beyond the giant's claws and bite.
+        struck.transform.position += new Vector3(0f, 4f, 0f);
+        Unit near = Plugin.Spawn("UNIT_SUBUNITS_CATAPULTRIDER", new Vector3(0f, 2.5f, 2.9f), Team.Blue);
+        // The giant claws first swing at 5 s.
+        Run(4.9f);
+        Assert.False(Infected(near));
+        Run(0.3f);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<Explosion>(), e => e.name.StartsWith("僵尸爆炸") && e.transform.position == new Vector3(0f, 5f, 0.4f));
+        Assert.True(Infected(near), "the blast did not infect the enemy");
+        Assert.False(Infected(giant), "the blast infected the giant");
+    }
+
+    [Fact]
+    public void AnExplodingZombieThatDiesLeavesABlastOfItsSide()
+    {
+        Plugin.Battlefield();
+        Unit[] red = Host.Stage("Exploding Zombie,Zombie", Team.Red).ToArray();
+        Unit[] blue = Host.Stage("Footman*2", Team.Blue).ToArray();
+        // The first footman kills the exploding zombie; the second stands back, out of every reach.
+        blue[1].transform.position = new Vector3(0f, 0f, 4f);
+        Run(5f);
+        Assert.False(Infected(blue[1]));
+        Assert.Contains("Exploding Zombie died", Run(3f));
+        Assert.True(Infected(blue[1]), "the blast did not infect the enemy");
+        Assert.False(Infected(red[1]), "the blast infected the teammate");
+    }
+}
