@@ -555,10 +555,10 @@ public static partial class UManager
             if (balC == null) return;
             foreach (var kv in bal)
             {
-                // Item1 true sets the value outright. False multiplies the current value, so
-                // (false, 0.5) on a forceMultiplier of 200 gives 100. Unknown field names are
-                // ignored.
-                bool isAbs = kv.Value.Item1;
+                // Item1 true multiplies the current value, as the table's header says, so
+                // (true, 0.5) on a forceMultiplier of 200 gives 100. False sets the value
+                // outright. Unknown field names are ignored.
+                bool isAbs = !kv.Value.Item1;
                 float val = kv.Value.Item2;
                 switch (kv.Key)
                 {

@@ -502,7 +502,6 @@ public class ZombieCombatMoveTuning : MonoBehaviour
     }
 
     bool applied;
-    const bool CombatMoveFieldsUnavailable = true;
 
     void Start()
     {
@@ -640,14 +639,19 @@ public class ZombieCombatMoveTuning : MonoBehaviour
 
         if (hasCombatMoveData)
         {
-            CombatMoveDataInstance[] moves = obj.GetComponentsInChildren<CombatMoveDataInstance>(true);
-            for (int i = 0; i < moves.Length; i++)
+            // The entries are plain data held in each DodgeMove's moves, not components.
+            DodgeMove[] dodges = obj.GetComponentsInChildren<DodgeMove>(true);
+            for (int d = 0; d < dodges.Length; d++)
             {
-                CombatMoveDataInstance move = moves[i];
-                if (move == null) continue;
-                move.includeWeapons = true;
-                move.setDirectionContiniouiouss = true;
-                move.rigidbodyToMove = CombatMoveDataInstance.RigidBodyToMove.Body;
+                CombatMoveDataInstance[] moves = dodges[d].moves;
+                for (int i = 0; moves != null && i < moves.Length; i++)
+                {
+                    CombatMoveDataInstance move = moves[i];
+                    if (move == null) continue;
+                    move.includeWeapons = true;
+                    move.setDirectionContiniouiouss = true;
+                    move.rigidbodyToMove = CombatMoveDataInstance.RigidBodyToMove.Body;
+                }
             }
         }
 

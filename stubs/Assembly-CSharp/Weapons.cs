@@ -96,7 +96,7 @@ public class RangeWeapon : Weapon
         for (int i = 0; i < Mathf.Max(1, numberOfObjects); i++) SpawnProjectile(from, rotation, target);
     }
 
-    /// <summary>Every projectile is made here: a copy of ObjectToSpawn with TeamHolder and owner set. It hits its target later.</summary>
+    /// <summary>Every projectile is made here: a copy of ObjectToSpawn with TeamHolder and owner set. It hits its target later (and spawns unitToSpawn there).</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public GameObject SpawnProjectile(Vector3 position, Quaternion rotation, DataHandler target)
     {
@@ -105,7 +105,7 @@ public class RangeWeapon : Weapon
         TeamHolder holder = TeamHolder.AddTeamHolder(projectile, owner != null ? owner.Team : Team.Red, gameObject);
         holder.target = target.mainRig != null ? target.mainRig.gameObject : target.gameObject;
         ProjectileHit hit = projectile.GetComponentInChildren<ProjectileHit>(true);
-        if (hit != null) hit.Launch(owner);
+        if (hit != null) hit.Launch(owner, unitToSpawn);
         if (!projectile.activeSelf) projectile.SetActive(true);
         return projectile;
     }
@@ -206,8 +206,9 @@ public class ProjectileHit : MonoBehaviour
     public ObjectToSpawn[] objectsToSpawn = new ObjectToSpawn[0];
     private ProjectileHitEffect[] hitEffects = new ProjectileHitEffect[0];
     private Unit owner;
+    private UnitBlueprint unitToSpawn;
 
-    internal void Launch(Unit shooter) { owner = shooter; }
+    internal void Launch(Unit shooter, UnitBlueprint unit) { owner = shooter; unitToSpawn = unit; }
 
     private void Update()
     {
@@ -232,6 +233,7 @@ public class ProjectileHit : MonoBehaviour
             if (effect != null && effect.enabled) effect.DoEffect(data);
         foreach (ObjectToSpawn o in objectsToSpawn)
             if (o != null && o.objectToSpawn != null) Effects.SpawnOnTeam(o.objectToSpawn, data.point, Quaternion.identity, holder.team, holder.spawner);
+        if (unitToSpawn != null) unitToSpawn.Spawn(data.point, Quaternion.identity, holder.team);
         done = true;
         if (destroyOnHit) Destroy(root.gameObject);
     }
