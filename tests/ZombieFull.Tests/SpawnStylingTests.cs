@@ -3,12 +3,22 @@ using Landfall.TABS;
 using UnityEngine;
 using Xunit;
 
-public class SpawnStylingTests
+public class SpawnStylingTests : System.IDisposable
 {
+    // Each test starts and leaves the field clear of units and of what battles leave lying
+    // (projectiles and clouds that would still hit the units staged on the same spots).
+    public SpawnStylingTests() { Dispose(); }
+
+    public void Dispose()
+    {
+        foreach (TeamHolder left in Object.FindObjectsOfType<TeamHolder>())
+            Object.Destroy(left.transform.root.gameObject);
+        Plugin.Battlefield();
+    }
+
     [Fact]
     public void ASpawnedZombieComesOutScaledBalancedTypedTunedAndSinksOnDeath()
     {
-        Plugin.Battlefield();
         Unit host = Host.Stage("Exploding Host Zombie,2nd Evolution Flying-Shouting-Seeker Zombie", Team.Red)[0];
         Unit seeker = Plugin.Units("2nd Evolution Flying-Shouting-Seeker Zombie").Single();
         Host.Run(1f, new string[0]);
@@ -42,7 +52,6 @@ public class SpawnStylingTests
     [Fact]
     public void ASpawnerIsHiddenAndLockedAndItsSpearSpawnsZombiesOfItsSideWhereItLands()
     {
-        Plugin.Battlefield();
         Unit footman = Host.Stage("Footman", Team.Red)[0];
         Unit spawner = Host.Stage("Easy Zombie Infinite Spawner(20 seconds cooldown)", Team.Blue)[0];
         Vector3 landing = footman.data.mainRig.position;
@@ -67,7 +76,6 @@ public class SpawnStylingTests
     public void AHookGunsUnitAndASplitProjectilesUnitSpawnWhereTheShotLands()
     {
         // The Flying-Spitting zombie's hook gun carries its own blueprint as unitToSpawn (50 s cooldown).
-        Plugin.Battlefield();
         Host.Stage("2nd Evolution Flying-Spitting-Cytokinesis Zombie", Team.Red);
         Host.Stage("Longbowman*3", Team.Blue);
         Host.Run(49f, new string[0]);
@@ -76,7 +84,7 @@ public class SpawnStylingTests
         AssertSpawnedOnTheBlueRow(Plugin.Units("2nd Evolution Flying-Spitting-Cytokinesis Zombie"));
 
         // The Cytokinesis zombie's hook fires its split projectile (15 s cooldown).
-        Plugin.Battlefield();
+        Dispose();
         Host.Stage("Cytokinesis Zombie", Team.Red);
         Host.Stage("Longbowman", Team.Blue);
         Host.Run(16f, new string[0]);
