@@ -24,12 +24,17 @@ static class Plugin
         return log.ToString();
     }
 
-    /// <summary>Loads the plug-in if it is not yet, and clears the field of every unit.</summary>
+    /// <summary>
+    /// Loads the plug-in if it is not yet, and clears the field of every unit and of what battles
+    /// leave lying (projectiles and clouds that would still hit the units staged on the same spots).
+    /// </summary>
     public static void Battlefield()
     {
         GC.KeepAlive(LoadLog);
         foreach (Unit unit in UnityEngine.Object.FindObjectsOfType<Unit>())
             UnityEngine.Object.Destroy(unit.transform.root.gameObject);
+        foreach (TeamHolder left in UnityEngine.Object.FindObjectsOfType<TeamHolder>())
+            UnityEngine.Object.Destroy(left.transform.root.gameObject);
         EngineHost.Frame();
     }
 

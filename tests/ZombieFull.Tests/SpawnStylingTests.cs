@@ -3,18 +3,9 @@ using Landfall.TABS;
 using UnityEngine;
 using Xunit;
 
-public class SpawnStylingTests : System.IDisposable
+public class SpawnStylingTests
 {
-    // Each test starts and leaves the field clear of units and of what battles leave lying
-    // (projectiles and clouds that would still hit the units staged on the same spots).
-    public SpawnStylingTests() { Dispose(); }
-
-    public void Dispose()
-    {
-        foreach (TeamHolder left in Object.FindObjectsOfType<TeamHolder>())
-            Object.Destroy(left.transform.root.gameObject);
-        Plugin.Battlefield();
-    }
+    public SpawnStylingTests() { Plugin.Battlefield(); }
 
     [Fact]
     public void ASpawnedZombieComesOutScaledBalancedTypedTunedAndSinksOnDeath()
@@ -84,7 +75,7 @@ public class SpawnStylingTests : System.IDisposable
         AssertSpawnedOnTheBlueRow(Plugin.Units("2nd Evolution Flying-Spitting-Cytokinesis Zombie"));
 
         // The Cytokinesis zombie's hook fires its split projectile (15 s cooldown).
-        Dispose();
+        Plugin.Battlefield();
         Host.Stage("Cytokinesis Zombie", Team.Red);
         Host.Stage("Longbowman", Team.Blue);
         Host.Run(16f, new string[0]);
