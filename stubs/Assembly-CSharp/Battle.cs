@@ -41,7 +41,11 @@ namespace Landfall.TABS
                 foreach (Unit other in alive)
                 {
                     if (other.Team == u.Team || other.data.Dead) continue;
-                    float d = Vector3.Distance(from, PositionOf(other.data));
+                    // Units do not walk, so reach is measured along the ground: a giant's raised
+                    // hip still reaches the unit standing before it.
+                    Vector3 gap = PositionOf(other.data) - from;
+                    gap.y = 0f;
+                    float d = gap.magnitude;
                     if (d < best) { best = d; target = other.data; }
                 }
                 u.data.targetData = target;

@@ -97,15 +97,13 @@ public class InfectionSpreadTests
         Plugin.Battlefield();
         Unit giant = Host.Stage("Giant Zombie", Team.Red)[0];
         Unit struck = Host.Stage("Footman", Team.Blue)[0];
-        // The giant's hip is 5 m up: the footman is raised within its claws, and an unarmed enemy
-        // stands within the blast (3) of the strike, beyond the giant's claws and bite.
-        struck.transform.position += new Vector3(0f, 4f, 0f);
-        Unit near = Plugin.Spawn("UNIT_SUBUNITS_CATAPULTRIDER", new Vector3(0f, 2.5f, 2.9f), Team.Blue);
+        // An unarmed enemy stands within the blast (3) of the strike, beyond the giant's claws and bite.
+        Unit near = Plugin.Spawn("UNIT_SUBUNITS_CATAPULTRIDER", new Vector3(0f, 0f, 2.9f), Team.Blue);
         // The giant claws first swing at 5 s.
         Run(4.9f);
         Assert.False(Infected(near));
         Run(0.3f);
-        Assert.Contains(UnityEngine.Object.FindObjectsOfType<Explosion>(), e => e.name.StartsWith("僵尸爆炸") && e.transform.position == new Vector3(0f, 5f, 0.4f));
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<Explosion>(), e => e.name.StartsWith("僵尸爆炸") && e.transform.position == struck.data.mainRig.position);
         Assert.True(Infected(near), "the blast did not infect the enemy");
         Assert.False(Infected(giant), "the blast infected the giant");
     }
