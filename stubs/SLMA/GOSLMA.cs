@@ -1,4 +1,4 @@
-// Stand-in for the modding library: GOSLMA, events fired as the game spawns units and projectiles.
+// Stand-in for the SLMA modding library: GOSLMA, events fired as the game spawns units and projectiles.
 using System;
 using DM;
 using HarmonyLib;

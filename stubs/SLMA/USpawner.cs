@@ -1,4 +1,4 @@
-// Stand-in for the modding library: USpawner, spawns objects and units from a projectile when its trigger fires.
+// Stand-in for the SLMA modding library: USpawner, spawns objects and units from a projectile when its trigger fires.
 using Landfall.TABS;
 using UnityEngine;
 

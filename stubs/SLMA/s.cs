@@ -1,4 +1,4 @@
-// Stand-in for the modding library: SLMA.s, field access by name (private fields included).
+// Stand-in for the SLMA modding library: SLMA.s, field access by name (private fields included).
 using System;
 using System.Reflection;
 
