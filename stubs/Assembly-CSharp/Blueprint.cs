@@ -141,6 +141,5 @@ namespace Landfall.TABS
     [Serializable]
     public class TurningData
     {
-        public float turnSpeed = 1f;
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the game's effects: unit effects, explosions and the timed removers.
-using System.Collections.Generic;
 using Landfall.TABS;
 using UnityEngine;
 

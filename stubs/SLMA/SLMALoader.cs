@@ -1,5 +1,4 @@
 // Stand-in for the SLMA modding library: SLMALoader (the game's content by category and name), SLMATool, SLMA.UPool.MyPool.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;

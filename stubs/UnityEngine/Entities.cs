@@ -8,11 +8,7 @@ namespace Unity.Entities
     {
         private readonly Dictionary<Type, ComponentSystem> managers = new Dictionary<Type, ComponentSystem>();
 
-        public World(string name) { Name = name; }
-
-        public static World Active { get; set; } = new World("Default World");
-
-        public string Name { get; private set; }
+        public static World Active { get; set; } = new World();
 
         /// <summary>One instance per type per world, created (OnCreateManager runs) on first request.</summary>
         public T GetOrCreateManager<T>() where T : ComponentSystem
@@ -21,7 +17,6 @@ namespace Unity.Entities
             if (!managers.TryGetValue(typeof(T), out m))
             {
                 m = (ComponentSystem)Activator.CreateInstance(typeof(T), true);
-                m.World = this;
                 managers[typeof(T)] = m;
                 m.OnCreateManager();
             }
@@ -31,10 +26,6 @@ namespace Unity.Entities
 
     public abstract class ComponentSystem
     {
-        protected ComponentSystem() { }
-
-        public World World { get; internal set; }
-
         protected internal virtual void OnCreateManager() { }
     }
 }

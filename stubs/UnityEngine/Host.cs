@@ -8,7 +8,7 @@ namespace UnityEngine
     /// <summary>Stand-in only: the host (example program, tests) runs frames and presses keys through this.</summary>
     public static class EngineHost
     {
-        /// <summary>Simulated seconds per frame (also Time.fixedDeltaTime).</summary>
+        /// <summary>Simulated seconds per frame.</summary>
         public static float FrameStep = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -63,7 +63,7 @@ namespace UnityEngine
             pendingDestroys.Clear();
             Input.Reset();
             Time.Reset();
-            Unity.Entities.World.Active = new Unity.Entities.World("Default World");
+            Unity.Entities.World.Active = new Unity.Entities.World();
         }
 
         private static bool IsLive(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
@@ -241,7 +241,6 @@ namespace UnityEngine
         public static float deltaTime { get { return s_Delta; } }
         public static float unscaledTime { get { return s_Unscaled; } }
         public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
-        public static float fixedDeltaTime { get { return EngineHost.FrameStep; } }
         public static int frameCount { get { return s_Frame; } }
 
         internal static void Advance(float step)
@@ -271,12 +270,10 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>();
         private static HashSet<KeyCode> down = new HashSet<KeyCode>();
-        private static HashSet<KeyCode> up = new HashSet<KeyCode>();
 
-        /// <summary>Keys pressed by the host are down (and held) for this frame and come up the next.</summary>
+        /// <summary>Keys pressed by the host are down for this frame only.</summary>
         internal static void BeginFrame()
         {
-            up = down;
             down = new HashSet<KeyCode>(pending);
             pending.Clear();
         }
@@ -285,12 +282,9 @@ namespace UnityEngine
         {
             pending.Clear();
             down.Clear();
-            up.Clear();
         }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
     }
 
     /// <summary>Writes each message to standard output as one line.</summary>

@@ -92,11 +92,6 @@ namespace UnityEngine
             return (T)Cloner.CloneHierarchy(original, null, position, rotation, true);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.CloneHierarchy(original, parent, position, rotation, true);
-        }
-
         private static GameObject SourceObject(Object o)
         {
             GameObject go = o as GameObject;
@@ -113,8 +108,6 @@ namespace UnityEngine
             if ((object)obj != null) EngineHost.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
         }
 
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-
         /// <summary>There are no scene loads here, so this only keeps the call valid.</summary>
         public static void DontDestroyOnLoad(Object target) { }
 
@@ -123,8 +116,6 @@ namespace UnityEngine
             Object[] all = FindObjectsOfType(type);
             return all.Length > 0 ? all[0] : null;
         }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         /// <summary>Components on active objects, as Unity does.</summary>
         public static Object[] FindObjectsOfType(Type type)
@@ -165,13 +156,7 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type c in components) AddComponent(c);
-        }
-
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_Active; } }
 
         public bool activeInHierarchy
@@ -269,8 +254,6 @@ namespace UnityEngine
             return false;
         }
 
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
         /// <summary>Calls the method on every enabled MonoBehaviour of this (active) object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -298,17 +281,13 @@ namespace UnityEngine
         internal override void SetName(string value) { m_GameObject.name = value; }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentInChildren(type, includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -328,8 +307,6 @@ namespace UnityEngine
                 else mb.Deactivate(false);
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -375,11 +352,6 @@ namespace UnityEngine
             EngineHost.coroutines.Add(c);
             c.Step();
             return c;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) routine.done = true;
         }
 
         public void StopAllCoroutines()

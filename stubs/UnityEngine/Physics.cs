@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Rigidbody, Collider, joints, Physics queries and Collision (no simulation).
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -42,7 +41,6 @@ namespace UnityEngine
 
     public class Joint : Component
     {
-        public Rigidbody connectedBody;
     }
 
     public struct JointDrive
@@ -86,15 +84,6 @@ namespace UnityEngine
         public Collider collider { get; set; }
         public Rigidbody rigidbody { get; set; }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-
-        public GameObject gameObject
-        {
-            get
-            {
-                if (rigidbody != null) return rigidbody.gameObject;
-                return collider != null ? collider.gameObject : null;
-            }
-        }
 
         public int contactCount { get { return contacts.Length; } }
         public ContactPoint GetContact(int index) { return contacts[index]; }

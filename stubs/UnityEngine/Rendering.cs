@@ -244,15 +244,13 @@ namespace UnityEngine
     {
         private Color m_StartColor = Color.white;
         private MinMaxCurve m_StartSize = 1f, m_StartSpeed = 5f, m_StartLifetime = 5f, m_RateOverTime = 10f, m_Size = 1f;
-        private bool m_Loop = true, m_PlayOnAwake = true, m_Emission = true, m_Shape = true, m_ColorOverLifetime, m_SizeOverLifetime;
+        private bool m_Loop = true, m_PlayOnAwake = true, m_ColorOverLifetime, m_SizeOverLifetime;
         private ParticleSystemSimulationSpace m_SimulationSpace;
         private int m_MaxParticles = 1000;
         private ParticleSystemShapeType m_ShapeType = ParticleSystemShapeType.Cone;
         private float m_Radius = 1f;
-        private bool m_Playing = true;
 
         public float playbackSpeed = 1f;
-        public bool isPlaying { get { return m_Playing; } }
 
         public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
@@ -261,17 +259,9 @@ namespace UnityEngine
         public SizeOverLifetimeModule sizeOverLifetime { get { return new SizeOverLifetimeModule(this); } }
 
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { ForEach(withChildren, p => p.m_Playing = true); }
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { ForEach(withChildren, p => p.m_Playing = false); }
+        public void Play(bool withChildren) { }
+        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { }
         public void Clear(bool withChildren) { }
-
-        private void ForEach(bool withChildren, Action<ParticleSystem> action)
-        {
-            if (withChildren)
-                foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) action(p);
-            else
-                action(this);
-        }
 
         public struct MinMaxCurve
         {
@@ -314,7 +304,6 @@ namespace UnityEngine
             private readonly ParticleSystem ps;
             internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
 
-            public bool enabled { get { return ps.m_Emission; } set { ps.m_Emission = value; } }
             public MinMaxCurve rateOverTime { get { return ps.m_RateOverTime; } set { ps.m_RateOverTime = value; } }
         }
 
@@ -323,7 +312,6 @@ namespace UnityEngine
             private readonly ParticleSystem ps;
             internal ShapeModule(ParticleSystem ps) { this.ps = ps; }
 
-            public bool enabled { get { return ps.m_Shape; } set { ps.m_Shape = value; } }
             public ParticleSystemShapeType shapeType { get { return ps.m_ShapeType; } set { ps.m_ShapeType = value; } }
             public float radius { get { return ps.m_Radius; } set { ps.m_Radius = value; } }
         }

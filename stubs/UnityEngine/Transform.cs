@@ -44,7 +44,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p)
@@ -81,9 +80,6 @@ namespace UnityEngine
         }
 
         public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
 
         /// <summary>worldPositionStays keeps the world position, rotation and (lossy) scale.</summary>
         public void SetParent(Transform p, bool worldPositionStays)

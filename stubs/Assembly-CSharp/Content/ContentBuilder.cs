@@ -234,7 +234,7 @@ namespace DM
             for (int i = 0; i < rigs.Length; i++)
             {
                 if (RigJoints[i] < 0) continue;
-                rigs[i].gameObject.AddComponent<ConfigurableJoint>().connectedBody = rigs[RigJoints[i]];
+                rigs[i].gameObject.AddComponent<ConfigurableJoint>();
             }
             rigHolder.AllRigs = rigs;
             unit.data = data;
@@ -370,7 +370,6 @@ namespace DM
             bp.RightWeapon = weapon != null ? s_ByName[weapon] : null;
             bp.turnSpeed = turnSpeed;
             bp.turningData = new TurningData();
-            bp.turningData.turnSpeed = turnSpeed;
             bp.turnSpeedCurve = AnimationCurve.EaseInOut(0f, 1f, 1f, 1f);
             db.AddBlueprint(bp);
             return bp;
