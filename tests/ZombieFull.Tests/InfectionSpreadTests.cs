@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Landfall.TABS;
 using UnityEngine;
@@ -21,12 +19,7 @@ public class InfectionSpreadTests
     /// <summary>Runs the battle for that many seconds and returns what it logged.</summary>
     static string Run(float seconds)
     {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { Host.Run(seconds, new string[0]); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
+        return Plugin.Logged(() => Host.Run(seconds, new string[0]));
     }
 
     [Fact]

@@ -12,14 +12,15 @@ using Xunit;
 /// </summary>
 static class Plugin
 {
-    public static readonly string LoadLog = Load();
+    public static readonly string LoadLog = Logged(Host.Start);
 
-    static string Load()
+    /// <summary>Runs the action and returns what it wrote to the log.</summary>
+    public static string Logged(Action action)
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();
         Console.SetOut(log);
-        try { Host.Start(); }
+        try { action(); }
         finally { Console.SetOut(console); }
         return log.ToString();
     }
