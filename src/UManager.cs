@@ -73,6 +73,8 @@ public static partial class UManager
         // Removes the damage children copied from the source bite, so the bite does not carry that
         // damage.
         StripVampirebiteDamageChildren(zombieBite);
+        // The bite rides on the bite move: every unit that spawns "zombiebite" as a child bites.
+        zombieBite.AddComponent<ZombieBite>().effect = GetZombificationEffect();
         // Stored before parenting, so the static reference exists even if the parenting block
         // below throws.
         ZombieBiteMove = zombieBite;
@@ -203,9 +205,6 @@ public static partial class UManager
         claw_effect.ignoreTeamMates = true;
         // Added after the weapon was built, so it is registered like a spawn.
         RegisterCollisionEffect(collisionWeapon_1, claw_effect);
-        // The bite rides on the claw: CopyClawSetup hands it on to every per-unit claw.
-        ZombieBite claw_bite = claws.AddComponent<ZombieBite>();
-        claw_bite.effect = GetZombificationEffect();
 
         // The hold pose points the claw along local right, 0.3 units forward. The unit looks at a
         // target within 3 units.

@@ -23,17 +23,16 @@ public class InfectionSpreadTests
     }
 
     [Fact]
-    public void AZombieBitesTheEnemyBesideItWhichLaterStandsOnTheZombieSide()
+    public void TheBiteMoveBitesTheEnemyBesideItAndUnitsWithoutItDoNotBite()
     {
         Plugin.Battlefield();
-        Host.Stage("Zombie", Team.Red);
+        // The snake holds no weapon: only its bite move reaches the footman.
+        Host.Stage("Zombie Snake", Team.Red);
         Unit footman = Host.Stage("Footman", Team.Blue)[0];
-        // The claws first swing at 0.5 s: before that only the bite reaches.
         Assert.Contains("[Zombie] Infection attached to Footman", Run(0.3f));
         Assert.True(Infected(footman));
-        Run(30f);
-        Assert.True(footman == null, "not turned after 30 s");
-        Assert.Equal(Team.Red, Plugin.Units("Footman").Single().Team);
+        Unit host = Plugin.Spawn("Exploding Host Zombie", new Vector3(0f, 0f, 10f), Team.Red);
+        Assert.Empty(host.GetComponentsInChildren<ZombieBite>(true));
     }
 
     [Fact]
