@@ -6,8 +6,8 @@ namespace Landfall.TABS
 {
     /// <summary>
     /// Lives on a hidden object that the first Spawn creates. Each frame every living unit targets the
-    /// nearest living enemy, and each held weapon whose target is in range and whose cooldown has run
-    /// out strikes once. Units do not walk; there is no physics.
+    /// nearest living enemy whose pushed targeting priority is not 0, and each held weapon whose target
+    /// is in range and whose cooldown has run out strikes once. Units do not walk; there is no physics.
     /// </summary>
     internal class BattleStep : MonoBehaviour
     {
@@ -40,7 +40,7 @@ namespace Landfall.TABS
                 Vector3 from = PositionOf(u.data);
                 foreach (Unit other in alive)
                 {
-                    if (other.Team == u.Team || other.data.Dead) continue;
+                    if (other.Team == u.Team || other.data.Dead || (other.api != null && other.api.targetingPriority == 0f)) continue;
                     // Units do not walk, so reach is measured along the ground: a giant's raised
                     // hip still reaches the unit standing before it.
                     Vector3 gap = PositionOf(other.data) - from;

@@ -84,6 +84,7 @@ namespace Landfall.TABS
             unit.data.health = health;
             unit.data.maxHealth = health;
             unit.data.Dead = false;
+            foreach (TeamColor color in go.GetComponentsInChildren<TeamColor>(true)) color.Apply();
 
             WeaponHandler weapons = go.GetComponentInChildren<WeaponHandler>(true);
             if (weapons == null) weapons = go.AddComponent<WeaponHandler>();

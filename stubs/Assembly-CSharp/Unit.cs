@@ -38,25 +38,29 @@ namespace Landfall.TABS
         }
     }
 
-    /// <summary>Team colours: the renderer takes its side's material when enabled and on Start.</summary>
+    /// <summary>
+    /// Team colours: the renderer takes its side's material when enabled and when its unit is
+    /// spawned, and again on Start unless something has recoloured it since.
+    /// </summary>
     public class TeamColor : MonoBehaviour
     {
         public Material redMaterial;
         public Material blueMaterial;
         public int materialID;
+        private Material applied;
 
         private void OnEnable() { Apply(); }
 
-        private void Start() { Apply(); }
+        private void Start() { if (GetComponent<Renderer>()?.sharedMaterial == applied) Apply(); }
 
-        private void Apply()
+        internal void Apply()
         {
             Unit unit = GetComponentInParent<Unit>();
             TeamHolder holder = GetComponentInParent<TeamHolder>();
             Renderer r = GetComponent<Renderer>();
             if (r == null || (unit == null && holder == null)) return;
             Material m = (unit != null ? unit.Team : holder.team) == Team.Red ? redMaterial : blueMaterial;
-            if (m != null) r.sharedMaterial = m;
+            if (m != null) r.sharedMaterial = applied = m;
         }
     }
 }
@@ -189,10 +193,15 @@ public class EyeSpawner : MonoBehaviour
     }
 }
 
+/// <summary>Pushes the unit's values to the battle: a pushed targeting priority of 0 is never targeted.</summary>
 public class UnitAPI : MonoBehaviour
 {
+    internal float targetingPriority = 1f;
+
     public void UpdateECSValues()
     {
+        Unit unit = GetComponentInParent<Unit>();
+        if (unit != null) targetingPriority = unit.targetingPriorityMultiplier;
     }
 }
 

@@ -105,6 +105,8 @@ public class DemonSubunitTests
     {
         Plugin.Battlefield();
         Host.Stage("Dragon,Tree,Fire tornado", Team.Blue);
+        // Four seats on the dragon's rig and the fifth made under its free End.
+        Assert.Equal(5, Plugin.Blueprint("Dragon").UnitBase.GetComponentsInChildren<MountPos>(true).Length);
 
         foreach (string rider in new[] { "Dragonrider1", "Dragonrider2", "Dragonrider3" })
             Assert.Equal(4, Plugin.Units(rider).Count(u => u.Team == Team.Blue));

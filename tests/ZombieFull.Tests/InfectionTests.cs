@@ -27,7 +27,7 @@ public class InfectionTests
         Unit replica = Plugin.Units("Footman").Single();
         Assert.Equal(Team.Red, replica.Team);
         Assert.NotNull(replica.GetComponent<SkeletonZombieColor>());
-        Assert.Contains(replica.GetComponentsInChildren<Renderer>(true), r => r.sharedMaterials.Contains(SkeletonZombieColor.GreenMaterial));
+        Assert.Same(SkeletonZombieColor.GreenMaterial, replica.transform.Find("Body").GetComponent<Renderer>().sharedMaterial);
     }
 
     [Fact]

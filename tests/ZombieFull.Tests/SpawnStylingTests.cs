@@ -32,6 +32,11 @@ public class SpawnStylingTests
         CombatMoveDataInstance[] moves = seeker.GetComponentsInChildren<DodgeMove>().SelectMany(d => d.moves).ToArray();
         Assert.NotEmpty(moves);
         Assert.All(moves, m => Assert.True(m.includeWeapons && m.setDirectionContiniouiouss && m.rigidbodyToMove == CombatMoveDataInstance.RigidBodyToMove.Body));
+        // The host's hook shot is a disc kept 5 s on its root.
+        RangeWeapon hook = (RangeWeapon)host.WeaponHandler.leftWeapon;
+        GameObject shot = hook.SpawnProjectile(hook.transform.position, Quaternion.identity, seeker.data);
+        Assert.Equal(5f, shot.GetComponent<RemoveAfterSeconds>().seconds);
+        Object.Destroy(shot);
 
         host.data.healthHandler.Die();
         Host.Run(9f, new string[0]);
@@ -45,8 +50,11 @@ public class SpawnStylingTests
     {
         Unit footman = Host.Stage("Footman", Team.Red)[0];
         Unit spawner = Host.Stage("Easy Zombie Infinite Spawner(20 seconds cooldown)", Team.Blue)[0];
+        // Out of every reach, farther than the spawner, which no one targets.
+        Unit zombie = Plugin.Spawn("Zombie", new Vector3(0f, 0f, 10f), Team.Blue);
         Vector3 landing = footman.data.mainRig.position;
         Host.Run(1f, new string[0]);
+        Assert.Same(zombie.data, footman.data.targetData);
 
         Assert.All(spawner.GetComponentsInChildren<Renderer>(true).Where(r => r.GetComponentInParent<CharacterItem>() == null || r.GetComponentInParent<RangeWeapon>() != null),
             r => Assert.False(r.enabled, r.name + " shows"));
@@ -56,7 +64,7 @@ public class SpawnStylingTests
 
         // The spear throws its first volley of 10 after its 30 s cooldown.
         Host.Run(29.5f, new string[0]);
-        Unit[] spawned = Object.FindObjectsOfType<Unit>().Where(u => u != spawner && u != footman).ToArray();
+        Unit[] spawned = Object.FindObjectsOfType<Unit>().Where(u => u != spawner && u != footman && u != zombie).ToArray();
         Assert.Equal(10, spawned.Length);
         string[] pool = { "Zombie", "Small Zombie", "Running Zombie", "Zombie Snake", "Crawling Zombie" };
         Assert.All(spawned, u => Assert.True(u.Team == Team.Blue && pool.Contains(u.unitBlueprint.Entity.Name)

@@ -237,6 +237,18 @@ namespace DM
                 rigs[i].gameObject.AddComponent<ConfigurableJoint>();
             }
             rigHolder.AllRigs = rigs;
+            // The dragon's rig ends in 'End' bodies: four carry its seats, one is free.
+            if (name == "Dragon")
+            {
+                Transform dragonRig = Child(Child(rigRoot, "Base"), "Rig");
+                for (int i = 0; i < 5; i++)
+                {
+                    Transform end = Child(dragonRig, "End");
+                    end.localPosition = new Vector3(0f, 2f, 1f - i);
+                    end.gameObject.AddComponent<Rigidbody>().mass = 10f;
+                    if (i < 4) Child(end, "MountPos" + (i + 1)).gameObject.AddComponent<MountPos>();
+                }
+            }
             unit.data = data;
             data.unit = unit;
             data.mainRig = rigs[2];
@@ -246,12 +258,17 @@ namespace DM
             hands.rightHand = rigs[6].transform;
 
             Model<MeshRenderer>(rigs[0].transform, "Eyes", new Color(0f, 0f, 0f)).gameObject.AddComponent<EyeSpawner>();
-            SkinnedMeshRenderer skin = Model<SkinnedMeshRenderer>(go.transform, "Body", Color.white);
-            skin.sharedMesh = new Mesh();
-            skin.bones = bones;
-            TeamColor team = skin.gameObject.AddComponent<TeamColor>();
-            team.redMaterial = Plain(new Color(1f, 0f, 0f));
-            team.blueMaterial = Plain(new Color(0f, 0f, 1f));
+            // The body's parts share its side's material, the one most used across the unit.
+            Material red = Plain(new Color(1f, 0f, 0f)), blue = Plain(new Color(0f, 0f, 1f));
+            foreach (string part in new[] { "Body", "Body_Hands" })
+            {
+                SkinnedMeshRenderer skin = Model<SkinnedMeshRenderer>(go.transform, part, Color.white);
+                skin.sharedMesh = new Mesh();
+                skin.bones = bones;
+                TeamColor team = skin.gameObject.AddComponent<TeamColor>();
+                team.redMaterial = red;
+                team.blueMaterial = blue;
+            }
             return go;
         }
 
@@ -304,6 +321,7 @@ namespace DM
             go.AddComponent<ProjectileHit>().damage = 40f;
             go.AddComponent<MoveTransform>();
             go.AddComponent<Compensation>();
+            go.AddComponent<RemoveAfterSeconds>().seconds = 10f;
             if (name == "P_Harpoon") AddParts(go, new[] { typeof(PullStick), typeof(Rope) });
             Model<MeshRenderer>(go.transform, "Model", Color.white);
             return go;
