@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Landfall.TABS;
 using UnityEngine;
 using Xunit;
@@ -7,11 +6,6 @@ using Zombie;
 
 public class DemonSubunitTests
 {
-    static T Private<T>(object o, string field)
-    {
-        return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-    }
-
     [Fact]
     public void ADemonComesOutWithItsWeaponsClothesRigsAndTeamColoursFromTheTables()
     {
@@ -22,11 +16,9 @@ public class DemonSubunitTests
         MeleeWeapon punch = (MeleeWeapon)demon.WeaponHandler.rightWeapon;
         Assert.Equal(1.5f, punch.internalCooldown);
         Assert.Equal(new Vector3(2f, 2f, 2f), punch.transform.localScale);
-        CollisionWeapon contact = punch.GetComponentInChildren<CollisionWeapon>();
-        Assert.Equal(500f, contact.damage);
-        CollisionWeaponEffect[] effects = Private<CollisionWeaponEffect[]>(contact, "meleeWeaponEffects");
-        Assert.IsType<Zombification>(effects.OfType<MeleeWeaponAddEffect>().Single().EffectPrefab);
-        Assert.Equal(16, effects.OfType<MeleeWeaponSpawn>().Count()); // one DemonHand, 15 TouchandInfect
+        Assert.Equal(500f, punch.GetComponentInChildren<CollisionWeapon>().damage);
+        Assert.IsType<Zombification>(punch.GetComponentsInChildren<MeleeWeaponAddEffect>().Single().EffectPrefab);
+        Assert.Equal(16, punch.GetComponentsInChildren<MeleeWeaponSpawn>().Length); // one DemonHand, 15 TouchandInfect
         RangeWeapon bow = (RangeWeapon)demon.WeaponHandler.leftWeapon;
         Assert.Equal(10f, bow.internalCooldown);
         Assert.Equal(120f, bow.maxRange);
@@ -34,8 +26,9 @@ public class DemonSubunitTests
 
         // Every cloth slot pink, slot 4 (which the table leaves clear) included.
         Color pink = new Color(0.99609375f, 0.0390625f, 0.66015625f);
-        Assert.Equal(7, demon.spawnedClothes.Count);
-        Assert.All(demon.spawnedClothes, c => Assert.Equal(pink, c.GetComponentInChildren<Renderer>().sharedMaterials[0].color));
+        CharacterItem[] clothes = demon.GetComponentsInChildren<CharacterItem>().Where(c => c.GetComponent<Weapon>() == null).ToArray();
+        Assert.Equal(7, clothes.Length);
+        Assert.All(clothes, c => Assert.Equal(pink, c.GetComponentInChildren<Renderer>().sharedMaterials[0].color));
 
         Rigidbody[] rigs = demon.GetComponentInChildren<RigidbodyHolder>().AllRigs;
         Assert.Equal(new Vector3(2f, 2f, 1f), rigs[5].transform.localScale);
@@ -51,9 +44,9 @@ public class DemonSubunitTests
     public void AnAgeProjectileHitPutsItsEffectOnTheEnemiesAroundAndSparesTeammates(string demonName, System.Type effect)
     {
         Plugin.Battlefield();
-        Host.Stage(demonName, Team.Red);
-        Unit mate = Plugin.Spawn("Footman", new Vector3(-8f, 0f, -0.4f), Team.Red);
-        Unit[] enemies = { Plugin.Spawn("Footman", new Vector3(0f, 0f, 6f), Team.Blue), Plugin.Spawn("Footman", new Vector3(4f, 0f, 6f), Team.Blue) };
+        Host.Stage(demonName, Team.Blue);
+        Unit mate = Plugin.Spawn("Footman", new Vector3(-8f, 0f, 0.4f), Team.Blue);
+        Unit[] enemies = { Plugin.Spawn("Footman", new Vector3(0f, 0f, -6f), Team.Red), Plugin.Spawn("Footman", new Vector3(4f, 0f, -6f), Team.Red) };
         Host.Run(9.5f, new string[0]);
         Assert.Empty(enemies[0].GetComponentsInChildren(effect, true));
 
@@ -66,9 +59,9 @@ public class DemonSubunitTests
     public void AFirstAgeHarpoonInfectsTheEnemyItHitsButNotATeammate()
     {
         Plugin.Battlefield();
-        Unit demon = Host.Stage("1st Age Demon", Team.Red).Single();
-        Unit mate = Plugin.Spawn("Footman", new Vector3(0f, 0f, -6f), Team.Red);
-        Unit enemy = Plugin.Spawn("Footman", new Vector3(0f, 0f, 6f), Team.Blue);
+        Unit demon = Host.Stage("1st Age Demon", Team.Blue).Single();
+        Unit mate = Plugin.Spawn("Footman", new Vector3(0f, 0f, 6f), Team.Blue);
+        Unit enemy = Plugin.Spawn("Footman", new Vector3(0f, 0f, -6f), Team.Red);
         RangeWeapon harpoon = (RangeWeapon)demon.WeaponHandler.rightWeapon;
         foreach (Unit target in new[] { mate, enemy })
             harpoon.SpawnProjectile(harpoon.transform.position, Quaternion.identity, target.data);
@@ -115,5 +108,14 @@ public class DemonSubunitTests
             Assert.Equal(Team.Blue, Plugin.Units("Tree" + i).Single().Team);
             Assert.Equal(Team.Blue, Plugin.Units("Fire tornado" + i).Single().Team);
         }
+
+        // A sword comes out as a warmachine with its eyes hidden, gone 1 s after it dies.
+        Unit sword = Plugin.Spawn("Sword3", new Vector3(0f, 0f, 20f), Team.Blue);
+        EngineHost.Frame();
+        Assert.Equal(Unit.UnitType.Warmachine, sword.unitType);
+        Assert.DoesNotContain(sword.GetComponentInChildren<EyeSpawner>().GetComponentsInChildren<Renderer>(), r => r.enabled);
+        sword.data.healthHandler.Die();
+        EngineHost.Run(1.1f);
+        Assert.True(sword == null, "the sword did not sink within 1 s");
     }
 }

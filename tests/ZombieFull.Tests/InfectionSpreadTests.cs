@@ -39,12 +39,16 @@ public class InfectionSpreadTests
     public void ClawsAndHarpoonsOfEitherSideInfectTheEnemyTheyHit()
     {
         Plugin.Battlefield();
-        Host.Stage("Zombie", Team.Red);
+        Unit zombie = Host.Stage("Zombie", Team.Red)[0];
         Unit clawed = Host.Stage("Footman", Team.Blue)[0];
         // Beyond the bite (1) but within the claws (2).
         clawed.transform.position += new Vector3(0f, 0f, 1f);
         Assert.DoesNotContain("Infection attached", Run(1f));
         Assert.True(Infected(clawed), "the claw did not infect");
+        // A claw that touches a teammate leaves it clean.
+        Unit mate = Plugin.Spawn("Footman", new Vector3(0f, 0f, -6f), Team.Red);
+        zombie.WeaponHandler.rightWeapon.GetComponent<MeleeWeaponAddEffect>().DoEffect(mate.data.mainRig.transform, null);
+        Assert.False(Infected(mate), "the claw infected a teammate");
 
         foreach (Team side in new[] { Team.Red, Team.Blue })
         {
@@ -65,7 +69,7 @@ public class InfectionSpreadTests
         {
             Team other = side == Team.Red ? Team.Blue : Team.Red;
             Plugin.Battlefield();
-            Host.Stage("Spitter Zombie", side);
+            Unit spitter = Host.Stage("Spitter Zombie", side)[0];
             // Unarmed units, so that nobody dies: the target 4 m off (within the throw, beyond the
             // claws), an enemy and a teammate of the spitter within the spit's 0.6 of its hip.
             Unit target = Host.Stage("UNIT_SUBUNITS_CATAPULTRIDER", other)[0];
@@ -79,6 +83,11 @@ public class InfectionSpreadTests
             // The spit found the target already infected by the potion's hit, and infected the other.
             Assert.Contains("Spit hit infection -> UNIT_SECRET_RAPTOR", log);
             Assert.DoesNotContain("Spit hit infection -> UNIT_SUBUNITS_CATAPULTRIDER", log);
+            // A throw that hits the teammate itself leaves it clean too.
+            RangeWeapon potion = (RangeWeapon)spitter.WeaponHandler.leftWeapon;
+            potion.SpawnProjectile(potion.transform.position, Quaternion.identity, teammate.data);
+            Run(1f);
+            Assert.False(Infected(teammate), "a " + side + " throw that hit the teammate infected it");
         }
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<TrailRenderer>(), t => t.name == "ZombieTrailRuntime" && t.startColor.g > 0.8f);
     }
@@ -87,17 +96,20 @@ public class InfectionSpreadTests
     public void TheGiantClawSpawnsAnInfectingBlastWhereItStrikes()
     {
         Plugin.Battlefield();
-        Unit giant = Host.Stage("Giant Zombie", Team.Red)[0];
-        Unit struck = Host.Stage("Footman", Team.Blue)[0];
-        // An unarmed enemy stands within the blast (3) of the strike, beyond the giant's claws and bite.
-        Unit near = Plugin.Spawn("UNIT_SUBUNITS_CATAPULTRIDER", new Vector3(0f, 0f, 2.9f), Team.Blue);
+        // On Blue, so that a blast of no side (Red by default) would infect its teammate.
+        Host.Stage("Giant Zombie", Team.Blue);
+        Unit struck = Host.Stage("Footman", Team.Red)[0];
+        // An unarmed enemy and a teammate of the giant stand within the blast (3) of the strike,
+        // beyond the giant's claws and bite.
+        Unit near = Plugin.Spawn("UNIT_SUBUNITS_CATAPULTRIDER", new Vector3(0f, 0f, -2.9f), Team.Red);
+        Unit mate = Plugin.Spawn("UNIT_SUBUNITS_CATAPULTRIDER", new Vector3(1f, 0f, -2.4f), Team.Blue);
         // The giant claws first swing at 5 s.
         Run(4.9f);
         Assert.False(Infected(near));
         Run(0.3f);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<Explosion>(), e => e.name.StartsWith("僵尸爆炸") && e.transform.position == struck.data.mainRig.position);
         Assert.True(Infected(near), "the blast did not infect the enemy");
-        Assert.False(Infected(giant), "the blast infected the giant");
+        Assert.False(Infected(mate), "the blast infected the giant's teammate");
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Landfall.TABS;
 using UnityEngine;
@@ -34,10 +35,10 @@ public class InfectionTests
     public void F7CyclesTheRateAndAnInfectionThenTurnsInFifteenSeconds()
     {
         Plugin.Battlefield();
+        List<float> rates = new List<float>();
         try
         {
-            EngineHost.PressKey(KeyCode.F7);
-            EngineHost.Frame();
+            Assert.Contains("[ZombieFull] InfectionRate -> x2 = 15s", Plugin.Logged(() => { EngineHost.PressKey(KeyCode.F7); EngineHost.Frame(); }));
             Assert.Equal(2f, Zombification.GlobalInfectionRate);
 
             Unit footman = Plugin.Spawn("Footman", Vector3.zero, Team.Red);
@@ -51,8 +52,8 @@ public class InfectionTests
         finally
         {
             // x2 -> x4 -> x10 -> x0.5 -> x1, so the other tests see the starting rate.
-            for (int i = 0; i < 4; i++) { EngineHost.PressKey(KeyCode.F7); EngineHost.Frame(); }
+            for (int i = 0; i < 4; i++) { EngineHost.PressKey(KeyCode.F7); EngineHost.Frame(); rates.Add(Zombification.GlobalInfectionRate); }
         }
-        Assert.Equal(1f, Zombification.GlobalInfectionRate);
+        Assert.Equal(new[] { 4f, 10f, 0.5f, 1f }, rates);
     }
 }
