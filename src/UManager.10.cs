@@ -1156,10 +1156,6 @@ public static partial class UManager
     struct DemonRigSpec
     {
         public Vector3 head, neck, shoulderL, shoulderR, waist, handL, handR, torso;
-        /// <summary>
-        /// rigs is an array, so copying a DemonRigSpec copies only the reference. Changes to its
-        /// elements show through every copy.
-        /// </summary>
         public Color redColor;
         public Color blueColor;
         public float forceMul;
@@ -1167,6 +1163,10 @@ public static partial class UManager
         public float torsoAngleMul;
         public Vector3 rig0;
         public float rig2Mul;
+        /// <summary>
+        /// rigs is an array, so copying a DemonRigSpec copies only the reference. Changes to its
+        /// elements show through every copy.
+        /// </summary>
         public Vector3[] rigs;
         public bool killAfter;
     }

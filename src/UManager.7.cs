@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Landfall.TABS.AI.Components;
 using Landfall.TABS;
 using SLMA;
 using UnityEngine;
@@ -428,7 +429,7 @@ public static partial class UManager
                 spawner.numOfObjects = 1;
                 spawner.startDelay = 0f;
                 spawner.cd = 0f;
-                spawner.triggerType = 0;
+                spawner.triggerType = TriggerType.Hit;
 
                 // The projectile is registered even for "Spawner" units, which skip the hook-gun
                 // binding below.

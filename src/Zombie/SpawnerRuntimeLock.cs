@@ -502,6 +502,7 @@ public class ZombieCombatMoveTuning : MonoBehaviour
     }
 
     bool applied;
+    const bool CombatMoveFieldsUnavailable = true;
 
     void Start()
     {

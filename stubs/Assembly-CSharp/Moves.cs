@@ -136,7 +136,3 @@ public class GravityData : ScriptableObject
 {
     public float gravity = 1f;
 }
-
-public class Fly : MonoBehaviour
-{
-}

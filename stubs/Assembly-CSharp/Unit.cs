@@ -230,5 +230,4 @@ public class CharacterItem : MonoBehaviour
 [Serializable]
 public class PropItemData
 {
-    public string name;
 }

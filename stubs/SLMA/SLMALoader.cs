@@ -29,7 +29,6 @@ public class SLMALoader
             Fill("projectiles", db.GetProjectiles());
             Fill("explosions", db.GetExplosions());
             Fill("effects", db.GetEffects());
-            Fill("effectObjects", db.GetEffectObjects());
             Fill("clothes", db.GetCharacterProps());
             Dictionary<string, object> blueprints = new Dictionary<string, object>();
             foreach (UnitBlueprint bp in db.GetUnitBlueprints()) blueprints.TryAdd(bp.Entity.Name, bp);

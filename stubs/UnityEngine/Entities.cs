@@ -10,7 +10,7 @@ namespace Unity.Entities
 
         public static World Active { get; set; } = new World();
 
-        /// <summary>One instance per type per world, created (OnCreateManager runs) on first request.</summary>
+        /// <summary>One instance per type per world, created on first request.</summary>
         public T GetOrCreateManager<T>() where T : ComponentSystem
         {
             ComponentSystem m;
@@ -18,7 +18,6 @@ namespace Unity.Entities
             {
                 m = (ComponentSystem)Activator.CreateInstance(typeof(T), true);
                 managers[typeof(T)] = m;
-                m.OnCreateManager();
             }
             return (T)m;
         }
@@ -26,6 +25,5 @@ namespace Unity.Entities
 
     public abstract class ComponentSystem
     {
-        protected internal virtual void OnCreateManager() { }
     }
 }

@@ -17,8 +17,8 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// One frame: advance Time, apply pressed keys, Start, FixedUpdate, WaitForFixedUpdate routines, Update,
-        /// routines, LateUpdate, OnGUI, WaitForEndOfFrame routines, then the Destroys that are due.
+        /// One frame: advance Time, apply pressed keys, Start, Update, routines, LateUpdate, OnGUI, then the
+        /// Destroys that are due.
         /// </summary>
         public static void Frame()
         {
@@ -29,16 +29,12 @@ namespace UnityEngine
             {
                 if (b.started || !IsLive(b)) continue;
                 b.started = true;
-                object r = Call(b, "Start");
-                if (r is System.Collections.IEnumerator && IsLive(b)) b.StartCoroutine((System.Collections.IEnumerator)r);
+                Call(b, "Start");
             }
-            Broadcast(live, "FixedUpdate");
-            RunCoroutines(Coroutine.Phase.FixedUpdate);
             Broadcast(live, "Update");
-            RunCoroutines(Coroutine.Phase.Update);
+            RunCoroutines();
             Broadcast(live, "LateUpdate");
             Broadcast(live, "OnGUI");
-            RunCoroutines(Coroutine.Phase.EndOfFrame);
             ProcessDestroys();
         }
 
@@ -89,12 +85,12 @@ namespace UnityEngine
                 if (b.started && IsLive(b)) Call(b, message);
         }
 
-        private static void RunCoroutines(Coroutine.Phase phase)
+        private static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.done && (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy)) c.done = true;
-                if (!c.done && c.IsReady(phase)) c.Step();
+                if (!c.done && c.IsReady()) c.Step();
             }
             coroutines.RemoveAll(c => c.done);
         }
@@ -195,25 +191,23 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message (private ones and ones on base classes too); an exception is logged, not thrown.</summary>
-        internal static object Call(MonoBehaviour b, string message)
+        internal static void Call(MonoBehaviour b, string message)
         {
             MethodInfo m = FindMessage(b.GetType(), message, null);
-            return m == null ? null : Invoke(b, m, null);
+            if (m != null) Invoke(b, m, null);
         }
 
-        internal static bool Send(MonoBehaviour b, string message, object value)
+        internal static void Send(MonoBehaviour b, string message, object value)
         {
             MethodInfo m = FindMessage(b.GetType(), message, value == null ? typeof(object) : value.GetType());
-            if (m == null) return false;
-            Invoke(b, m, m.GetParameters().Length == 0 ? null : new object[] { value });
-            return true;
+            if (m != null) Invoke(b, m, m.GetParameters().Length == 0 ? null : new object[] { value });
         }
 
-        private static object Invoke(MonoBehaviour b, MethodInfo m, object[] args)
+        private static void Invoke(MonoBehaviour b, MethodInfo m, object[] args)
         {
             try
             {
-                return m.Invoke(b, args);
+                m.Invoke(b, args);
             }
             catch (TargetInvocationException e)
             {
@@ -223,7 +217,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e);
             }
-            return null;
         }
     }
 
@@ -234,8 +227,6 @@ namespace UnityEngine
         private static float s_Delta;
         private static float s_UnscaledDelta;
         private static int s_Frame;
-
-        public static float timeScale = 1f;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_Delta; } }
@@ -248,7 +239,7 @@ namespace UnityEngine
             s_Frame++;
             s_UnscaledDelta = step;
             s_Unscaled += step;
-            s_Delta = step * timeScale;
+            s_Delta = step;
             s_Time += s_Delta;
         }
 
@@ -256,7 +247,6 @@ namespace UnityEngine
         {
             s_Time = s_Unscaled = s_Delta = s_UnscaledDelta = 0f;
             s_Frame = 0;
-            timeScale = 1f;
         }
     }
 

@@ -202,7 +202,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() { return Cast<T>(Search(typeof(T), false, true, false)); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -258,15 +257,12 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!activeInHierarchy) return;
-            bool received = false;
             foreach (Component c in components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (IsDead(mb) || !mb.enabled) continue;
-                received |= EngineHost.Send(mb, methodName, value);
+                EngineHost.Send(mb, methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
     }
 
@@ -281,7 +277,6 @@ namespace UnityEngine
         internal override void SetName(string value) { m_GameObject.name = value; }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
@@ -369,82 +364,47 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    /// <summary>A running routine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.</summary>
+    /// <summary>A running routine and the frame and time it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Phase { FixedUpdate, Update, EndOfFrame }
-
         internal readonly MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        private readonly IEnumerator routine;
         internal bool done;
-        internal Phase phase;
         internal int readyFrame;
         internal float readyTime;
-        internal Coroutine waitingFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
-        internal bool IsReady(Phase now)
+        internal bool IsReady()
         {
-            if (waitingFor != null) return now == Phase.Update && waitingFor.done;
-            return now == phase && Time.frameCount >= readyFrame && Time.time >= readyTime;
+            return Time.frameCount >= readyFrame && Time.time >= readyTime;
         }
 
-        /// <summary>Advances until the routine yields something to wait for, or ends.</summary>
+        /// <summary>Advances to the routine's next yield (null: the next frame; WaitForSeconds), or its end.</summary>
         internal void Step()
         {
-            waitingFor = null;
-            while (!done)
+            bool moved;
+            try
             {
-                IEnumerator top = stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    done = true;
-                    return;
-                }
-                if (!moved)
-                {
-                    stack.Pop();
-                    if (stack.Count == 0) done = true;
-                    continue;
-                }
-                object y = top.Current;
-                IEnumerator nested = y as IEnumerator;
-                if (nested != null)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                phase = Phase.Update;
-                readyFrame = Time.frameCount + 1;
-                readyTime = 0f;
-                if (y is WaitForSeconds)
-                    readyTime = Time.time + ((WaitForSeconds)y).seconds;
-                else if (y is WaitForFixedUpdate)
-                    phase = Phase.FixedUpdate;
-                else if (y is WaitForEndOfFrame)
-                {
-                    phase = Phase.EndOfFrame;
-                    readyFrame = Math.Max(Time.frameCount, 1);
-                }
-                else if (y is Coroutine)
-                    waitingFor = (Coroutine)y;
+                moved = routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                done = true;
                 return;
             }
+            if (!moved)
+            {
+                done = true;
+                return;
+            }
+            readyFrame = Time.frameCount + 1;
+            readyTime = routine.Current is WaitForSeconds ? Time.time + ((WaitForSeconds)routine.Current).seconds : 0f;
         }
     }
 

@@ -35,8 +35,6 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class Joint : Component
@@ -107,7 +105,7 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                 {
                     Collider col = c as Collider;
-                    if (col == null || !col.enabled || (col.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore)) continue;
+                    if (col == null) continue;
                     if ((go.transform.position - position).sqrMagnitude > r2 || count >= results.Length) continue;
                     results[count++] = col;
                 }

@@ -373,7 +373,7 @@ namespace DM
         private static GameObject MakeCloth(string name)
         {
             GameObject go = Asset(name);
-            go.AddComponent<CharacterItem>().propData.name = name;
+            go.AddComponent<CharacterItem>();
             Model<MeshRenderer>(go.transform, "Model", Color.white);
             return go;
         }

@@ -7,7 +7,6 @@
 //   SDic["projectiles"]   <- GetProjectiles()      (GameObject)
 //   SDic["explosions"]    <- GetExplosions()       (GameObject)
 //   SDic["effects"]       <- GetEffects()          (GameObject)
-//   SDic["effectObjects"] <- GetEffectObjects()    (GameObject; no entries, the category exists)
 //   SDic["clothes"]       <- GetCharacterProps()   (GameObject)
 //   SDic["blueprints"]    <- GetUnitBlueprints()   (UnitBlueprint, key Entity.Name)
 //   factions              <- GetFactions()         (Faction, key Entity.Name)
@@ -52,7 +51,6 @@ namespace DM
         internal readonly List<GameObject> m_Projectiles = new List<GameObject>();
         internal readonly List<GameObject> m_Explosions = new List<GameObject>();
         internal readonly List<GameObject> m_Effects = new List<GameObject>();
-        internal readonly List<GameObject> m_EffectObjects = new List<GameObject>();
         internal readonly List<GameObject> m_CharacterProps = new List<GameObject>();
         internal readonly List<Faction> m_Factions = new List<Faction>();
         private readonly Dictionary<string, UnitBlueprint> m_unitBlueprints = new Dictionary<string, UnitBlueprint>();
@@ -68,8 +66,6 @@ namespace DM
         public IEnumerable<GameObject> GetExplosions() { return m_Explosions; }
 
         public IEnumerable<GameObject> GetEffects() { return m_Effects; }
-
-        public IEnumerable<GameObject> GetEffectObjects() { return m_EffectObjects; }
 
         public IEnumerable<GameObject> GetCharacterProps() { return m_CharacterProps; }
 
