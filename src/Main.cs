@@ -7,8 +7,8 @@ using System;
 using TFBGames;
 using UnityEngine;
 
-[BepInPlugin("org.bepinex.plugins.ZombieFull", "ZombieFull", "2.0.0")]
-public class Main : BaseUnityPlugin
+// Not a plug-in of its own: Loader is the one [BepInPlugin] and adds Main to its object.
+public class Main : MonoBehaviour
 {
     public LandfallUnitDatabase db;
     public void Awake()

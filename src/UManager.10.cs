@@ -1412,13 +1412,13 @@ public static partial class UManager
         { "Mutated Flying-Cytokinesis Zombie", new string[] { "Mutated Flying-Cytokinesis Zombie" } },
         { "Exploding Host Zombie", new string[] { "Exploding Zombie" } },
         { "2nd Evolution Flying-Exploding-Charging Host Zombie", new string[] { "Exploding Zombie" } },
-        { "Zombie Infinite UnityEngine.Random Spawner(20 seconds cooldown)", new string[] {
+        { "Zombie Infinite Random Spawner(20 seconds cooldown)", new string[] {
             "Zombie", "Flying Zombie", "Charger Zombie", "Seeker Zombie", "Crawling Zombie", "Shouting Zombie", "Jumping Zombie", "Running Zombie",
             "Tank Zombie", "Mutated Tank-Charger Zombie", "Spitter Zombie", "Mutated Jumping-Spitter Zombie", "Mutated Flying-Seeker Zombie",
             "Small Zombie", "Exploding Zombie", "Exploding Host Zombie", "Cytokinesis Zombie", "Giant Zombie", "Mutated Flying-Cytokinesis Zombie",
             "Mutated Giant-Seeker Zombie", "Zombie Raptor", "Zombie Snake", "2nd Evolution Flying-Exploding-Charging Host Zombie",
             "2nd Evolution Flying-Shouting-Seeker Zombie", "2nd Evolution Small-Crawling-Jumping Zombie", "2nd Evolution Flying-Spitting-Cytokinesis Zombie" } },
-        { "Zombie Finite Destroyable UnityEngine.Random Spawner(20 seconds cooldown)", new string[] {
+        { "Zombie Finite Destroyable Random Spawner(20 seconds cooldown)", new string[] {
             "Zombie", "Flying Zombie", "Charger Zombie", "Seeker Zombie", "Crawling Zombie", "Shouting Zombie", "Jumping Zombie", "Running Zombie",
             "Tank Zombie", "Mutated Tank-Charger Zombie", "Spitter Zombie", "Mutated Jumping-Spitter Zombie", "Mutated Flying-Seeker Zombie",
             "Small Zombie", "Exploding Zombie", "Exploding Host Zombie", "Cytokinesis Zombie", "Giant Zombie", "Mutated Flying-Cytokinesis Zombie",

@@ -243,7 +243,7 @@ public static partial class UManager
         }
     }
 
-    /// <summary>向 Localizer 的语言字典补一个键（值取 '#' 后的短名），已有该键则不覆盖。</summary>
+    /// <summary>向 Localizer 的每个语言字典补一个键（值取 '#' 后的短名），已有该键则不覆盖。</summary>
     private static void AddTransl(string key, string trans)
     {
         try
@@ -261,7 +261,7 @@ public static partial class UManager
                 return;
 
             // m_localization is handled in two shapes: a dictionary of language tables, or an
-            // object exposing Values. In both, at most one language table receives the key.
+            // object exposing Values. In both, every language table receives the key.
             IDictionary dict = loc as IDictionary;
             if (dict == null)
             {
@@ -273,22 +273,18 @@ public static partial class UManager
                 if (values == null)
                     return;
 
-                // In this branch the loop stops at the first language table that lacks the key.
-                // Tables that already have it are skipped rather than overwritten.
+                // Tables that already have the key are skipped rather than overwritten.
                 foreach (object langObj in values)
                 {
                     var lang = langObj as IDictionary;
                     if (lang != null && !lang.Contains(key))
                     {
                         lang[key] = ShortTrans(trans);
-                        break;
                     }
                 }
             }
             else
             {
-                // In this branch the loop stops at the first language table found, whether or not
-                // the key was added to it.
                 foreach (object langObj in dict.Keys)
                 {
                     var lang = dict[langObj] as IDictionary;
@@ -296,7 +292,6 @@ public static partial class UManager
                     {
                         if (!lang.Contains(key))
                             lang[key] = ShortTrans(trans);
-                        break;
                     }
                 }
             }

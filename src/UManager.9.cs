@@ -29,12 +29,9 @@ public static partial class UManager
 		}
 		try
 		{
-			// With no scale in the spec the root scale becomes zero. Only the 1st Age branch below
-			// puts a zero scale back to one, so other entries without a scale stay at zero size.
+			// With no scale in the spec the projectile keeps its prefab's root scale.
 			if (spec.scale.HasValue)
 				proj.transform.localScale = spec.scale.Value;
-			else
-				proj.transform.localScale = Vector3.zero;
 			// --- Keep the projectile's own colors: stop the team tint ---
 			try
 			{
@@ -266,8 +263,7 @@ public static partial class UManager
 						if (r != null) r.enabled = false;
 					foreach (Rope rope in proj.GetComponentsInChildren<Rope>(true))
 						if (rope != null) rope.segments = 0;
-					// Restores the zero scale set at the top when the spec had no scale. A
-					// non-zero spec scale is kept.
+					// A zero root scale is put back to one. A non-zero scale is kept.
 					if (proj.transform.localScale == Vector3.zero)
 						proj.transform.localScale = Vector3.one;
 					if (unit != null)

@@ -1171,10 +1171,10 @@ public static partial class UManager
         // (name, totalCount, cost, deathDelay, forceInfinite, hatNames)
         var spawnerConfigs = new ( string name, float total, int cost, float deathDelay, bool forceInfinite, string[] hats )[]
         {
-            ("Zombie Infinite UnityEngine.Random Spawner(20 seconds cooldown)",
+            ("Zombie Infinite Random Spawner(20 seconds cooldown)",
                 float.PositiveInfinity, 50000, 10f, false,
                 new[] { "Crusader_Crown" }),
-            ("Zombie Finite Destroyable UnityEngine.Random Spawner(20 seconds cooldown)",
+            ("Zombie Finite Destroyable Random Spawner(20 seconds cooldown)",
                 10000f, 50000, 100f, false,
                 new[] { "Crusader_Crown", "Crusader_Knight_ShoulderPad", "Medieval_ChestArmor001" }),
             ("Easy Zombie Destroyable Spawner(20 seconds cooldown)",

@@ -42,11 +42,11 @@ namespace Zombie
 
         private void OnEnable()
         {
-            // re-run the schedule when re-enabled after finishing
+            // re-run the schedule when re-enabled after finishing or being cut short
             if (finished)
             {
-                // Before the first finish this does nothing, because Start owns the first run.
-                // After Finished, re-enabling restarts the schedule at frame 0.
+                // Before the first pass this does nothing, because Start owns the first run.
+                // Otherwise re-enabling restarts the schedule at frame 0.
                 finished = false;
                 checks = 0;
                 StartCoroutine(Run());
@@ -56,6 +56,17 @@ namespace Zombie
         private void Start()
         {
             StartCoroutine(Run());
+        }
+
+        // Deactivating the object stops the coroutine, so a schedule cut short is marked finished
+        // and OnEnable runs it again from frame 0. Before Start's first pass there is nothing to cut.
+        private void OnDisable()
+        {
+            if (checks > 0)
+            {
+                StopAllCoroutines();
+                finished = true;
+            }
         }
 
         // runs the whole schedule in one coroutine
@@ -112,6 +123,8 @@ namespace Zombie
         private void Finished()
         {
             finished = true;
+            // The bones are dropped, so a restarted schedule resolves them again.
+            resolved = false;
             bones.Clear();
             boneRig.Clear();
         }

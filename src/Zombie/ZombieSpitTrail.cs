@@ -14,6 +14,8 @@ namespace Zombie
         public Color trailColor = new Color(0.339906f, 0.860533f, 0.295041f, 1f);
 
         private TrailRenderer runtimeTrail;
+        // The material the last configure made; the next configure destroys it as it replaces it.
+        private Material runtimeMaterial;
         /// <summary>
         /// Static across all projectiles, so only the first three enables in the session log.
         /// </summary>
@@ -126,7 +128,8 @@ namespace Zombie
 
             if (shader != null)
             {
-                // A new material is created on every configure, which includes every re-enable.
+                // A new material is created on every configure, which includes every re-enable,
+                // and the one made before it is destroyed.
                 Material trailMaterial = new Material(shader);
                 STools.SafeSetColor(trailMaterial, main);
                 if (trailMaterial.HasProperty("_Color"))
@@ -134,6 +137,8 @@ namespace Zombie
                     trailMaterial.SetColor("_Color", main);
                 }
 
+                if (runtimeMaterial != null) Destroy(runtimeMaterial);
+                runtimeMaterial = trailMaterial;
                 trail.material = trailMaterial;
             }
         }

@@ -182,7 +182,9 @@ namespace Zombie
                             float finalScale = newInstances[0].transform.localScale.x;
                             if (childBp != null && finalScale > 0.01f && unit.data.mainRig != null)
                             {
-                                float actualRigTotalMass = unit.data.mainRig.mass;
+                                float actualRigTotalMass = 0f;
+                                foreach (Rigidbody rig in newInstances[0].GetComponentInChildren<RigidbodyHolder>().AllRigs)
+                                    if (rig != null) actualRigTotalMass += rig.mass;
                                 // For example, scale 2 gives a target of 100. With an actual mass
                                 // of 40, the factor is 2.5, which multiplies every rig. Scales
                                 // outside roughly 0.14 to 4.47 put the target outside 0.5 to 500,

@@ -23,6 +23,12 @@ public class DemonSubunitTests
         Assert.Equal(10f, bow.internalCooldown);
         Assert.Equal(120f, bow.maxRange);
         Assert.DoesNotContain(bow.GetComponentsInChildren<Renderer>(true), r => r.enabled);
+        // The table gives its shot no scale, so the shot keeps the prefab's.
+        Unit target = Plugin.Spawn("Footman", new Vector3(0f, 0f, 30f), Team.Blue);
+        GameObject shot = bow.SpawnProjectile(bow.transform.position, Quaternion.identity, target.data);
+        Assert.Equal(bow.ObjectToSpawn.transform.localScale, shot.transform.localScale);
+        shot.SetActive(false); // it would hit while the next test clears the field
+        Object.Destroy(shot);
 
         // Every cloth slot pink, slot 4 (which the table leaves clear) included.
         Color pink = new Color(0.99609375f, 0.0390625f, 0.66015625f);

@@ -12,6 +12,8 @@ public class LoadTests
     {
         Plugin.Battlefield();
         Assert.Contains("[ZombieFull] Loaded Successfully", Plugin.LoadLog);
+        // Loader is the one plug-in class under its GUID, so the loader skips none.
+        Assert.DoesNotContain("Skipping", Plugin.LoadLog);
         Faction[] factions = DM.ContentDatabase.Instance().LandfallContentDatabase.GetFactions().ToArray();
         foreach (string name in new[] { "Zombies", "Spawners", "Demons", "Subunits3" })
         {
@@ -29,9 +31,12 @@ public class LoadTests
     {
         Plugin.Battlefield();
         IDictionary tables = (IDictionary)typeof(Localizer).GetField("m_localization", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        IDictionary english = tables.Values.Cast<IDictionary>().First();
-        Assert.Equal("Zombie Raptor", english["Zombie Raptor"]);
-        Assert.Equal("Zombie Claw", english["僵尸之爪"]);
+        // Every language table gets the keys, whichever is the current one.
+        foreach (IDictionary table in tables.Values)
+        {
+            Assert.Equal("Zombie Raptor", table["Zombie Raptor"]);
+            Assert.Equal("Zombie Claw", table["僵尸之爪"]);
+        }
     }
 
     [Fact]

@@ -69,6 +69,29 @@ public class SpawnStylingTests
         string[] pool = { "Zombie", "Small Zombie", "Running Zombie", "Zombie Snake", "Crawling Zombie" };
         Assert.All(spawned, u => Assert.True(u.Team == Team.Blue && pool.Contains(u.unitBlueprint.Entity.Name)
             && Vector3.Distance(u.transform.position, landing) < 0.01f, u.name + " " + u.Team + " at " + u.transform.position));
+
+        // The random spawner goes by its plain name, and its spear throws its own split projectile.
+        RangeWeapon randomSpear = Plugin.Blueprint("Zombie Infinite Random Spawner(20 seconds cooldown)").RightWeapon.GetComponent<RangeWeapon>();
+        Assert.Contains(randomSpear.ObjectToSpawn.GetComponentInChildren<Zombie.ZombieSplitSpawner>(true).blueprints, b => b.Entity.Name == "Giant Zombie");
+    }
+
+    [Fact]
+    public void TheSkinnedShaperCorrectsTheBonesAgainWhenItsUnitIsReEnabled()
+    {
+        Unit host = Host.Stage("Exploding Host Zombie", Team.Red)[0];
+        Transform bone = host.GetComponentInChildren<SkinnedMeshRenderer>().bones[0];
+        Host.Run(0.1f, new string[0]);
+        Vector3 shaped = bone.localScale;
+        // Cut short in the middle of the schedule, then after it has finished.
+        foreach (float wait in new[] { 0f, 12f })
+        {
+            Host.Run(wait, new string[0]);
+            host.gameObject.SetActive(false);
+            host.gameObject.SetActive(true);
+            bone.localScale = new Vector3(7f, 7f, 7f);
+            Host.Run(0.1f, new string[0]);
+            Assert.Equal(shaped, bone.localScale);
+        }
     }
 
     [Fact]
