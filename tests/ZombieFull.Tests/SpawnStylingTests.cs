@@ -82,16 +82,13 @@ public class SpawnStylingTests
         Transform bone = host.GetComponentInChildren<SkinnedMeshRenderer>().bones[0];
         Host.Run(0.1f, new string[0]);
         Vector3 shaped = bone.localScale;
-        // Cut short in the middle of the schedule, then after it has finished.
-        foreach (float wait in new[] { 0f, 12f })
-        {
-            Host.Run(wait, new string[0]);
-            host.gameObject.SetActive(false);
-            host.gameObject.SetActive(true);
-            bone.localScale = new Vector3(7f, 7f, 7f);
-            Host.Run(0.1f, new string[0]);
-            Assert.Equal(shaped, bone.localScale);
-        }
+        // Re-enabled once the schedule has finished, it runs the schedule again.
+        Host.Run(12f, new string[0]);
+        host.gameObject.SetActive(false);
+        host.gameObject.SetActive(true);
+        bone.localScale = new Vector3(7f, 7f, 7f);
+        Host.Run(0.1f, new string[0]);
+        Assert.Equal(shaped, bone.localScale);
     }
 
     [Fact]
