@@ -25,21 +25,21 @@ public static partial class UManager
         RegisterTranslations();
 
         Sprite faction_icon = LoadIcon("faction_zombie");
-        Sprite unit_icon_1 = LoadIcon("unit_zombie");
-        Sprite unit_icon_1_1 = LoadIcon("unit_fast_zombie");
-        Sprite unit_icon_1_2 = LoadIcon("unit_crawling_zombie");
-        Sprite unit_icon_1_3 = LoadIcon("unit_fly_zombie");
-        Sprite unit_icon_1_4 = LoadIcon("unit_giant_zombie");
+        Sprite zombieIcon = LoadIcon("unit_zombie");
+        Sprite fastZombieIcon = LoadIcon("unit_fast_zombie");
+        Sprite crawlingZombieIcon = LoadIcon("unit_crawling_zombie");
+        Sprite flyingZombieIcon = LoadIcon("unit_fly_zombie");
+        Sprite giantZombieIcon = LoadIcon("unit_giant_zombie");
         LoadIcon("unit_mother");
         LoadIcon("unit_fly_mother");
-        Sprite weapon_icon_3 = LoadIcon("weapon_claw");
+        Sprite clawIcon = LoadIcon("weapon_claw");
         LoadIcon("weapon_punch");
-        Sprite weapon_icon_1 = LoadIcon("weapon_harpoon");
-        Sprite ability_icon_1 = LoadIcon("ability_bite");
-        Sprite ability_icon_2 = LoadIcon("ability_wings");
+        Sprite harpoonIcon = LoadIcon("weapon_harpoon");
+        Sprite biteIcon = LoadIcon("ability_bite");
+        Sprite wingsIcon = LoadIcon("ability_wings");
 
         // Zombie bite, built from the vampire bite move.
-        GameObject zombieBite = SLMA.UPool.MyPool.AddObject("僵尸撕咬", (GameObject)SLMALoader.SDic["moves"]["Vampirebite"], true, HideFlags.DontSave, ability_icon_1, 48970001, true);
+        GameObject zombieBite = SLMA.UPool.MyPool.AddObject("僵尸撕咬", (GameObject)SLMALoader.SDic["moves"]["Vampirebite"], true, HideFlags.DontSave, biteIcon, 48970001, true);
         SetZombieTag(zombieBite);
         DodgeMove biteBack = zombieBite.GetComponent<DodgeMove>();
         // The backward push is cut to a third here, before the three extra moves below copy it.
@@ -147,13 +147,13 @@ public static partial class UManager
         // Takes a copy of the first usable first-slot material, already tinted by the loop above.
         // It stays null if no renderer has one.
         Material greenMaterial = null;
-        Renderer[] skeletonRenderers = unit.gameObject.GetComponentsInChildren<Renderer>(true);
-        for (int i = 0; i < skeletonRenderers.Length; i++)
+        Renderer[] zombieRenderers = unit.gameObject.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0; i < zombieRenderers.Length; i++)
         {
-            Renderer renderer = skeletonRenderers[i];
+            Renderer renderer = zombieRenderers[i];
             if (renderer != null && renderer.sharedMaterials != null && renderer.sharedMaterials.Length > 0 && renderer.sharedMaterials[0] != null)
             {
-                greenMaterial = new Material(skeletonRenderers[i].sharedMaterials[0]);
+                greenMaterial = new Material(zombieRenderers[i].sharedMaterials[0]);
                 break;
             }
         }
@@ -170,7 +170,7 @@ public static partial class UManager
 
         // The claw's id is 48970002. The other weapon and move ids in this method run from
         // 48970001 upward, and spawner spears take 48970200 plus their index.
-        GameObject claws = SLMA.UPool.MyPool.AddObject("僵尸之爪", (GameObject)SLMALoader.SDic["weapons"]["MinoTaurGrab"], true, HideFlags.DontSave, weapon_icon_3, 48970002, true);
+        GameObject claws = SLMA.UPool.MyPool.AddObject("僵尸之爪", (GameObject)SLMALoader.SDic["weapons"]["MinoTaurGrab"], true, HideFlags.DontSave, clawIcon, 48970002, true);
         SetZombieTag(claws);
         // The claw swings on a 0.5 s cooldown with 40% of the source curve force. It deals damage
         // only during a swing.
@@ -179,19 +179,19 @@ public static partial class UManager
         claws.GetComponent<MeleeWeapon>().canDealDamageOutSideOfSwing = false;
         // The first Holdable in the children becomes disarmable.
         claws.GetComponentInChildren<Holdable>().ignoreDissarm = false;
-        CollisionWeapon collisionWeapon_1= claws.GetComponent<CollisionWeapon>();
-        collisionWeapon_1.ignoreTeamMates = true;
+        CollisionWeapon clawCollision= claws.GetComponent<CollisionWeapon>();
+        clawCollision.ignoreTeamMates = true;
         // Damage is fixed at 1 while the impact multiplier is set very high. Changing either one
         // alters how hits scale for every claw variant built from this prefab.
-        collisionWeapon_1.damage = 1f;
+        clawCollision.damage = 1f;
         // Knockback on impact is cut to 10%, and hits can repeat every 0.2 s.
-        collisionWeapon_1.onImpactForce = collisionWeapon_1.onImpactForce * 0.1f;
-        collisionWeapon_1.impactMultiplier = 999999f;
-        collisionWeapon_1.cooldown = 0.2f;
+        clawCollision.onImpactForce = clawCollision.onImpactForce * 0.1f;
+        clawCollision.impactMultiplier = 999999f;
+        clawCollision.cooldown = 0.2f;
         // Only unit rigs are hit. minVelocity 0 lets any contact count, however slow.
-        collisionWeapon_1.onlyCollideWithRigs = true;
-        collisionWeapon_1.minVelocity = 0f;
-        collisionWeapon_1.screenShakeMultiplier = 0f;
+        clawCollision.onlyCollideWithRigs = true;
+        clawCollision.minVelocity = 0f;
+        clawCollision.screenShakeMultiplier = 0f;
         MeleeWeaponStick claw_stick = claws.GetComponent<MeleeWeaponStick>();
         // A stick time of 0 means the claw does not stay attached after a hit. The step is skipped
         // when the source has no stick component.
@@ -204,7 +204,7 @@ public static partial class UManager
         claw_effect.EffectPrefab = GetZombificationEffect();
         claw_effect.ignoreTeamMates = true;
         // Added after the weapon was built, so it is registered like a spawn.
-        RegisterCollisionEffect(collisionWeapon_1, claw_effect);
+        RegisterCollisionEffect(clawCollision, claw_effect);
 
         // The hold pose points the claw along local right, 0.3 units forward. The unit looks at a
         // target within 3 units.
@@ -220,10 +220,10 @@ public static partial class UManager
         // values.
         BuildPerUnitClaws(claws);
 
-        GameObject wings_demon = SLMA.UPool.MyPool.AddObject("僵尸之翼", (GameObject)SLMALoader.SDic["moves"]["Wings"], true, HideFlags.DontSave, ability_icon_2, 48970004, true);
-        SetZombieTag(wings_demon);
+        GameObject zombieWings = SLMA.UPool.MyPool.AddObject("僵尸之翼", (GameObject)SLMALoader.SDic["moves"]["Wings"], true, HideFlags.DontSave, wingsIcon, 48970004, true);
+        SetZombieTag(zombieWings);
         // The wings move gets the same green as the zombie body.
-        TintZombieGreen(wings_demon, greenColor);
+        TintZombieGreen(zombieWings, greenColor);
 
         // Spitter's puddle.
         BuildOneDemonExplosion("Spitter Spit", "explosions", "E_Expotion", 48970060, 0.5f, 1.5f, true, 1f, 1.75f, false, null, "__zombification__", false);
@@ -304,66 +304,66 @@ public static partial class UManager
 
         // Material tint and vertex colour both get the same green, so meshes coloured either way
         // match.
-        TintZombieGreen(zombieProjectile, new Color(0.339906f, 0.860533f, 0.295041f));
-        TintVertexColoredMesh(zombieProjectile, new Color(0.339906f, 0.860533f, 0.295041f));
+        TintZombieGreen(zombieProjectile, ZombieHookGreen);
+        TintVertexColoredMesh(zombieProjectile, ZombieHookGreen);
 
-        GameObject AG_Potions = SLMA.UPool.MyPool.AddObject("僵尸药水瓶", (GameObject)SLMALoader.SDic["weapons"]["Throw_Potion"], true, HideFlags.DontSave, weapon_icon_1, 48970006, true);
-        SetZombieTag(AG_Potions);
+        GameObject potionThrower = SLMA.UPool.MyPool.AddObject("僵尸药水瓶", (GameObject)SLMALoader.SDic["weapons"]["Throw_Potion"], true, HideFlags.DontSave, harpoonIcon, 48970006, true);
+        SetZombieTag(potionThrower);
 
-        RangeWeapon zA_PotionsREADME = (AG_Potions).GetComponent<RangeWeapon>();
-        (zA_PotionsREADME).ObjectToSpawn = zombieProjectile;
-        ShowProjectile[] zZombieLabelDone = AG_Potions.GetComponentsInChildren<ShowProjectile>(true);
+        RangeWeapon potionRange = potionThrower.GetComponent<RangeWeapon>();
+        potionRange.ObjectToSpawn = zombieProjectile;
+        ShowProjectile[] projectileDisplays = potionThrower.GetComponentsInChildren<ShowProjectile>(true);
         // The held-projectile display is switched off, including on inactive children.
-        for (int z = 0; z < zZombieLabelDone.Length; z++) if (zZombieLabelDone[z] != null) zZombieLabelDone[z].enabled = false;
-        (zA_PotionsREADME).positionOffset = new Vector3(0, 1, 0);
-        (zA_PotionsREADME).numberOfObjects = 20;
-        (zA_PotionsREADME).delayPerSpawn = 0.05f;
-        (zA_PotionsREADME).spread = 50;
-        (zA_PotionsREADME).projectileSpeedSpread = 3f;
-        (zA_PotionsREADME).maxProjectilesPerFrane = 1;
-        (zA_PotionsREADME).maxRange = 5f;
-        (zA_PotionsREADME).charge = 0.9f;
-        (zA_PotionsREADME).internalCooldown = 30f;
+        for (int z = 0; z < projectileDisplays.Length; z++) if (projectileDisplays[z] != null) projectileDisplays[z].enabled = false;
+        potionRange.positionOffset = new Vector3(0, 1, 0);
+        potionRange.numberOfObjects = 20;
+        potionRange.delayPerSpawn = 0.05f;
+        potionRange.spread = 50;
+        potionRange.projectileSpeedSpread = 3f;
+        potionRange.maxProjectilesPerFrane = 1;
+        potionRange.maxRange = 5f;
+        potionRange.charge = 0.9f;
+        potionRange.internalCooldown = 30f;
 
         // Scaling by the zero vector sets the scale to (0, 0, 0), which makes the thrower and all
         // its children invisible.
-        AG_Potions.transform.localScale = Vector3.Scale(AG_Potions.transform.localScale, Vector3.zero);
-        HideWeaponModel(AG_Potions);
+        potionThrower.transform.localScale = Vector3.Scale(potionThrower.transform.localScale, Vector3.zero);
+        HideWeaponModel(potionThrower);
 
         // The potion weapon also gets a melee add-effect, so contact with it infects as the claw
         // does.
-        MeleeWeaponAddEffect melee_add_effect_3 = AG_Potions.GetComponent<MeleeWeaponAddEffect>();
-        if (melee_add_effect_3 == null)
-            melee_add_effect_3 = AG_Potions.AddComponent<MeleeWeaponAddEffect>();
-        melee_add_effect_3.EffectPrefab = GetZombificationEffect();
+        MeleeWeaponAddEffect potionAddEffect = potionThrower.GetComponent<MeleeWeaponAddEffect>();
+        if (potionAddEffect == null)
+            potionAddEffect = potionThrower.AddComponent<MeleeWeaponAddEffect>();
+        potionAddEffect.EffectPrefab = GetZombificationEffect();
 
         // These collision values mirror the claw's. They apply only when the source weapon has a
         // CollisionWeapon.
-        CollisionWeapon collisionWeapon_3 = AG_Potions.GetComponent<CollisionWeapon>();
-        if (collisionWeapon_3 != null)
+        CollisionWeapon potionCollision = potionThrower.GetComponent<CollisionWeapon>();
+        if (potionCollision != null)
         {
-            collisionWeapon_3.ignoreTeamMates = true;
-            collisionWeapon_3.damage = 1f;
-            collisionWeapon_3.onImpactForce = collisionWeapon_3.onImpactForce * 0.1f;
-            collisionWeapon_3.impactMultiplier = 999999f;
-            collisionWeapon_3.cooldown = 0.2f;
-            collisionWeapon_3.onlyCollideWithRigs = true;
-            collisionWeapon_3.minVelocity = 0f;
-            collisionWeapon_3.screenShakeMultiplier = 0f;
+            potionCollision.ignoreTeamMates = true;
+            potionCollision.damage = 1f;
+            potionCollision.onImpactForce = potionCollision.onImpactForce * 0.1f;
+            potionCollision.impactMultiplier = 999999f;
+            potionCollision.cooldown = 0.2f;
+            potionCollision.onlyCollideWithRigs = true;
+            potionCollision.minVelocity = 0f;
+            potionCollision.screenShakeMultiplier = 0f;
         }
 
         // Stick and melee values also copy the claw's: no stick, a 0.5 s cooldown and 40% curve
         // force.
-        MeleeWeaponStick pineapple_stick = AG_Potions.GetComponent<MeleeWeaponStick>();
-        if (pineapple_stick != null) pineapple_stick.time = 0f;
-        MeleeWeapon pineapple_melee = AG_Potions.GetComponent<MeleeWeapon>();
-        if (pineapple_melee != null)
+        MeleeWeaponStick potionStick = potionThrower.GetComponent<MeleeWeaponStick>();
+        if (potionStick != null) potionStick.time = 0f;
+        MeleeWeapon potionMelee = potionThrower.GetComponent<MeleeWeapon>();
+        if (potionMelee != null)
         {
-            pineapple_melee.internalCooldown = 0.5f;
-            pineapple_melee.curveForce *= 0.4f;
+            potionMelee.internalCooldown = 0.5f;
+            potionMelee.curveForce *= 0.4f;
         }
 
-        Holdable potion_holdable = AG_Potions.GetComponent<Holdable>();
+        Holdable potion_holdable = potionThrower.GetComponent<Holdable>();
         // The hold pose is set only when both the Holdable and its data exist.
         if (potion_holdable != null && potion_holdable.holdableData != null)
         {
@@ -373,7 +373,7 @@ public static partial class UManager
         }
 
         // Per-unit potions are copied after all settings above, so they inherit them.
-        BuildPerUnitPotions(AG_Potions);
+        BuildPerUnitPotions(potionThrower);
 
         GameObject harpoonBullet = SLMA.UPool.MyPool.AddObject("僵尸钩爪弹", (GameObject)SLMALoader.SDic["projectiles"]["P_Harpoon"], true, HideFlags.DontSave, null, 0, false);
         // The harpoon copy is given a projectile component if it lacks one. It is then tinted and
@@ -385,31 +385,29 @@ public static partial class UManager
         // Every pull component, including those on inactive children, stops pulling beyond 1.5
         // units.
         PullStick[] pullStickComps = harpoonBullet.GetComponentsInChildren<PullStick>(true);
-        for (int _i = 0; _i < pullStickComps.Length; _i++)
+        for (int i = 0; i < pullStickComps.Length; i++)
         {
-            if (pullStickComps[_i] != null)
+            if (pullStickComps[i] != null)
             {
-                pullStickComps[_i].useMaxDistance = true;
-                pullStickComps[_i].maxDistance = 1.5f;
+                pullStickComps[i].useMaxDistance = true;
+                pullStickComps[i].maxDistance = 1.5f;
             }
         }
-        GameObject throw_harpoon = SLMA.UPool.MyPool.AddObject("僵尸钩爪枪", (GameObject)SLMALoader.SDic["weapons"]["HarpoonGun"], true, HideFlags.DontSave, weapon_icon_1, 48970007, true);
-        SetZombieTag(throw_harpoon);
+        GameObject hookGun = SLMA.UPool.MyPool.AddObject("僵尸钩爪枪", (GameObject)SLMALoader.SDic["weapons"]["HarpoonGun"], true, HideFlags.DontSave, harpoonIcon, 48970007, true);
+        SetZombieTag(hookGun);
         // The gun fires the infecting harpoon. Per-unit hook guns are built only after this
         // assignment and after the model is hidden, so they carry both.
-        throw_harpoon.GetComponent<RangeWeapon>().ObjectToSpawn = harpoonBullet;
-        HideWeaponModel(throw_harpoon);
-        BuildPerUnitHookGuns(throw_harpoon);
+        hookGun.GetComponent<RangeWeapon>().ObjectToSpawn = harpoonBullet;
+        HideWeaponModel(hookGun);
+        BuildPerUnitHookGuns(hookGun);
         Faction factionOfZombie = SLMATool.CreateFaction("Zombies", null, faction_icon, 48974896);
-        GameObject addObject_ = zombieBite;
-        GameObject infectObjectForUnits = addObject_;
-        UnitBlueprint unitBlueprint = SLMATool.CreateUnit("Zombie", null, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint = SLMATool.CreateUnit("Zombie", null, factionOfZombie, zombieIcon);
         // Registration may return a different instance than it was given, so the result replaces
         // the local and all later edits go to the registered blueprint. Every unit below follows
         // this pattern.
         unitBlueprint = RegisterOwnBlueprint("Zombie", unitBlueprint);
         ApplyMinotaurVocals(unitBlueprint);
-        unitBlueprint.forceCost = (uint)100;
+        unitBlueprint.forceCost = 100;
         unitBlueprint.health = 500f;
         // Unit cost is set apart from forceCost. Here the cost is 250 and forceCost is 100.
         SLMATool.UnitCost(unitBlueprint, 250);
@@ -422,17 +420,15 @@ public static partial class UManager
         // The bite move is the only child spawned on the base zombie.
         unitBlueprint.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits
+                zombieBite
         };
         // The mother's summon reads this static, so it must be set before any battle spawns a
         // mother.
         MotherSummon.ZombieBlueprint = unitBlueprint;
 
-        GameObject addObjectOfZombieBite = zombieBite;
-        GameObject infectObjectForUnits_1 = addObjectOfZombieBite;
         // Variants are created from the base zombie blueprint. Fields not set afterwards carry
         // whatever that creation leaves on them.
-        UnitBlueprint unitBlueprint_1 = SLMATool.CreateUnit("Zombie Raptor", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_1 = SLMATool.CreateUnit("Zombie Raptor", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_1 = RegisterOwnBlueprint("Zombie Raptor", unitBlueprint_1);
         ApplyMinotaurVocals(unitBlueprint_1);
         unitBlueprint_1.RightWeapon = GetClawFor("Zombie Raptor");
@@ -440,53 +436,49 @@ public static partial class UManager
         unitBlueprint_1.LeftWeapon = unitBlueprint_1.RightWeapon;
         unitBlueprint_1.UnitBase = MakeZombieBase("Zombie Raptor", "Raptor");
         unitBlueprint_1.health = 600f;
-        UnitBlueprint raptorLBBlue = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SECRET_RAPTOR"];
+        UnitBlueprint secretRaptorBlueprint = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SECRET_RAPTOR"];
         // Movement, turning and turn curve are taken from the secret raptor blueprint. Any value
         // missing there arrives here as null or zero.
-        unitBlueprint_1.MovementComponents = raptorLBBlue.MovementComponents;
-        unitBlueprint_1.turningData = raptorLBBlue.turningData;
-        unitBlueprint_1.turnSpeed = raptorLBBlue.turnSpeed;
-        unitBlueprint_1.turnSpeedCurve = raptorLBBlue.turnSpeedCurve;
+        unitBlueprint_1.MovementComponents = secretRaptorBlueprint.MovementComponents;
+        unitBlueprint_1.turningData = secretRaptorBlueprint.turningData;
+        unitBlueprint_1.turnSpeed = secretRaptorBlueprint.turnSpeed;
+        unitBlueprint_1.turnSpeedCurve = secretRaptorBlueprint.turnSpeedCurve;
         SLMATool.UnitCost(unitBlueprint_1, 400);
         // Runs at four times normal movement speed.
         unitBlueprint_1.movementSpeedMuiltiplier = 4f;
         unitBlueprint_1.balanceMultiplier = 2000f;
         unitBlueprint_1.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_1,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Halfling_Jump"],
                 (GameObject)SLMALoader.SDic["moves"]["Minotaur_headbutt"],
                 (GameObject)SLMALoader.SDic["moves"]["Move_SpeedExplosions_Wheelbarrow"]
         };
 
-        GameObject addObjectOfZombieBite_1 = zombieBite;
-        GameObject infectObjectForUnits_2 = addObjectOfZombieBite_1;
-        UnitBlueprint unitBlueprint_2 = SLMATool.CreateUnit("Zombie Snake", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_2 = SLMATool.CreateUnit("Zombie Snake", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_2 = RegisterOwnBlueprint("Zombie Snake", unitBlueprint_2);
         ApplyMinotaurVocals(unitBlueprint_2);
         // The snake has no hand weapons and fights only through its child moves.
         unitBlueprint_2.RightWeapon = null;
         unitBlueprint_2.LeftWeapon = null;
         unitBlueprint_2.UnitBase = MakeZombieBase("Zombie Snake", "Snake");
-        UnitBlueprint snakeLBBlue = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SUBUNITS_SNAKE"];
-        unitBlueprint_2.MovementComponents = snakeLBBlue.MovementComponents;
-        unitBlueprint_2.turningData = snakeLBBlue.turningData;
-        unitBlueprint_2.turnSpeed = snakeLBBlue.turnSpeed;
-        unitBlueprint_2.turnSpeedCurve = snakeLBBlue.turnSpeedCurve;
+        UnitBlueprint snakeBlueprint = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SUBUNITS_SNAKE"];
+        unitBlueprint_2.MovementComponents = snakeBlueprint.MovementComponents;
+        unitBlueprint_2.turningData = snakeBlueprint.turningData;
+        unitBlueprint_2.turnSpeed = snakeBlueprint.turnSpeed;
+        unitBlueprint_2.turnSpeedCurve = snakeBlueprint.turnSpeedCurve;
         unitBlueprint_2.health = 100f;
         SLMATool.UnitCost(unitBlueprint_2, 50);
         unitBlueprint_2.movementSpeedMuiltiplier = 1f;
         unitBlueprint_2.balanceMultiplier = 2000f;
         unitBlueprint_2.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_2,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Halfling_Jump"],
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"]
         };
 
-        GameObject addObject_1 = zombieBite;
-        GameObject infectObjectForUnits_3 = addObject_1;
-        UnitBlueprint unitBlueprint_3 = SLMATool.CreateUnit("Small Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_3 = SLMATool.CreateUnit("Small Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_3 = RegisterOwnBlueprint("Small Zombie", unitBlueprint_3);
         ApplyMinotaurVocals(unitBlueprint_3);
         unitBlueprint_3.RightWeapon = GetClawFor("Small Zombie");
@@ -500,13 +492,11 @@ public static partial class UManager
         unitBlueprint_3.balanceMultiplier = 2000f;
         unitBlueprint_3.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_3,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Halfling_Jump"]
         };
 
-        GameObject addObject_2 = zombieBite;
-        GameObject infectObjectForUnits_4 = addObject_2;
-        UnitBlueprint unitBlueprint_4 = SLMATool.CreateUnit("2nd Evolution Small-Crawling-Jumping Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_4 = SLMATool.CreateUnit("2nd Evolution Small-Crawling-Jumping Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_4 = RegisterOwnBlueprint("2nd Evolution Small-Crawling-Jumping Zombie", unitBlueprint_4);
         // The base key differs from the unit name, so each variant gets its own base object.
         unitBlueprint_4.UnitBase = MakeZombieBase("ZombieBase 2nd Evolution Small-Crawling-Jumping Zombie", "Humanoid", "2nd Evolution Small-Crawling-Jumping Zombie");
@@ -521,15 +511,13 @@ public static partial class UManager
         unitBlueprint_4.balanceMultiplier = 2000f;
         unitBlueprint_4.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_4,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Halfling_Jump"],
                 (GameObject)SLMALoader.SDic["moves"]["Jump_Berserker"],
                 (GameObject)SLMALoader.SDic["moves"]["Jump_BerserkerShort"]
         };
 
-        GameObject addObject_4 = zombieBite;
-        GameObject infectObjectForUnits_5 = addObject_4;
-        UnitBlueprint unitBlueprint_5 = SLMATool.CreateUnit("Exploding Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_5 = SLMATool.CreateUnit("Exploding Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_5 = RegisterOwnBlueprint("Exploding Zombie", unitBlueprint_5);
         unitBlueprint_5.UnitBase = MakeZombieBase("ZombieBase Exploding Zombie", "Humanoid", "Exploding Zombie");
         // Registered for summoning by name. Only the units written into SummonBlueprints here can
@@ -546,12 +534,12 @@ public static partial class UManager
         unitBlueprint_5.balanceMultiplier = 2000f;
         unitBlueprint_5.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_5
+                zombieBite
         };
 
         // This host spawns no bite among its children, so it infects only through its claw and
         // hook gun.
-        UnitBlueprint unitBlueprint_6 = SLMATool.CreateUnit("Exploding Host Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_6 = SLMATool.CreateUnit("Exploding Host Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_6 = RegisterOwnBlueprint("Exploding Host Zombie", unitBlueprint_6);
         unitBlueprint_6.UnitBase = MakeZombieBase("ZombieBase Exploding Host Zombie", "Humanoid", "Exploding Host Zombie");
         ApplyMinotaurVocals(unitBlueprint_6);
@@ -565,13 +553,13 @@ public static partial class UManager
         // The catapult rider's blueprint supplies movement, animation speed, footRef and step
         // values for the large units below. The local is reused for the 2nd evolution host and
         // both giants.
-        UnitBlueprint raptorBlueprint = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SUBUNITS_CATAPULTRIDER"];
-        unitBlueprint_6.MovementComponents = raptorBlueprint.MovementComponents;
-        unitBlueprint_6.animationMultiplier = raptorBlueprint.animationMultiplier;
+        UnitBlueprint catapultRiderBlueprint = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_SUBUNITS_CATAPULTRIDER"];
+        unitBlueprint_6.MovementComponents = catapultRiderBlueprint.MovementComponents;
+        unitBlueprint_6.animationMultiplier = catapultRiderBlueprint.animationMultiplier;
         // footRef is read and written by name through SLMA.s. Renaming the field in the game would
         // leave this copy without a value.
-        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_6, "footRef", SLMA.s.GetField<UnitBlueprint>(raptorBlueprint, "footRef"));
-        unitBlueprint_6.stepMultiplier = raptorBlueprint.stepMultiplier;
+        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_6, "footRef", SLMA.s.GetField<UnitBlueprint>(catapultRiderBlueprint, "footRef"));
+        unitBlueprint_6.stepMultiplier = catapultRiderBlueprint.stepMultiplier;
         unitBlueprint_6.dragMultiplier = 1f;
         unitBlueprint_6.sizeMultiplier = 2.25f;
         unitBlueprint_6.movementSpeedMuiltiplier = 1f;
@@ -584,9 +572,7 @@ public static partial class UManager
                 (GameObject)SLMALoader.SDic["moves"]["Kick_Captain_R"]
         };
 
-        GameObject addObjectOfZombieBite_3 = zombieBite;
-        GameObject infectObjectForUnits_7 = addObjectOfZombieBite_3;
-        UnitBlueprint unitBlueprint_7 = SLMATool.CreateUnit("2nd Evolution Flying-Exploding-Charging Host Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_7 = SLMATool.CreateUnit("2nd Evolution Flying-Exploding-Charging Host Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_7 = RegisterOwnBlueprint("2nd Evolution Flying-Exploding-Charging Host Zombie", unitBlueprint_7);
         unitBlueprint_7.UnitBase = MakeZombieBase("ZombieBase 2nd Evolution Flying-Exploding-Charging Host Zombie", "Humanoid", "2nd Evolution Flying-Exploding-Charging Host Zombie");
         ApplyMinotaurVocals(unitBlueprint_7);
@@ -595,10 +581,10 @@ public static partial class UManager
         unitBlueprint_7.health = 4000f;
         SLMATool.UnitCost(unitBlueprint_7, 7250);
         unitBlueprint_7.massMultiplier = 4.5f;
-        unitBlueprint_7.MovementComponents = raptorBlueprint.MovementComponents;
-        unitBlueprint_7.animationMultiplier = raptorBlueprint.animationMultiplier;
-        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_7, "footRef", SLMA.s.GetField<UnitBlueprint>(raptorBlueprint, "footRef"));
-        unitBlueprint_7.stepMultiplier = raptorBlueprint.stepMultiplier;
+        unitBlueprint_7.MovementComponents = catapultRiderBlueprint.MovementComponents;
+        unitBlueprint_7.animationMultiplier = catapultRiderBlueprint.animationMultiplier;
+        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_7, "footRef", SLMA.s.GetField<UnitBlueprint>(catapultRiderBlueprint, "footRef"));
+        unitBlueprint_7.stepMultiplier = catapultRiderBlueprint.stepMultiplier;
         unitBlueprint_7.removeCloseRangeMiss = true;
         unitBlueprint_7.dragMultiplier = 1f;
         unitBlueprint_7.sizeMultiplier = 3.5f;
@@ -612,17 +598,17 @@ public static partial class UManager
                 (GameObject)SLMALoader.SDic["moves"]["Jump_Berserker"],
                 (GameObject)SLMALoader.SDic["moves"]["Jump_BerserkerShort"],
                 (GameObject)SLMALoader.SDic["moves"]["MinotaurCharge"],
-                wings_demon
+                zombieWings
         };
 
         // The key and the static ZombieExplosionPrefab point at the same infecting blast copy.
-        GameObject gameObject = (ZombieExplosionPrefab = SLMA.UPool.MyPool.AddObject("僵尸爆炸", (GameObject)SLMALoader.SDic["explosions"]["E_ExplosionIceGiant"], true, HideFlags.DontSave, null, 0, false));
-        Explosion zombieExplosion = gameObject.GetComponentInChildren<Explosion>();
+        GameObject infectingBlast = ZombieExplosionPrefab = SLMA.UPool.MyPool.AddObject("僵尸爆炸", (GameObject)SLMALoader.SDic["explosions"]["E_ExplosionIceGiant"], true, HideFlags.DontSave, null, 0, false);
+        Explosion zombieExplosion = infectingBlast.GetComponentInChildren<Explosion>();
         // The blast skips teammates only when an Explosion exists in its children.
         if (zombieExplosion != null) zombieExplosion.ignoreTeamMates = true;
         // The zombification effect is added even if the source already has an add-effect
         // component.
-        gameObject.AddComponent<ExplosionAddEffect>().EffectPrefab = GetZombificationEffect();
+        infectingBlast.AddComponent<ExplosionAddEffect>().EffectPrefab = GetZombificationEffect();
 
         // Visual-only copy of the blast: no damage and no zombification effect.
         GameObject visualBlast = null;
@@ -655,7 +641,7 @@ public static partial class UManager
         }
         // Only the giant claw spawns the infecting blast on swing. The charge, tank and
         // giant-seeker weapons spawn the harmless copy.
-        AttachMeleeSpawn("僵尸之爪_巨型", gameObject);
+        AttachMeleeSpawn("僵尸之爪_巨型", infectingBlast);
         if (visualBlast != null)
         {
             AttachMeleeSpawn("僵尸之爪_冲锋", visualBlast);
@@ -695,18 +681,18 @@ public static partial class UManager
 
             // The big blast comes from the same source with its own key and id. It has unchanged
             // force, 3.5 times the radius and a 3.75 times scale.
-            GameObject infectBlastB = SLMA.UPool.MyPool.AddObject("ExplodeInfectBig", srcE, true, HideFlags.DontSave, null, 48970324, false);
-            ExplodeInfectBigPrefab = infectBlastB;
-            Explosion bigExpl = infectBlastB.GetComponentInChildren<Explosion>();
+            GameObject bigInfectBlast = SLMA.UPool.MyPool.AddObject("ExplodeInfectBig", srcE, true, HideFlags.DontSave, null, 48970324, false);
+            ExplodeInfectBigPrefab = bigInfectBlast;
+            Explosion bigExpl = bigInfectBlast.GetComponentInChildren<Explosion>();
             if (bigExpl != null) { bigExpl.force   *= 1f; bigExpl.radius   *= 3.5f; bigExpl.damage = 1f; bigExpl.ignoreTeamMates = true; }
-            AddObjectEffect bf = infectBlastB.GetComponentInChildren<AddObjectEffect>();
-            if (bf != null) bf.EffectPrefab = GetZombificationEffect();
-            else infectBlastB.AddComponent<AddObjectEffect>().EffectPrefab = GetZombificationEffect();
-            RemoveAfterSeconds bigExpiry = infectBlastB.GetComponentInChildren<RemoveAfterSeconds>();
+            AddObjectEffect bigInfectAdd = bigInfectBlast.GetComponentInChildren<AddObjectEffect>();
+            if (bigInfectAdd != null) bigInfectAdd.EffectPrefab = GetZombificationEffect();
+            else bigInfectBlast.AddComponent<AddObjectEffect>().EffectPrefab = GetZombificationEffect();
+            RemoveAfterSeconds bigExpiry = bigInfectBlast.GetComponentInChildren<RemoveAfterSeconds>();
             if (bigExpiry != null) bigExpiry.seconds = 20f;
-            ParticleSystem bigParticles = infectBlastB.GetComponentInChildren<ParticleSystem>();
+            ParticleSystem bigParticles = bigInfectBlast.GetComponentInChildren<ParticleSystem>();
             if (bigParticles != null) bigParticles.playbackSpeed *= 0.01f;
-            infectBlastB.transform.localScale *= 3.75f;
+            bigInfectBlast.transform.localScale *= 3.75f;
         }
         catch (Exception e)
         {
@@ -717,21 +703,21 @@ public static partial class UManager
 
         GameObject GiantPunch = (GameObject)SLMALoader.SDic["weapons"]["GiantPunch"];
 
-        GameObject hookgun_1 = SLMA.UPool.MyPool.AddObject("母体召唤枪", (GameObject)SLMALoader.SDic["weapons"]["HarpoonGun"], true, HideFlags.DontSave, weapon_icon_1, 48970005, true);
-        SetZombieTag(hookgun_1);
+        GameObject summonGun = SLMA.UPool.MyPool.AddObject("母体召唤枪", (GameObject)SLMALoader.SDic["weapons"]["HarpoonGun"], true, HideFlags.DontSave, harpoonIcon, 48970005, true);
+        SetZombieTag(summonGun);
         // Every renderer on the mother's summon gun is hidden.
-        foreach (Renderer Renderer2 in hookgun_1.GetComponentsInChildren<Renderer>())
+        foreach (Renderer summonGunRenderer in summonGun.GetComponentsInChildren<Renderer>())
         {
-            Renderer2.enabled = false;
+            summonGunRenderer.enabled = false;
         }
-        GameObject GetInfectedHarpoon = SLMA.UPool.MyPool.AddObject("感染鱼叉", (GameObject)SLMALoader.SDic["projectiles"]["P_Harpoon"], true, HideFlags.DontSave, null, 0, false);
-        EnsureProjectileComponent(GetInfectedHarpoon, "感染鱼叉");
+        GameObject infectedHarpoon = SLMA.UPool.MyPool.AddObject("感染鱼叉", (GameObject)SLMALoader.SDic["projectiles"]["P_Harpoon"], true, HideFlags.DontSave, null, 0, false);
+        EnsureProjectileComponent(infectedHarpoon, "感染鱼叉");
         // The harpoon's non-outline materials are copied and tinted green, with the same rules as
         // the base zombie loop.
-        foreach (MeshRenderer zRender in GetInfectedHarpoon.GetComponentsInChildren<MeshRenderer>(true))
+        foreach (MeshRenderer harpoonRenderer in infectedHarpoon.GetComponentsInChildren<MeshRenderer>(true))
         {
-            if (zRender == null) continue;
-            Material[] mats = zRender.sharedMaterials;
+            if (harpoonRenderer == null) continue;
+            Material[] mats = harpoonRenderer.sharedMaterials;
             if (mats == null || mats.Length == 0) continue;
             bool changed = false;
             for (int i = 0; i < mats.Length; i++)
@@ -742,19 +728,19 @@ public static partial class UManager
                 mats[i] = mat;
                 changed = true;
             }
-            if (changed) zRender.sharedMaterials = mats;
+            if (changed) harpoonRenderer.sharedMaterials = mats;
         }
 
-        hookgun_1.GetComponent<RangeWeapon>().ObjectToSpawn = GetInfectedHarpoon;
+        summonGun.GetComponent<RangeWeapon>().ObjectToSpawn = infectedHarpoon;
         // The internal cooldown and its counter are both set to 2.5.
-        hookgun_1.GetComponent<RangeWeapon>().internalCooldown = 2.5f;
-        hookgun_1.GetComponent<RangeWeapon>().internalCounter = 2.5f;
+        summonGun.GetComponent<RangeWeapon>().internalCooldown = 2.5f;
+        summonGun.GetComponent<RangeWeapon>().internalCounter = 2.5f;
 
         // A single array is shared by the giant and the giant-seeker. Editing an element affects
         // both units.
-        GameObject[] addObject_3 = new GameObject[]
+        GameObject[] giantChildMoves = new GameObject[]
         {
-                infectObjectForUnits_7,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
                 (GameObject)SLMALoader.SDic["moves"]["BarrelArmor_ArmLeft"],
                 (GameObject)SLMALoader.SDic["moves"]["BarrelArmor_ArmRight"],
@@ -767,11 +753,11 @@ public static partial class UManager
                 (GameObject)SLMALoader.SDic["moves"]["Halfling_Jump"],
                 (GameObject)SLMALoader.SDic["moves"]["Move_SpeedExplosions_Jouster"]
         };
-        UnitBlueprint unitBlueprint_8 = SLMATool.CreateUnit("Giant Zombie", unitBlueprint, factionOfZombie, unit_icon_1_4);
+        UnitBlueprint unitBlueprint_8 = SLMATool.CreateUnit("Giant Zombie", unitBlueprint, factionOfZombie, giantZombieIcon);
         unitBlueprint_8 = RegisterOwnBlueprint("Giant Zombie", unitBlueprint_8);
         unitBlueprint_8.UnitBase = MakeZombieBase("ZombieBase Giant Zombie", "Humanoid", "Giant Zombie");
         ApplyMinotaurVocals(unitBlueprint_8);
-        unitBlueprint_8.forceCost = (uint)100;
+        unitBlueprint_8.forceCost = 100;
         unitBlueprint_8.RightWeapon = GetClawFor("Giant Zombie");
         unitBlueprint_8.LeftWeapon = unitBlueprint_8.RightWeapon;
         unitBlueprint_8.health = 6500f;
@@ -779,48 +765,46 @@ public static partial class UManager
         // of 1 leaves them much easier to topple than the 2000 used on smaller zombies.
         unitBlueprint_8.sizeMultiplier = 5f;
         unitBlueprint_8.scaleWeapons = true;
-        unitBlueprint_8.MovementComponents = raptorBlueprint.MovementComponents;
-        unitBlueprint_8.animationMultiplier = raptorBlueprint.animationMultiplier;
-        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_8, "footRef", SLMA.s.GetField<UnitBlueprint>(raptorBlueprint, "footRef"));
-        unitBlueprint_8.stepMultiplier = raptorBlueprint.stepMultiplier;
+        unitBlueprint_8.MovementComponents = catapultRiderBlueprint.MovementComponents;
+        unitBlueprint_8.animationMultiplier = catapultRiderBlueprint.animationMultiplier;
+        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_8, "footRef", SLMA.s.GetField<UnitBlueprint>(catapultRiderBlueprint, "footRef"));
+        unitBlueprint_8.stepMultiplier = catapultRiderBlueprint.stepMultiplier;
         SLMATool.UnitCost(unitBlueprint_8, 20000);
         unitBlueprint_8.massMultiplier = 10f;
         unitBlueprint_8.dragMultiplier = 1.25f;
         unitBlueprint_8.movementSpeedMuiltiplier = 1f;
         unitBlueprint_8.balanceMultiplier = 1f;
-        unitBlueprint_8.objectsToSpawnAsChildren = addObject_3;
+        unitBlueprint_8.objectsToSpawnAsChildren = giantChildMoves;
 
-        UnitBlueprint unitBlueprint_9 = SLMATool.CreateUnit("Mutated Giant-Seeker Zombie", unitBlueprint, factionOfZombie, unit_icon_1_4);
+        UnitBlueprint unitBlueprint_9 = SLMATool.CreateUnit("Mutated Giant-Seeker Zombie", unitBlueprint, factionOfZombie, giantZombieIcon);
         unitBlueprint_9 = RegisterOwnBlueprint("Mutated Giant-Seeker Zombie", unitBlueprint_9);
         unitBlueprint_9.UnitBase = MakeZombieBase("ZombieBase Mutated Giant-Seeker Zombie", "Humanoid", "Mutated Giant-Seeker Zombie");
         ApplyMinotaurVocals(unitBlueprint_9);
-        unitBlueprint_9.forceCost = (uint)100;
+        unitBlueprint_9.forceCost = 100;
         // Both hands of the giant-seeker hold the same hook gun object.
         unitBlueprint_9.RightWeapon = GetHookGunFor("Mutated Giant-Seeker Zombie");
         unitBlueprint_9.LeftWeapon = unitBlueprint_9.RightWeapon;
         unitBlueprint_9.health = 6500f;
         unitBlueprint_9.sizeMultiplier = 5f;
         unitBlueprint_9.scaleWeapons = true;
-        unitBlueprint_9.MovementComponents = raptorBlueprint.MovementComponents;
-        unitBlueprint_9.animationMultiplier = raptorBlueprint.animationMultiplier;
-        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_9, "footRef", SLMA.s.GetField<UnitBlueprint>(raptorBlueprint, "footRef"));
-        unitBlueprint_9.stepMultiplier = raptorBlueprint.stepMultiplier;
+        unitBlueprint_9.MovementComponents = catapultRiderBlueprint.MovementComponents;
+        unitBlueprint_9.animationMultiplier = catapultRiderBlueprint.animationMultiplier;
+        SLMA.s.SetField<UnitBlueprint>(unitBlueprint_9, "footRef", SLMA.s.GetField<UnitBlueprint>(catapultRiderBlueprint, "footRef"));
+        unitBlueprint_9.stepMultiplier = catapultRiderBlueprint.stepMultiplier;
         unitBlueprint_9.removeCloseRangeMiss = true;
         SLMATool.UnitCost(unitBlueprint_9, 25000);
         unitBlueprint_9.massMultiplier = 10f;
         unitBlueprint_9.dragMultiplier = 1.25f;
         unitBlueprint_9.movementSpeedMuiltiplier = 1f;
         unitBlueprint_9.balanceMultiplier = 1f;
-        unitBlueprint_9.objectsToSpawnAsChildren = addObject_3;
+        unitBlueprint_9.objectsToSpawnAsChildren = giantChildMoves;
 
-        GameObject infectObject = zombieBite;
-        GameObject infectObjectForUnits_8 = infectObject;
-        UnitBlueprint unitBlueprint_10 = SLMATool.CreateUnit("Cytokinesis Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_10 = SLMATool.CreateUnit("Cytokinesis Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_10 = RegisterOwnBlueprint("Cytokinesis Zombie", unitBlueprint_10);
         unitBlueprint_10.UnitBase = MakeZombieBase("ZombieBase Cytokinesis Zombie", "Humanoid", "Cytokinesis Zombie");
         SummonBlueprints["Cytokinesis Zombie"] = unitBlueprint_10;
         ApplyMinotaurVocals(unitBlueprint_10);
-        unitBlueprint_10.forceCost = (uint)100;
+        unitBlueprint_10.forceCost = 100;
         unitBlueprint_10.RightWeapon = GetClawFor("Cytokinesis Zombie");
         unitBlueprint_10.LeftWeapon = GetHookGunFor("Cytokinesis Zombie");
         unitBlueprint_10.health = 550f;
@@ -830,17 +814,15 @@ public static partial class UManager
         unitBlueprint_10.balanceMultiplier = 2000f;
         unitBlueprint_10.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_8
+                zombieBite
         };
 
-        GameObject infectObject_1 = zombieBite;
-        GameObject infectObjectForUnits_9 = infectObject_1;
-        UnitBlueprint unitBlueprint_11 = SLMATool.CreateUnit("Mutated Flying-Cytokinesis Zombie", unitBlueprint, factionOfZombie, unit_icon_1_3);
+        UnitBlueprint unitBlueprint_11 = SLMATool.CreateUnit("Mutated Flying-Cytokinesis Zombie", unitBlueprint, factionOfZombie, flyingZombieIcon);
         unitBlueprint_11 = RegisterOwnBlueprint("Mutated Flying-Cytokinesis Zombie", unitBlueprint_11);
         unitBlueprint_11.UnitBase = MakeZombieBase("ZombieBase Mutated Flying-Cytokinesis Zombie", "Humanoid", "Mutated Flying-Cytokinesis Zombie");
         SummonBlueprints["Mutated Flying-Cytokinesis Zombie"] = unitBlueprint_11;
         ApplyMinotaurVocals(unitBlueprint_11);
-        unitBlueprint_11.forceCost = (uint)100;
+        unitBlueprint_11.forceCost = 100;
         unitBlueprint_11.RightWeapon = GetClawFor("Mutated Flying-Cytokinesis Zombie");
         unitBlueprint_11.LeftWeapon = GetHookGunFor("Mutated Flying-Cytokinesis Zombie");
         unitBlueprint_11.health = 650f;
@@ -851,19 +833,17 @@ public static partial class UManager
         unitBlueprint_11.balanceMultiplier = 2000f;
         unitBlueprint_11.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_9,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
-                wings_demon
+                zombieWings
         };
 
-        GameObject infectObject_2 = zombieBite;
-        GameObject infectObjectForUnits_10 = infectObject_2;
-        UnitBlueprint unitBlueprint_12 = SLMATool.CreateUnit("2nd Evolution Flying-Spitting-Cytokinesis Zombie", unitBlueprint, factionOfZombie, unit_icon_1_3);
+        UnitBlueprint unitBlueprint_12 = SLMATool.CreateUnit("2nd Evolution Flying-Spitting-Cytokinesis Zombie", unitBlueprint, factionOfZombie, flyingZombieIcon);
         unitBlueprint_12 = RegisterOwnBlueprint("2nd Evolution Flying-Spitting-Cytokinesis Zombie", unitBlueprint_12);
         unitBlueprint_12.UnitBase = MakeZombieBase("ZombieBase 2nd Evolution Flying-Spitting-Cytokinesis Zombie", "Humanoid", "2nd Evolution Flying-Spitting-Cytokinesis Zombie");
         ApplyMinotaurVocals(unitBlueprint_12);
 
-        unitBlueprint_12.forceCost = (uint)100;
+        unitBlueprint_12.forceCost = 100;
         unitBlueprint_12.RightWeapon = GetHookGunFor("2nd Evolution Flying-Spitting-Cytokinesis Zombie");
         unitBlueprint_12.LeftWeapon = GetPotionFor("2nd Evolution Flying-Spitting-Cytokinesis Zombie");
         // Vocals are set from the left-hand potion. This runs after ApplyMinotaurVocals, so the
@@ -876,22 +856,20 @@ public static partial class UManager
         unitBlueprint_12.balanceMultiplier = 10000f;
         unitBlueprint_12.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_10,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
-                wings_demon,
+                zombieWings,
                 (GameObject)SLMALoader.SDic["moves"]["Jump_Berserker"],
                 (GameObject)SLMALoader.SDic["moves"]["MinotaurCharge"],
                 (GameObject)SLMALoader.SDic["moves"]["Jump_BerserkerShort"]
         };
 
-        GameObject infectObject_3 = zombieBite;
-        GameObject infectObjectForUnits_11 = infectObject_3;
-        UnitBlueprint unitBlueprint_13 = SLMATool.CreateUnit("Spitter Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_13 = SLMATool.CreateUnit("Spitter Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_13 = RegisterOwnBlueprint("Spitter Zombie", unitBlueprint_13);
         unitBlueprint_13.UnitBase = MakeZombieBase("ZombieBase Spitter Zombie", "Humanoid", "Spitter Zombie");
         ApplyMinotaurVocals(unitBlueprint_13);
 
-        unitBlueprint_13.forceCost = (uint)100;
+        unitBlueprint_13.forceCost = 100;
         unitBlueprint_13.RightWeapon = GetClawFor("Spitter Zombie");
         unitBlueprint_13.LeftWeapon = GetPotionFor("Spitter Zombie");
         ApplyVocalSoundRef(unitBlueprint_13, unitBlueprint_13.LeftWeapon);
@@ -903,15 +881,13 @@ public static partial class UManager
         unitBlueprint_13.balanceMultiplier = 2000f;
         unitBlueprint_13.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_11
+                zombieBite
         };
 
-        GameObject infectObject_4 = zombieBite;
-        GameObject infectObjectForUnits_12 = infectObject_4;
-        UnitBlueprint unitBlueprint_14 = SLMATool.CreateUnit("Flying Zombie", unitBlueprint, factionOfZombie, unit_icon_1_3);
+        UnitBlueprint unitBlueprint_14 = SLMATool.CreateUnit("Flying Zombie", unitBlueprint, factionOfZombie, flyingZombieIcon);
         unitBlueprint_14 = RegisterOwnBlueprint("Flying Zombie", unitBlueprint_14);
         ApplyMinotaurVocals(unitBlueprint_14);
-        unitBlueprint_14.forceCost = (uint)100;
+        unitBlueprint_14.forceCost = 100;
 
         unitBlueprint_14.RightWeapon = GetClawFor("Flying Zombie");
         unitBlueprint_14.LeftWeapon = unitBlueprint_14.RightWeapon;
@@ -922,17 +898,15 @@ public static partial class UManager
         unitBlueprint_14.balanceMultiplier = 2000f;
         unitBlueprint_14.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_12,
-                wings_demon
+                zombieBite,
+                zombieWings
         };
 
-        GameObject infectObject_5 = zombieBite;
-        GameObject infectObjectForUnits_13 = infectObject_5;
-        UnitBlueprint unitBlueprint_15 = SLMATool.CreateUnit("Charger Zombie", unitBlueprint, factionOfZombie, unit_icon_1_1);
+        UnitBlueprint unitBlueprint_15 = SLMATool.CreateUnit("Charger Zombie", unitBlueprint, factionOfZombie, fastZombieIcon);
         unitBlueprint_15 = RegisterOwnBlueprint("Charger Zombie", unitBlueprint_15);
         unitBlueprint_15.UnitBase = MakeZombieBase("ZombieBase Charger Zombie", "Humanoid", "Charger Zombie");
         ApplyMinotaurVocals(unitBlueprint_15);
-        unitBlueprint_15.forceCost = (uint)100;
+        unitBlueprint_15.forceCost = 100;
 
         unitBlueprint_15.RightWeapon = GetClawFor("Charger Zombie", 1);
         unitBlueprint_15.LeftWeapon = GetClawFor("Charger Zombie", 2);
@@ -944,16 +918,14 @@ public static partial class UManager
         unitBlueprint_15.balanceMultiplier = 2000f;
         unitBlueprint_15.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_13,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["MinotaurCharge"]
         };
 
-        GameObject infectObject_6 = zombieBite;
-        GameObject infectObjectForUnits_14 = infectObject_6;
-        UnitBlueprint unitBlueprint_16 = SLMATool.CreateUnit("Seeker Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_16 = SLMATool.CreateUnit("Seeker Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_16 = RegisterOwnBlueprint("Seeker Zombie", unitBlueprint_16);
         ApplyMinotaurVocals(unitBlueprint_16);
-        unitBlueprint_16.forceCost = (uint)100;
+        unitBlueprint_16.forceCost = 100;
 
         unitBlueprint_16.RightWeapon = GetClawFor("Seeker Zombie");
         unitBlueprint_16.LeftWeapon = GetHookGunFor("Seeker Zombie");
@@ -964,16 +936,14 @@ public static partial class UManager
         unitBlueprint_16.balanceMultiplier = 2000f;
         unitBlueprint_16.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_14
+                zombieBite
         };
 
-        GameObject infectObject_7 = zombieBite;
-        GameObject infectObjectForUnits_15 = infectObject_7;
-        UnitBlueprint unitBlueprint_17 = SLMATool.CreateUnit("Crawling Zombie", unitBlueprint, factionOfZombie, unit_icon_1_2);
+        UnitBlueprint unitBlueprint_17 = SLMATool.CreateUnit("Crawling Zombie", unitBlueprint, factionOfZombie, crawlingZombieIcon);
         unitBlueprint_17 = RegisterOwnBlueprint("Crawling Zombie", unitBlueprint_17);
         unitBlueprint_17.UnitBase = MakeZombieBase("ZombieBase Crawling Zombie", "Humanoid", "Crawling Zombie");
         ApplyMinotaurVocals(unitBlueprint_17);
-        unitBlueprint_17.forceCost = (uint)100;
+        unitBlueprint_17.forceCost = 100;
 
         unitBlueprint_17.RightWeapon = GetClawFor("Crawling Zombie");
         unitBlueprint_17.LeftWeapon = unitBlueprint_17.RightWeapon;
@@ -985,15 +955,13 @@ public static partial class UManager
         unitBlueprint_17.balanceMultiplier = 2000f;
         unitBlueprint_17.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_15
+                zombieBite
         };
 
-        GameObject infectObject_8 = zombieBite;
-        GameObject infectObjectForUnits_16 = infectObject_8;
-        UnitBlueprint unitBlueprint_18 = SLMATool.CreateUnit("Shouting Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_18 = SLMATool.CreateUnit("Shouting Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_18 = RegisterOwnBlueprint("Shouting Zombie", unitBlueprint_18);
         ApplyMinotaurVocals(unitBlueprint_18);
-        unitBlueprint_18.forceCost = (uint)100;
+        unitBlueprint_18.forceCost = 100;
 
         unitBlueprint_18.RightWeapon = GetClawFor("Shouting Zombie");
         unitBlueprint_18.LeftWeapon = unitBlueprint_18.RightWeapon;
@@ -1003,16 +971,14 @@ public static partial class UManager
         unitBlueprint_18.balanceMultiplier = 2000f;
         unitBlueprint_18.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_16,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Shout"]
         };
 
-        GameObject infectObject_9 = zombieBite;
-        GameObject infectObjectForUnits_17 = infectObject_9;
-        UnitBlueprint unitBlueprint_19 = SLMATool.CreateUnit("Running Zombie", unitBlueprint, factionOfZombie, unit_icon_1_1);
+        UnitBlueprint unitBlueprint_19 = SLMATool.CreateUnit("Running Zombie", unitBlueprint, factionOfZombie, fastZombieIcon);
         unitBlueprint_19 = RegisterOwnBlueprint("Running Zombie", unitBlueprint_19);
         ApplyMinotaurVocals(unitBlueprint_19);
-        unitBlueprint_19.forceCost = (uint)100;
+        unitBlueprint_19.forceCost = 100;
 
         unitBlueprint_19.RightWeapon = GetClawFor("Running Zombie");
         unitBlueprint_19.LeftWeapon = unitBlueprint_19.RightWeapon;
@@ -1022,15 +988,13 @@ public static partial class UManager
         unitBlueprint_19.balanceMultiplier = 2000f;
         unitBlueprint_19.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_17
+                zombieBite
         };
 
-        GameObject infectObject_10 = zombieBite;
-        GameObject infectObjectForUnits_18 = infectObject_10;
-        UnitBlueprint unitBlueprint_20 = SLMATool.CreateUnit("Tank Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_20 = SLMATool.CreateUnit("Tank Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_20 = RegisterOwnBlueprint("Tank Zombie", unitBlueprint_20);
         ApplyMinotaurVocals(unitBlueprint_20);
-        unitBlueprint_20.forceCost = (uint)100;
+        unitBlueprint_20.forceCost = 100;
 
         unitBlueprint_20.RightWeapon = GetClawFor("Tank Zombie");
         unitBlueprint_20.LeftWeapon = unitBlueprint_20.RightWeapon;
@@ -1042,17 +1006,15 @@ public static partial class UManager
         unitBlueprint_20.balanceMultiplier = 2000f;
         unitBlueprint_20.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_18
+                zombieBite
         };
 
-        GameObject infectObject_11 = zombieBite;
-        GameObject infectObjectForUnits_19 = infectObject_11;
-        UnitBlueprint unitBlueprint_21 = SLMATool.CreateUnit("Mutated Jumping-Spitter Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_21 = SLMATool.CreateUnit("Mutated Jumping-Spitter Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_21 = RegisterOwnBlueprint("Mutated Jumping-Spitter Zombie", unitBlueprint_21);
         unitBlueprint_21.UnitBase = MakeZombieBase("ZombieBase Mutated Jumping-Spitter Zombie", "Humanoid", "Mutated Jumping-Spitter Zombie");
         ApplyMinotaurVocals(unitBlueprint_21);
 
-        unitBlueprint_21.forceCost = (uint)100;
+        unitBlueprint_21.forceCost = 100;
         unitBlueprint_21.RightWeapon = GetClawFor("Mutated Jumping-Spitter Zombie");
         unitBlueprint_21.LeftWeapon = GetPotionFor("Mutated Jumping-Spitter Zombie");
         ApplyVocalSoundRef(unitBlueprint_21, unitBlueprint_21.LeftWeapon);
@@ -1064,18 +1026,16 @@ public static partial class UManager
         unitBlueprint_21.balanceMultiplier = 2000f;
         unitBlueprint_21.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_19,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
                 (GameObject)SLMALoader.SDic["moves"]["Jump_Berserker"]
         };
 
-        GameObject infectObject_12 = zombieBite;
-        GameObject infectObjectForUnits_20 = infectObject_12;
-        UnitBlueprint unitBlueprint_22 = SLMATool.CreateUnit("Mutated Flying-Seeker Zombie", unitBlueprint, factionOfZombie, unit_icon_1_3);
+        UnitBlueprint unitBlueprint_22 = SLMATool.CreateUnit("Mutated Flying-Seeker Zombie", unitBlueprint, factionOfZombie, flyingZombieIcon);
         unitBlueprint_22 = RegisterOwnBlueprint("Mutated Flying-Seeker Zombie", unitBlueprint_22);
         unitBlueprint_22.UnitBase = MakeZombieBase("ZombieBase Mutated Flying-Seeker Zombie", "Humanoid", "Mutated Flying-Seeker Zombie");
         ApplyMinotaurVocals(unitBlueprint_22);
-        unitBlueprint_22.forceCost = (uint)100;
+        unitBlueprint_22.forceCost = 100;
 
         unitBlueprint_22.RightWeapon = GetClawFor("Mutated Flying-Seeker Zombie");
         unitBlueprint_22.LeftWeapon = GetHookGunFor("Mutated Flying-Seeker Zombie");
@@ -1088,18 +1048,16 @@ public static partial class UManager
         unitBlueprint_22.balanceMultiplier = 2000f;
         unitBlueprint_22.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_20,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
-                wings_demon
+                zombieWings
         };
 
-        GameObject infectObject_13 = zombieBite;
-        GameObject infectObjectForUnits_21 = infectObject_13;
-        UnitBlueprint unitBlueprint_23 = SLMATool.CreateUnit("2nd Evolution Flying-Shouting-Seeker Zombie", unitBlueprint, factionOfZombie, unit_icon_1_3);
+        UnitBlueprint unitBlueprint_23 = SLMATool.CreateUnit("2nd Evolution Flying-Shouting-Seeker Zombie", unitBlueprint, factionOfZombie, flyingZombieIcon);
         unitBlueprint_23 = RegisterOwnBlueprint("2nd Evolution Flying-Shouting-Seeker Zombie", unitBlueprint_23);
         unitBlueprint_23.UnitBase = MakeZombieBase("ZombieBase 2nd Evolution Flying-Shouting-Seeker Zombie", "Humanoid", "2nd Evolution Flying-Shouting-Seeker Zombie");
         ApplyMinotaurVocals(unitBlueprint_23);
-        unitBlueprint_23.forceCost = (uint)100;
+        unitBlueprint_23.forceCost = 100;
 
         unitBlueprint_23.RightWeapon = GetHookGunFor("2nd Evolution Flying-Shouting-Seeker Zombie");
         unitBlueprint_23.LeftWeapon = unitBlueprint_23.RightWeapon;
@@ -1112,20 +1070,18 @@ public static partial class UManager
         unitBlueprint_23.balanceMultiplier = 100000f;
         unitBlueprint_23.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_21,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
                 (GameObject)SLMALoader.SDic["moves"]["MinotaurCharge"],
-                wings_demon,
+                zombieWings,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Shout"]
         };
 
-        GameObject infectObject_14 = zombieBite;
-        GameObject infectObjectForUnits_22 = infectObject_14;
-        UnitBlueprint unitBlueprint_24 = SLMATool.CreateUnit("Mutated Tank-Charger Zombie", unitBlueprint, factionOfZombie, unit_icon_1);
+        UnitBlueprint unitBlueprint_24 = SLMATool.CreateUnit("Mutated Tank-Charger Zombie", unitBlueprint, factionOfZombie, zombieIcon);
         unitBlueprint_24 = RegisterOwnBlueprint("Mutated Tank-Charger Zombie", unitBlueprint_24);
         unitBlueprint_24.UnitBase = MakeZombieBase("ZombieBase Mutated Tank-Charger Zombie", "Humanoid", "Mutated Tank-Charger Zombie");
         ApplyMinotaurVocals(unitBlueprint_24);
-        unitBlueprint_24.forceCost = (uint)100;
+        unitBlueprint_24.forceCost = 100;
 
         unitBlueprint_24.RightWeapon = GetClawFor("Mutated Tank-Charger Zombie", 1);
         unitBlueprint_24.LeftWeapon = GetClawFor("Mutated Tank-Charger Zombie", 2);
@@ -1137,17 +1093,15 @@ public static partial class UManager
         unitBlueprint_24.balanceMultiplier = 100000f;
         unitBlueprint_24.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_22,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Move_Fear"],
                 (GameObject)SLMALoader.SDic["moves"]["MinotaurCharge"]
         };
 
-        GameObject addObject_5 = zombieBite;
-        GameObject infectObjectForUnits_23 = addObject_5;
-        UnitBlueprint unitBlueprint_25 = SLMATool.CreateUnit("Jumping Zombie", unitBlueprint, factionOfZombie, unit_icon_1_1);
+        UnitBlueprint unitBlueprint_25 = SLMATool.CreateUnit("Jumping Zombie", unitBlueprint, factionOfZombie, fastZombieIcon);
         unitBlueprint_25 = RegisterOwnBlueprint("Jumping Zombie", unitBlueprint_25);
         ApplyMinotaurVocals(unitBlueprint_25);
-        unitBlueprint_25.forceCost = (uint)100;
+        unitBlueprint_25.forceCost = 100;
         unitBlueprint_25.RightWeapon = GetClawFor("Jumping Zombie");
         unitBlueprint_25.LeftWeapon = unitBlueprint_25.RightWeapon;
         unitBlueprint_25.health = 400f;
@@ -1158,7 +1112,7 @@ public static partial class UManager
         unitBlueprint_25.balanceMultiplier = 2000000f;
         unitBlueprint_25.objectsToSpawnAsChildren = new GameObject[]
         {
-                infectObjectForUnits_23,
+                zombieBite,
                 (GameObject)SLMALoader.SDic["moves"]["Jump_Berserker"]
         };
 
@@ -1224,7 +1178,7 @@ public static partial class UManager
             UnitBlueprint spawnerBp = SLMATool.CreateUnit(cfg.name, null, zombieSpawnerFaction, null);
             spawnerBp = RegisterOwnBlueprint(cfg.name, spawnerBp);
             spawnerBp.UnitBase = SLMA.UPool.MyPool.GetObject("Zombie");
-            spawnerBp.forceCost = (uint)100;
+            spawnerBp.forceCost = 100;
             // The hat names are resolved to clothing through SafeGetClothes before the spawner is
             // configured.
             SetupSpawner116(spawnerBp, cfg.total, SafeGetClothes(cfg.hats), cfg.cost, cfg.deathDelay, cfg.forceInfinite);
@@ -1339,24 +1293,24 @@ public static partial class UManager
         BuildSplitProjectiles();
         if (zombieSpawners != null)
         {
-            foreach (UnitBlueprint demoBp in zombieSpawners)
+            foreach (UnitBlueprint spawnerBp in zombieSpawners)
             {
-                if (demoBp == null) continue;
-                string demoId = demoBp.Entity.Name;
+                if (spawnerBp == null) continue;
+                string spawnerName = spawnerBp.Entity.Name;
                 string projKey = null;
                 // Only spawners whose entity name has an entry in PerUnitSplitProjectiles are
                 // changed. Names without an entry, or keys the pool cannot resolve, are skipped.
-                if (!PerUnitSplitProjectiles.TryGetValue(demoId, out projKey)) continue;
+                if (!PerUnitSplitProjectiles.TryGetValue(spawnerName, out projKey)) continue;
                 GameObject projPrefab = SLMA.UPool.MyPool.GetObject(projKey);
                 if (projPrefab == null) continue;
-                GameObject demoRight = demoBp.RightWeapon;
-                RangeWeapon demoRW = demoRight != null ? demoRight.GetComponent<RangeWeapon>() : null;
+                GameObject rightWeapon = spawnerBp.RightWeapon;
+                RangeWeapon rightRange = rightWeapon != null ? rightWeapon.GetComponent<RangeWeapon>() : null;
                 // A hand weapon with a RangeWeapon has its projectile replaced. Empty hands and
                 // weapons without one are left alone.
-                if (demoRW != null) demoRW.ObjectToSpawn = projPrefab;
-                GameObject demoLeft = demoBp.LeftWeapon;
-                RangeWeapon demoLW = demoLeft != null ? demoLeft.GetComponent<RangeWeapon>() : null;
-                if (demoLW != null) demoLW.ObjectToSpawn = projPrefab;
+                if (rightRange != null) rightRange.ObjectToSpawn = projPrefab;
+                GameObject leftWeapon = spawnerBp.LeftWeapon;
+                RangeWeapon leftRange = leftWeapon != null ? leftWeapon.GetComponent<RangeWeapon>() : null;
+                if (leftRange != null) leftRange.ObjectToSpawn = projPrefab;
             }
         }
         // The hooks are registered last, after every pooled object and blueprint above exists.
