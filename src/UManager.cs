@@ -1122,8 +1122,8 @@ public static partial class UManager
         // Spawner units.
         Faction zombieSpawnerFaction = SLMATool.CreateFaction("Spawners", null, LoadIcon("unit_spawner"), 48974897);
 
-        // (name, totalCount, cost, deathDelay, forceInfinite, hatNames)
-        var spawnerConfigs = new ( string name, float total, int cost, float deathDelay, bool forceInfinite, string[] hats )[]
+        // (name, health, cost, balanceMultiplier, excludeFromWinCondition, hatNames)
+        var spawnerConfigs = new ( string name, float health, int cost, float balanceMultiplier, bool excludeFromWinCondition, string[] hats )[]
         {
             ("Zombie Infinite Random Spawner(20 seconds cooldown)",
                 float.PositiveInfinity, 50000, 10f, false,
@@ -1181,7 +1181,7 @@ public static partial class UManager
             spawnerBp.forceCost = 100;
             // The hat names are resolved to clothing through SafeGetClothes before the spawner is
             // configured.
-            SetupSpawner116(spawnerBp, cfg.total, SafeGetClothes(cfg.hats), cfg.cost, cfg.deathDelay, cfg.forceInfinite);
+            SetupSpawner116(spawnerBp, cfg.health, SafeGetClothes(cfg.hats), cfg.cost, cfg.balanceMultiplier, cfg.excludeFromWinCondition);
             zombieSpawners[i] = spawnerBp;
 
             // Hidden spear in the right hand.
