@@ -18,34 +18,34 @@ public static partial class UManager
 	/// </summary>
 	private static int GetWeaponHand(GameObject go, Unit unit)
 	{
-		if ((UnityEngine.Object)go == (UnityEngine.Object)null || (UnityEngine.Object)unit == (UnityEngine.Object)null)
+		if (go == null || unit == null)
 		{
 			return -1;
 		}
 		try
 		{
 			HoldingHandler holdingHandler = unit.holdingHandler;
-			if ((UnityEngine.Object)holdingHandler == (UnityEngine.Object)null)
+			if (holdingHandler == null)
 			{
 				return -1;
 			}
 			UnityEngine.Transform transform = go.transform;
-			if ((UnityEngine.Object)holdingHandler.leftObject != (UnityEngine.Object)null && (UnityEngine.Object)((UnityEngine.Component)holdingHandler.leftObject).gameObject == (UnityEngine.Object)go)
+			if (holdingHandler.leftObject != null && holdingHandler.leftObject.gameObject == go)
 			{
 				return 0;
 			}
-			if ((UnityEngine.Object)holdingHandler.rightObject != (UnityEngine.Object)null && (UnityEngine.Object)((UnityEngine.Component)holdingHandler.rightObject).gameObject == (UnityEngine.Object)go)
+			if (holdingHandler.rightObject != null && holdingHandler.rightObject.gameObject == go)
 			{
 				return 1;
 			}
 			// IsChildOf matches descendants at any depth, so a blade or effect nested under a held
 			// object still resolves to that hand. The exact-object checks come first, so a direct
 			// match never depends on the hierarchy walk.
-			if ((UnityEngine.Object)holdingHandler.leftObject != (UnityEngine.Object)null && transform.IsChildOf(((UnityEngine.Component)holdingHandler.leftObject).transform))
+			if (holdingHandler.leftObject != null && transform.IsChildOf(holdingHandler.leftObject.transform))
 			{
 				return 0;
 			}
-			if ((UnityEngine.Object)holdingHandler.rightObject != (UnityEngine.Object)null && transform.IsChildOf(((UnityEngine.Component)holdingHandler.rightObject).transform))
+			if (holdingHandler.rightObject != null && transform.IsChildOf(holdingHandler.rightObject.transform))
 			{
 				return 1;
 			}
@@ -63,7 +63,7 @@ public static partial class UManager
 
 	private static void ConfigureTreeMelee(GameObject go, Unit unit, MeleeWeapon melee, RangeWeapon range, string unitName)
 	{
-		if ((UnityEngine.Object)go == (UnityEngine.Object)null || (UnityEngine.Object)melee == (UnityEngine.Object)null)
+		if (go == null || melee == null)
 		{
 			return;
 		}
@@ -75,121 +75,121 @@ public static partial class UManager
 		}
 		try
 		{
-			((Weapon)melee).maxRange *= 1f;
-			((Weapon)melee).internalCooldown = 0.01f;
-			CollisionWeapon componentInChildren = go.GetComponentInChildren<CollisionWeapon>(true);
-			if ((UnityEngine.Object)componentInChildren != (UnityEngine.Object)null)
+			melee.maxRange *= 1f;
+			melee.internalCooldown = 0.01f;
+			CollisionWeapon collisionWeapon = go.GetComponentInChildren<CollisionWeapon>(true);
+			if (collisionWeapon != null)
 			{
-				GameObject gameObject = ((Component)componentInChildren).gameObject;
-				MeleeWeaponSpawn val = gameObject.GetComponent<MeleeWeaponSpawn>();
-				if ((UnityEngine.Object)val == (UnityEngine.Object)null)
+				GameObject host = collisionWeapon.gameObject;
+				MeleeWeaponSpawn treePunchSpawn = host.GetComponent<MeleeWeaponSpawn>();
+				if (treePunchSpawn == null)
 				{
-					val = gameObject.AddComponent<MeleeWeaponSpawn>();
+					treePunchSpawn = host.AddComponent<MeleeWeaponSpawn>();
 				}
-				EnsureMeleeSpawnEvent(val);
+				EnsureMeleeSpawnEvent(treePunchSpawn);
 				// When the pool lacks TreePunch, the spawner is kept with whatever objectToSpawn
 				// it already had.
-				GameObject @object = MyPool.GetObject("TreePunch");
-				if ((UnityEngine.Object)@object != (UnityEngine.Object)null)
+				GameObject treePunch = MyPool.GetObject("TreePunch");
+				if (treePunch != null)
 				{
-					val.objectToSpawn = @object;
+					treePunchSpawn.objectToSpawn = treePunch;
 				}
 				else
 				{
-					Debug.LogWarning((object)"[ZombieFull] TreePunch missing in pool");
+					Debug.LogWarning("[ZombieFull] TreePunch missing in pool");
 				}
 				UnityEngine.GameObject wheelBarrowAppleObjectToSpawn = GetWheelBarrowAppleObjectToSpawn();
-				if ((UnityEngine.Object)wheelBarrowAppleObjectToSpawn != (UnityEngine.Object)null)
+				if (wheelBarrowAppleObjectToSpawn != null)
 				{
 					// This is a second MeleeWeaponSpawn, added next to the TreePunch one rather
 					// than reusing it, so both objects spawn from the same weapon.
-					MeleeWeaponSpawn val2 = gameObject.AddComponent<MeleeWeaponSpawn>();
-					val2.objectToSpawn = wheelBarrowAppleObjectToSpawn;
-					EnsureMeleeSpawnEvent(val2);
+					MeleeWeaponSpawn appleSpawn = host.AddComponent<MeleeWeaponSpawn>();
+					appleSpawn.objectToSpawn = wheelBarrowAppleObjectToSpawn;
+					EnsureMeleeSpawnEvent(appleSpawn);
 				}
 				// Teammates are ignored, so TreePunch and apple spawns come only from hits on
 				// others.
-				componentInChildren.ignoreTeamMates = true;
-				componentInChildren.damage = 1f;
-				componentInChildren.selfDamageMultiplier = 500f;
+				collisionWeapon.ignoreTeamMates = true;
+				collisionWeapon.damage = 1f;
+				collisionWeapon.selfDamageMultiplier = 500f;
 			}
 			melee.canDealDamageOutSideOfSwing = true;
 			melee.canDealDamage = true;
 		}
 		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[ZombieFull] ConfigureTreeMelee failed: " + ex.Message));
+			Debug.LogWarning("[ZombieFull] ConfigureTreeMelee failed: " + ex.Message);
 		}
 	}
 
 	private static void ConfigureDragonriderMelee(GameObject go, MeleeWeapon melee, string unitName)
 	{
-		if ((UnityEngine.Object)go == (UnityEngine.Object)null || (UnityEngine.Object)melee == (UnityEngine.Object)null)
+		if (go == null || melee == null)
 		{
 			return;
 		}
 		try
 		{
-			((Weapon)melee).internalCooldown = 1f;
+			melee.internalCooldown = 1f;
 			melee.curveForce *= 2f;
 			melee.canDealDamageOutSideOfSwing = true;
 			// The search includes inactive children. It falls back to a CollisionWeapon on go
 			// itself.
-			CollisionWeapon val = go.GetComponentInChildren<CollisionWeapon>(true);
-			if ((UnityEngine.Object)val == (UnityEngine.Object)null)
+			CollisionWeapon collisionWeapon = go.GetComponentInChildren<CollisionWeapon>(true);
+			if (collisionWeapon == null)
 			{
-				val = go.GetComponent<CollisionWeapon>();
+				collisionWeapon = go.GetComponent<CollisionWeapon>();
 			}
-			if ((UnityEngine.Object)val != (UnityEngine.Object)null)
+			if (collisionWeapon != null)
 			{
-				val.ignoreTeamMates = true;
-				GameObject @object = MyPool.GetObject("Swordhit1");
-				if ((UnityEngine.Object)@object != (UnityEngine.Object)null)
+				collisionWeapon.ignoreTeamMates = true;
+				GameObject swordHit = MyPool.GetObject("Swordhit1");
+				if (swordHit != null)
 				{
-					GameObject gameObject = ((Component)val).gameObject;
-					MeleeWeaponSpawn val2 = gameObject.GetComponent<MeleeWeaponSpawn>();
-					if ((UnityEngine.Object)val2 == (UnityEngine.Object)null)
+					GameObject host = collisionWeapon.gameObject;
+					MeleeWeaponSpawn spawn = host.GetComponent<MeleeWeaponSpawn>();
+					if (spawn == null)
 					{
-						val2 = gameObject.AddComponent<MeleeWeaponSpawn>();
+						spawn = host.AddComponent<MeleeWeaponSpawn>();
 					}
-					val2.objectToSpawn = @object;
-					EnsureMeleeSpawnEvent(val2);
+					spawn.objectToSpawn = swordHit;
+					EnsureMeleeSpawnEvent(spawn);
 				}
 				else
 				{
-					Debug.LogWarning((object)("[ZombieFull] Swordhit1 missing in pool (" + unitName + ")"));
+					Debug.LogWarning("[ZombieFull] Swordhit1 missing in pool (" + unitName + ")");
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[ZombieFull] ConfigureDragonriderMelee failed(" + unitName + "): " + ex.Message));
+			Debug.LogWarning("[ZombieFull] ConfigureDragonriderMelee failed(" + unitName + "): " + ex.Message);
 		}
 	}
 
 	private static GameObject GetWheelBarrowAppleObjectToSpawn()
 	{
-		string[] array = new string[3] { "Thrower_WheelBarrowApple", "Thrower_WheelBarrowApple_1", "Thrower_WheelBarrowApple_1 Weapons_VB" };
+		string[] candidates = new string[3] { "Thrower_WheelBarrowApple", "Thrower_WheelBarrowApple_1", "Thrower_WheelBarrowApple_1 Weapons_VB" };
 		// The first candidate whose RangeWeapon has an ObjectToSpawn wins. Null means the tree
 		// weapon keeps only TreePunch.
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < candidates.Length; i++)
 		{
-			UnityEngine.GameObject val = SafeGetWeapon(array[i]);
-			if ((UnityEngine.Object)val == (UnityEngine.Object)null)
+			UnityEngine.GameObject weapon = SafeGetWeapon(candidates[i]);
+			if (weapon == null)
 			{
 				continue;
 			}
-			RangeWeapon val2 = val.GetComponent<RangeWeapon>();
-			if ((UnityEngine.Object)val2 == (UnityEngine.Object)null)
+			RangeWeapon rangeWeapon = weapon.GetComponent<RangeWeapon>();
+			if (rangeWeapon == null)
 			{
-				val2 = val.GetComponentInChildren<RangeWeapon>(true);
+				rangeWeapon = weapon.GetComponentInChildren<RangeWeapon>(true);
 			}
-			if ((UnityEngine.Object)val2 != (UnityEngine.Object)null && (UnityEngine.Object)val2.ObjectToSpawn != (UnityEngine.Object)null)
+			if (rangeWeapon != null && rangeWeapon.ObjectToSpawn != null)
 			{
-				return val2.ObjectToSpawn;
+				return rangeWeapon.ObjectToSpawn;
 			}
 		}
-		Debug.LogWarning((object)"[ZombieFull] Thrower_WheelBarrowApple not found; Tree melee keeps TreePunch only");
+		Debug.LogWarning("[ZombieFull] Thrower_WheelBarrowApple not found; Tree melee keeps TreePunch only");
 		return null;
 	}
 
@@ -199,20 +199,20 @@ public static partial class UManager
 		// lets the stat setup below run.
 		try
 		{
-			MeshRenderer[] componentsInChildren = go.GetComponentsInChildren<MeshRenderer>(true);
-			SkinnedMeshRenderer[] componentsInChildren2 = go.GetComponentsInChildren<SkinnedMeshRenderer>(true);
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			MeshRenderer[] meshRenderers = go.GetComponentsInChildren<MeshRenderer>(true);
+			SkinnedMeshRenderer[] skinnedRenderers = go.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+			for (int i = 0; i < meshRenderers.Length; i++)
 			{
-				if ((UnityEngine.Object)componentsInChildren[i] != (UnityEngine.Object)null && swordBaseRendererNames.Contains(((UnityEngine.Object)componentsInChildren[i]).name))
+				if (meshRenderers[i] != null && swordBaseRendererNames.Contains(meshRenderers[i].name))
 				{
-					componentsInChildren[i].enabled = false;
+					meshRenderers[i].enabled = false;
 				}
 			}
-			for (int j = 0; j < componentsInChildren2.Length; j++)
+			for (int j = 0; j < skinnedRenderers.Length; j++)
 			{
-				if ((UnityEngine.Object)componentsInChildren2[j] != (UnityEngine.Object)null && swordBaseRendererNames.Contains(((UnityEngine.Object)componentsInChildren2[j]).name))
+				if (skinnedRenderers[j] != null && swordBaseRendererNames.Contains(skinnedRenderers[j].name))
 				{
-					componentsInChildren2[j].enabled = false;
+					skinnedRenderers[j].enabled = false;
 				}
 			}
 		}
@@ -222,7 +222,7 @@ public static partial class UManager
 		try
 		{
 			SwordEyeHider swordEyeHider = go.GetComponent<SwordEyeHider>();
-			if ((UnityEngine.Object)swordEyeHider == (UnityEngine.Object)null)
+			if (swordEyeHider == null)
 			{
 				swordEyeHider = go.AddComponent<SwordEyeHider>();
 			}
@@ -234,22 +234,22 @@ public static partial class UManager
 		// The name must be "Sword" followed by a number from 1 to 25. "Sword3" gives index 2, so
 		// health 400 and two-handed true. Any other form throws here, outside any try, and the
 		// stats below are not applied.
-		int num = int.Parse(name.Substring(5)) - 1;
-		float[] array = new float[25]
+		int swordIndex = int.Parse(name.Substring(5)) - 1;
+		float[] healthBySword = new float[25]
 		{
 			200f, 200f, 400f, 300f, 500f, 300f, 300f, 300f, 200f, 500f,
 			200f, 500f, 200f, 500f, 300f, 300f, 300f, 200f, 200f, 200f,
 			200f, 300f, 500f, 300f, 200f
 		};
-		bool[] array2 = new bool[25]
+		bool[] twoHandedBySword = new bool[25]
 		{
 			false, false, true, false, true, true, false, false, false, true,
 			true, true, false, true, false, false, false, false, false, false,
 			false, true, true, true, false
 		};
 		// These keys are passed as plain strings and must keep their exact spelling.
-		setField("health", array[num]);
-		setField("holdinigWithTwoHands", array2[num]);
+		setField("health", healthBySword[swordIndex]);
+		setField("holdinigWithTwoHands", twoHandedBySword[swordIndex]);
 		setField("massMultiplier", 10f);
 		setField("movementSpeedMuiltiplier", 2f);
 		setField("balanceMultiplier", 100000f);
@@ -260,7 +260,7 @@ public static partial class UManager
 		try
 		{
 			SinkOnDeath sinkOnDeath = go.GetComponent<SinkOnDeath>();
-			if ((UnityEngine.Object)sinkOnDeath == (UnityEngine.Object)null)
+			if (sinkOnDeath == null)
 			{
 				sinkOnDeath = go.AddComponent<SinkOnDeath>();
 			}
@@ -268,18 +268,18 @@ public static partial class UManager
 		}
 		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[ZombieFull] Sword SinkOnDeath failed for " + name + ": " + ex.Message));
+			Debug.LogWarning("[ZombieFull] Sword SinkOnDeath failed for " + name + ": " + ex.Message);
 		}
 		try
 		{
-			BlockMove componentInChildren = go.GetComponentInChildren<BlockMove>(true);
-			if ((UnityEngine.Object)componentInChildren != (UnityEngine.Object)null)
+			BlockMove blockMove = go.GetComponentInChildren<BlockMove>(true);
+			if (blockMove != null)
 			{
-				componentInChildren.blockAngle = 45f;
-				componentInChildren.blockMoveImpulse = 1f;
-				componentInChildren.blockPower = 10f;
-				componentInChildren.blockFriendlyProjectiles = false;
-				componentInChildren.projectilesPerBlock = 3;
+				blockMove.blockAngle = 45f;
+				blockMove.blockMoveImpulse = 1f;
+				blockMove.blockPower = 10f;
+				blockMove.blockFriendlyProjectiles = false;
+				blockMove.projectilesPerBlock = 3;
 			}
 		}
 		catch (Exception)
@@ -291,20 +291,20 @@ public static partial class UManager
 	{
 		try
 		{
-			MeshRenderer[] componentsInChildren = go.GetComponentsInChildren<MeshRenderer>(true);
-			SkinnedMeshRenderer[] componentsInChildren2 = go.GetComponentsInChildren<SkinnedMeshRenderer>(true);
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			MeshRenderer[] meshRenderers = go.GetComponentsInChildren<MeshRenderer>(true);
+			SkinnedMeshRenderer[] skinnedRenderers = go.GetComponentsInChildren<SkinnedMeshRenderer>(true);
+			for (int i = 0; i < meshRenderers.Length; i++)
 			{
-				if ((UnityEngine.Object)componentsInChildren[i] != (UnityEngine.Object)null && swordBaseRendererNames.Contains(((UnityEngine.Object)componentsInChildren[i]).name))
+				if (meshRenderers[i] != null && swordBaseRendererNames.Contains(meshRenderers[i].name))
 				{
-					componentsInChildren[i].enabled = false;
+					meshRenderers[i].enabled = false;
 				}
 			}
-			for (int j = 0; j < componentsInChildren2.Length; j++)
+			for (int j = 0; j < skinnedRenderers.Length; j++)
 			{
-				if ((UnityEngine.Object)componentsInChildren2[j] != (UnityEngine.Object)null && swordBaseRendererNames.Contains(((UnityEngine.Object)componentsInChildren2[j]).name))
+				if (skinnedRenderers[j] != null && swordBaseRendererNames.Contains(skinnedRenderers[j].name))
 				{
-					componentsInChildren2[j].enabled = false;
+					skinnedRenderers[j].enabled = false;
 				}
 			}
 		}
@@ -314,7 +314,7 @@ public static partial class UManager
 		try
 		{
 			SwordEyeHider swordEyeHider = go.GetComponent<SwordEyeHider>();
-			if ((UnityEngine.Object)swordEyeHider == (UnityEngine.Object)null)
+			if (swordEyeHider == null)
 			{
 				swordEyeHider = go.AddComponent<SwordEyeHider>();
 			}
@@ -347,7 +347,7 @@ public static partial class UManager
 		try
 		{
 			SinkOnDeath sinkOnDeath = go.GetComponent<SinkOnDeath>();
-			if ((UnityEngine.Object)sinkOnDeath == (UnityEngine.Object)null)
+			if (sinkOnDeath == null)
 			{
 				sinkOnDeath = go.AddComponent<SinkOnDeath>();
 			}
@@ -355,20 +355,20 @@ public static partial class UManager
 		}
 		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[ZombieFull] Saber SinkOnDeath failed for " + name + ": " + ex.Message));
+			Debug.LogWarning("[ZombieFull] Saber SinkOnDeath failed for " + name + ": " + ex.Message);
 		}
 		try
 		{
 			KillAfterSeconds killAfterSeconds = go.GetComponent<KillAfterSeconds>();
-			if ((UnityEngine.Object)killAfterSeconds == (UnityEngine.Object)null)
+			if (killAfterSeconds == null)
 			{
 				killAfterSeconds = go.AddComponent<KillAfterSeconds>();
 			}
 			killAfterSeconds.seconds = 20f;
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[ZombieFull] Saber KillAfterSeconds failed for " + name + ": " + ex2.Message));
+			Debug.LogWarning("[ZombieFull] Saber KillAfterSeconds failed for " + name + ": " + ex.Message);
 		}
 		// At 0.5, the saber draws half the usual targeting priority.
 		setField("targetingPriorityMultiplier", 0.5f);
@@ -376,10 +376,10 @@ public static partial class UManager
 		{
 			// Without the inactive flag, only the first active Rigidbody found has collisions
 			// turned off.
-			Rigidbody componentInChildren = go.GetComponentInChildren<Rigidbody>();
-			if ((UnityEngine.Object)componentInChildren != (UnityEngine.Object)null)
+			Rigidbody rb = go.GetComponentInChildren<Rigidbody>();
+			if (rb != null)
 			{
-				componentInChildren.detectCollisions = false;
+				rb.detectCollisions = false;
 			}
 		}
 		catch (Exception)
@@ -387,14 +387,14 @@ public static partial class UManager
 		}
 		try
 		{
-			BlockMove componentInChildren2 = go.GetComponentInChildren<BlockMove>(true);
-			if ((UnityEngine.Object)componentInChildren2 != (UnityEngine.Object)null)
+			BlockMove blockMove = go.GetComponentInChildren<BlockMove>(true);
+			if (blockMove != null)
 			{
-				componentInChildren2.blockAngle = 45f;
-				componentInChildren2.blockMoveImpulse = 1f;
-				componentInChildren2.blockPower = 10f;
-				componentInChildren2.blockFriendlyProjectiles = false;
-				componentInChildren2.projectilesPerBlock = 3;
+				blockMove.blockAngle = 45f;
+				blockMove.blockMoveImpulse = 1f;
+				blockMove.blockPower = 10f;
+				blockMove.blockFriendlyProjectiles = false;
+				blockMove.projectilesPerBlock = 3;
 			}
 		}
 		catch (Exception)
@@ -409,7 +409,7 @@ public static partial class UManager
 		try
 		{
 			SinkOnDeath sinkOnDeath = go.GetComponent<SinkOnDeath>();
-			if ((UnityEngine.Object)sinkOnDeath == (UnityEngine.Object)null)
+			if (sinkOnDeath == null)
 			{
 				sinkOnDeath = go.AddComponent<SinkOnDeath>();
 			}
@@ -421,7 +421,7 @@ public static partial class UManager
 		try
 		{
 			MountPos mountPos = go.GetComponentInChildren<MountPos>();
-			if ((UnityEngine.Object)mountPos != (UnityEngine.Object)null)
+			if (mountPos != null)
 			{
 				mountPos.killRiderIfVehicleDies = true;
 				mountPos.killVehicleIfRiderDies = true;
@@ -441,7 +441,7 @@ public static partial class UManager
 		try
 		{
 			KillAfterSeconds killAfterSeconds = go.GetComponent<KillAfterSeconds>();
-			if ((UnityEngine.Object)killAfterSeconds == (UnityEngine.Object)null)
+			if (killAfterSeconds == null)
 			{
 				killAfterSeconds = go.AddComponent<KillAfterSeconds>();
 			}
@@ -467,12 +467,12 @@ public static partial class UManager
 		{
 			// Only active skinned renderers are hidden here, unlike the sword paths, which include
 			// inactive ones.
-			SkinnedMeshRenderer[] componentsInChildren = go.GetComponentsInChildren<SkinnedMeshRenderer>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			SkinnedMeshRenderer[] skinnedRenderers = go.GetComponentsInChildren<SkinnedMeshRenderer>();
+			for (int i = 0; i < skinnedRenderers.Length; i++)
 			{
-				if ((UnityEngine.Object)(object)componentsInChildren[i] != (UnityEngine.Object)null)
+				if (skinnedRenderers[i] != null)
 				{
-					((Renderer)componentsInChildren[i]).enabled = false;
+					skinnedRenderers[i].enabled = false;
 				}
 			}
 		}
@@ -481,10 +481,10 @@ public static partial class UManager
 		}
 		try
 		{
-			EyeSpawner componentInChildren = go.GetComponentInChildren<EyeSpawner>();
-			if ((UnityEngine.Object)componentInChildren != (UnityEngine.Object)null)
+			EyeSpawner eyeSpawner = go.GetComponentInChildren<EyeSpawner>();
+			if (eyeSpawner != null)
 			{
-				componentInChildren.SetEyesVisable(false);
+				eyeSpawner.SetEyesVisable(false);
 			}
 		}
 		catch (Exception)
@@ -495,10 +495,10 @@ public static partial class UManager
 		setField("targetingPriorityMultiplier", (name == "Dragonrider1") ? 0f : 1f);
 		try
 		{
-			Rigidbody componentInChildren2 = go.GetComponentInChildren<Rigidbody>();
-			if ((UnityEngine.Object)componentInChildren2 != (UnityEngine.Object)null)
+			Rigidbody rb = go.GetComponentInChildren<Rigidbody>();
+			if (rb != null)
 			{
-				componentInChildren2.detectCollisions = false;
+				rb.detectCollisions = false;
 			}
 		}
 		catch (Exception)
@@ -506,14 +506,14 @@ public static partial class UManager
 		}
 		try
 		{
-			GravityHandler componentInChildren3 = go.GetComponentInChildren<GravityHandler>();
-			if ((UnityEngine.Object)componentInChildren3 != (UnityEngine.Object)null && (UnityEngine.Object)componentInChildren3.gravityData != (UnityEngine.Object)null)
+			GravityHandler gravityHandler = go.GetComponentInChildren<GravityHandler>();
+			if (gravityHandler != null && gravityHandler.gravityData != null)
 			{
 				// The GravityData is copied before gravity is lowered. Editing the referenced
 				// asset in place would change gravity for every unit that shares it.
-				GravityData val = UnityEngine.Object.Instantiate<GravityData>(componentInChildren3.gravityData);
-				val.gravity = 0.1f;
-				componentInChildren3.gravityData = val;
+				GravityData gravityCopy = UnityEngine.Object.Instantiate<GravityData>(gravityHandler.gravityData);
+				gravityCopy.gravity = 0.1f;
+				gravityHandler.gravityData = gravityCopy;
 			}
 		}
 		catch (Exception)
@@ -527,7 +527,7 @@ public static partial class UManager
 		setField("canFall", false);
 		setField("unitType", Unit.UnitType.Warmachine);
 		// Set last so it overrides any two-hand value applied earlier for this unit.
-		setField("holdinigWithTwoHands", (object)(name != "Dragonrider1"));
+		setField("holdinigWithTwoHands", name != "Dragonrider1");
 	}
 
 	private static void ConfigureAgePropUnit(Unit unit, GameObject go, string name, Action<string, object> setField)
@@ -547,95 +547,95 @@ public static partial class UManager
 
 	private static void OnEditCombatMoves(GameObject go, int index, Unit unit, LandfallContentDatabase db)
 	{
-		if ((UnityEngine.Object)unit == (UnityEngine.Object)null || (UnityEngine.Object)unit.unitBlueprint == (UnityEngine.Object)null || (UnityEngine.Object)go == (UnityEngine.Object)null)
+		if (unit == null || unit.unitBlueprint == null || go == null)
 		{
 			return;
 		}
 		string name = unit.unitBlueprint.Entity.Name;
-		SubunitMoveSpec value2;
-		DemonMoveSpec value;
-		if (!string.IsNullOrEmpty(name) && SubunitMoveTable.TryGetValue(name, out value2))
+		SubunitMoveSpec subunitSpec;
+		DemonMoveSpec demonSpec;
+		if (!string.IsNullOrEmpty(name) && SubunitMoveTable.TryGetValue(name, out subunitSpec))
 		{
-			ApplySubunitMove(go, unit, name, value2);
+			ApplySubunitMove(go, unit, name, subunitSpec);
 		}
 		else
 		{
 			// The demon table is consulted only for names containing "Age Demon" or "Age Prop".
 			// The subunit table above takes priority for any name it contains.
-			if (string.IsNullOrEmpty(name) || ((!name.Contains("Age Demon") && !name.Contains("Age Prop")) || !DemonMoveTable.TryGetValue(name, out value)))
+			if (string.IsNullOrEmpty(name) || ((!name.Contains("Age Demon") && !name.Contains("Age Prop")) || !DemonMoveTable.TryGetValue(name, out demonSpec)))
 			{
 				return;
 			}
 			try
 			{
-				ReaperWings componentInChildren = go.GetComponentInChildren<ReaperWings>(true);
-				if ((UnityEngine.Object)componentInChildren != (UnityEngine.Object)null && value.hasReaper)
+				ReaperWings reaperWings = go.GetComponentInChildren<ReaperWings>(true);
+				if (reaperWings != null && demonSpec.hasReaper)
 				{
 					// This sets the scale of the whole edited object, not just the wings, to an
 					// absolute value from the table. The wing renderers are then hidden.
-					go.transform.localScale = value.reaperScale;
-					Renderer[] componentsInChildren = ((Component)componentInChildren).GetComponentsInChildren<Renderer>(true);
-					for (int i = 0; i < componentsInChildren.Length; i++)
+					go.transform.localScale = demonSpec.reaperScale;
+					Renderer[] wingRenderers = reaperWings.GetComponentsInChildren<Renderer>(true);
+					for (int i = 0; i < wingRenderers.Length; i++)
 					{
-						if ((UnityEngine.Object)(object)componentsInChildren[i] != (UnityEngine.Object)null)
+						if (wingRenderers[i] != null)
 						{
-							componentsInChildren[i].enabled = false;
+							wingRenderers[i].enabled = false;
 						}
 					}
 					// A segment count of zero or less leaves the rope at its own count.
-					if (value.reaperRopeSegments > 0)
+					if (demonSpec.reaperRopeSegments > 0)
 					{
-						Rope componentInChildren2 = go.GetComponentInChildren<Rope>(true);
-						if ((UnityEngine.Object)componentInChildren2 != (UnityEngine.Object)null)
+						Rope rope = go.GetComponentInChildren<Rope>(true);
+						if (rope != null)
 						{
-							componentInChildren2.segments = value.reaperRopeSegments;
+							rope.segments = demonSpec.reaperRopeSegments;
 						}
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				Debug.LogWarning((object)("[ZombieFull] CombatMove ReaperWings failed: " + ex.Message));
+				Debug.LogWarning("[ZombieFull] CombatMove ReaperWings failed: " + ex.Message);
 			}
 			try
 			{
-				Wings componentInChildren3 = go.GetComponentInChildren<Wings>(true);
-				if ((UnityEngine.Object)componentInChildren3 != (UnityEngine.Object)null && value.hasWings)
+				Wings wings = go.GetComponentInChildren<Wings>(true);
+				if (wings != null && demonSpec.hasWings)
 				{
-					((Component)componentInChildren3).transform.localScale *= value.wingsScaleMul;
-					componentInChildren3.flightForce *= value.flightForceMul;
-					componentInChildren3.heightVariance = value.heightVariance;
-					componentInChildren3.legForceMultiplier = value.legForceMultiplier;
-					componentInChildren3.rotationTorque = value.rotationTorque;
-					componentInChildren3.variationSpeed = value.variationSpeed;
+					wings.transform.localScale *= demonSpec.wingsScaleMul;
+					wings.flightForce *= demonSpec.flightForceMul;
+					wings.heightVariance = demonSpec.heightVariance;
+					wings.legForceMultiplier = demonSpec.legForceMultiplier;
+					wings.rotationTorque = demonSpec.rotationTorque;
+					wings.variationSpeed = demonSpec.variationSpeed;
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				Debug.LogWarning((object)("[ZombieFull] CombatMove Wings failed: " + ex2.Message));
+				Debug.LogWarning("[ZombieFull] CombatMove Wings failed: " + ex.Message);
 			}
 			// Any ParticleSystem under the object acts as a gate. Once one is found, every
 			// renderer under go is tinted, not just the particles. Renderer.materials gives
 			// per-renderer instances, so the tint stays on this unit.
-			if (value.tintParticles)
+			if (demonSpec.tintParticles)
 			{
 				try
 				{
-					ParticleSystem componentInChildren4 = go.GetComponentInChildren<ParticleSystem>(true);
-					if ((UnityEngine.Object)componentInChildren4 != (UnityEngine.Object)null)
+					ParticleSystem particles = go.GetComponentInChildren<ParticleSystem>(true);
+					if (particles != null)
 					{
-						((Component)componentInChildren4).transform.localScale *= 1.25f;
-						Renderer[] componentsInChildren2 = go.GetComponentsInChildren<Renderer>(true);
-						for (int j = 0; j < componentsInChildren2.Length; j++)
+						particles.transform.localScale *= 1.25f;
+						Renderer[] renderers = go.GetComponentsInChildren<Renderer>(true);
+						for (int j = 0; j < renderers.Length; j++)
 						{
-							if ((UnityEngine.Object)componentsInChildren2[j] == (UnityEngine.Object)null)
+							if (renderers[j] == null)
 							{
 								continue;
 							}
-							UnityEngine.Material[] materials = componentsInChildren2[j].materials;
+							UnityEngine.Material[] materials = renderers[j].materials;
 							for (int k = 0; k < materials.Length; k++)
 							{
-								if ((UnityEngine.Object)materials[k] != (UnityEngine.Object)null)
+								if (materials[k] != null)
 								{
 									STools.SafeSetColor(materials[k], new Color(0.99609375f, 0.94921875f, 0.27734375f));
 								}
@@ -643,129 +643,129 @@ public static partial class UManager
 						}
 					}
 				}
-				catch (Exception ex3)
+				catch (Exception ex)
 				{
-					Debug.LogWarning((object)("[ZombieFull] CombatMove tintParticles failed: " + ex3.Message));
+					Debug.LogWarning("[ZombieFull] CombatMove tintParticles failed: " + ex.Message);
 				}
 			}
-			if (value.setBlock)
+			if (demonSpec.setBlock)
 			{
 				try
 				{
-					BlockMove componentInChildren5 = go.GetComponentInChildren<BlockMove>(true);
-					if ((UnityEngine.Object)componentInChildren5 != (UnityEngine.Object)null)
+					BlockMove blockMove = go.GetComponentInChildren<BlockMove>(true);
+					if (blockMove != null)
 					{
-						componentInChildren5.blockAngle = value.blockAngle;
-						componentInChildren5.blockMoveImpulse = 1f;
-						componentInChildren5.blockPower = value.blockPower;
-						componentInChildren5.blockFriendlyProjectiles = false;
-						componentInChildren5.projectilesPerBlock = value.projectilesPerBlock;
+						blockMove.blockAngle = demonSpec.blockAngle;
+						blockMove.blockMoveImpulse = 1f;
+						blockMove.blockPower = demonSpec.blockPower;
+						blockMove.blockFriendlyProjectiles = false;
+						blockMove.projectilesPerBlock = demonSpec.projectilesPerBlock;
 					}
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
-					Debug.LogWarning((object)("[ZombieFull] CombatMove BlockMove failed: " + ex4.Message));
+					Debug.LogWarning("[ZombieFull] CombatMove BlockMove failed: " + ex.Message);
 				}
 			}
 			// Dodge settings apply only for index 0. Later calls for the same unit leave DodgeMove
 			// as it is.
-			if (index != 0 || !value.setDodge)
+			if (index != 0 || !demonSpec.setDodge)
 			{
 				return;
 			}
 			try
 			{
-				DodgeMove componentInChildren6 = go.GetComponentInChildren<DodgeMove>(true);
-				if ((UnityEngine.Object)componentInChildren6 != (UnityEngine.Object)null)
+				DodgeMove dodgeMove = go.GetComponentInChildren<DodgeMove>(true);
+				if (dodgeMove != null)
 				{
-					((Behaviour)componentInChildren6).enabled = value.dodgeEnabled;
+					dodgeMove.enabled = demonSpec.dodgeEnabled;
 				}
 			}
-			catch (Exception ex5)
+			catch (Exception ex)
 			{
-				Debug.LogWarning((object)("[ZombieFull] CombatMove DodgeMove failed: " + ex5.Message));
+				Debug.LogWarning("[ZombieFull] CombatMove DodgeMove failed: " + ex.Message);
 			}
 		}
 	}
 
 	private static void OnEditClothes(GameObject go, CharacterItem item, PropItemData data, Unit unit, int index, LandfallContentDatabase db)
 	{
-		if ((UnityEngine.Object)unit == (UnityEngine.Object)null || (UnityEngine.Object)unit.unitBlueprint == (UnityEngine.Object)null)
+		if (unit == null || unit.unitBlueprint == null)
 		{
 			return;
 		}
 		string name = unit.unitBlueprint.Entity.Name;
 		// Tinting needs a named blueprint, an object and a table colour with non-zero alpha for
 		// this clothing index.
-		if (string.IsNullOrEmpty(name) || (UnityEngine.Object)go == (UnityEngine.Object)null || !TryGetDemonClothColor(name, index, out var color))
+		if (string.IsNullOrEmpty(name) || go == null || !TryGetDemonClothColor(name, index, out var color))
 		{
 			return;
 		}
 		try
 		{
-			Renderer[] componentsInChildren = go.GetComponentsInChildren<Renderer>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
+			for (int i = 0; i < renderers.Length; i++)
 			{
-				if ((UnityEngine.Object)componentsInChildren[i] == (UnityEngine.Object)null)
+				if (renderers[i] == null)
 				{
 					continue;
 				}
-				UnityEngine.Material[] sharedMaterials = componentsInChildren[i].sharedMaterials;
-				bool flag = false;
+				UnityEngine.Material[] sharedMaterials = renderers[i].sharedMaterials;
+				bool changed = false;
 				for (int j = 0; j < sharedMaterials.Length; j++)
 				{
 					UnityEngine.Material material = sharedMaterials[j];
 					// Outline materials are skipped so outlines keep their colour. So is any
 					// material with neither colour property, since there is nothing to set.
-					if ((UnityEngine.Object)material == (UnityEngine.Object)null || IsOutlineMaterial(material) || (!material.HasProperty("_Color") && !material.HasProperty("_BaseColor")))
+					if (material == null || IsOutlineMaterial(material) || (!material.HasProperty("_Color") && !material.HasProperty("_BaseColor")))
 					{
 						continue;
 					}
 					// The shared material is cloned before it is recoloured, so other renderers
 					// using the same asset keep their colour. The array is written back only when
 					// at least one slot changed.
-					UnityEngine.Material material2 = new UnityEngine.Material(material);
+					UnityEngine.Material tinted = new UnityEngine.Material(material);
 					// _Color wins when a material has both properties.
-					if (material2.HasProperty("_Color"))
+					if (tinted.HasProperty("_Color"))
 					{
-						material2.SetColor("_Color", color);
+						tinted.SetColor("_Color", color);
 					}
-					else if (material2.HasProperty("_BaseColor"))
+					else if (tinted.HasProperty("_BaseColor"))
 					{
-						material2.SetColor("_BaseColor", color);
+						tinted.SetColor("_BaseColor", color);
 					}
-					sharedMaterials[j] = material2;
-					flag = true;
+					sharedMaterials[j] = tinted;
+					changed = true;
 				}
-				if (flag)
+				if (changed)
 				{
-					componentsInChildren[i].sharedMaterials = sharedMaterials;
+					renderers[i].sharedMaterials = sharedMaterials;
 				}
 			}
 		}
 		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[ZombieFull] EditClothes tint failed: " + ex.Message));
+			Debug.LogWarning("[ZombieFull] EditClothes tint failed: " + ex.Message);
 		}
 	}
 
 	private static bool IsOutlineMaterial(UnityEngine.Material material)
 	{
 		// A null material counts as an outline, so callers skip it.
-		if ((UnityEngine.Object)material == (UnityEngine.Object)null)
+		if (material == null)
 		{
 			return true;
 		}
-		string name = ((UnityEngine.Object)material).name;
+		string name = material.name;
 		if (!string.IsNullOrEmpty(name) && name.IndexOf("Outline", StringComparison.OrdinalIgnoreCase) >= 0)
 		{
 			return true;
 		}
 		Shader shader = material.shader;
-		if ((UnityEngine.Object)shader != (UnityEngine.Object)null)
+		if (shader != null)
 		{
-			string name2 = ((UnityEngine.Object)shader).name;
-			if (!string.IsNullOrEmpty(name2) && name2.IndexOf("Outline", StringComparison.OrdinalIgnoreCase) >= 0)
+			string shaderName = shader.name;
+			if (!string.IsNullOrEmpty(shaderName) && shaderName.IndexOf("Outline", StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				return true;
 			}
@@ -784,15 +784,15 @@ public static partial class UManager
 		{
 			return false;
 		}
-		if (!DemonClothTable.TryGetValue(name, out var value) || value == null)
+		if (!DemonClothTable.TryGetValue(name, out var colors) || colors == null)
 		{
 			return false;
 		}
-		if (index >= value.Length)
+		if (index >= colors.Length)
 		{
 			return false;
 		}
-		color = value[index];
+		color = colors[index];
 		// Slot 4 of the 6th, 7th, 9th and 10th Age pairs is clear in the table; its colour is here.
 		if (index == 4 && color.a <= 0f)
 		{
@@ -801,41 +801,40 @@ public static partial class UManager
 		return color.a > 0f;
 	}
 
-	private static void ApplyMinotaurVocals(UnitBlueprint unit)
+	private static void ApplyMinotaurVocals(UnitBlueprint blueprint)
 	{
-		if ((UnityEngine.Object)unit == (UnityEngine.Object)null)
+		if (blueprint == null)
 		{
 			return;
 		}
 		try
 		{
-			Dictionary<string, Dictionary<string, object>> sDic = (Dictionary<string, Dictionary<string, object>>)SLMALoader.SDic;
 			// A missing "blueprints" or minotaur key throws here and lands in the catch. The null
 			// check only covers a present key holding null.
-			UnitBlueprint blueprint = (UnitBlueprint)sDic["blueprints"]["UNIT_ANCIENT_MINOTAUR"];
-			if ((UnityEngine.Object)blueprint == (UnityEngine.Object)null)
+			UnitBlueprint minotaur = (UnitBlueprint)SLMALoader.SDic["blueprints"]["UNIT_ANCIENT_MINOTAUR"];
+			if (minotaur == null)
 			{
-				Debug.LogWarning((object)"[Zombie] Minotaur blueprint was not found.");
+				Debug.LogWarning("[Zombie] Minotaur blueprint was not found.");
 				return;
 			}
-			string text = (string)s.GetField<UnitBlueprint>(blueprint, "vocalRef");
-			string text2 = (string)s.GetField<UnitBlueprint>(blueprint, "deathRef");
+			string vocalRef = (string)s.GetField<UnitBlueprint>(minotaur, "vocalRef");
+			string deathRef = (string)s.GetField<UnitBlueprint>(minotaur, "deathRef");
 			// Each ref is copied only if the minotaur has one. An empty ref leaves the unit's own
 			// value in place.
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(vocalRef))
 			{
-				s.SetField<UnitBlueprint>(unit, "vocalRef", (object)(text + "(p=.7)"));
+				s.SetField<UnitBlueprint>(blueprint, "vocalRef", vocalRef + "(p=.7)");
 			}
-			if (!string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(deathRef))
 			{
-				s.SetField<UnitBlueprint>(unit, "deathRef", (object)(text2 + "(p=.7)"));
+				s.SetField<UnitBlueprint>(blueprint, "deathRef", deathRef + "(p=.7)");
 			}
 			// The voice bundle is cleared even when neither ref was copied.
-			unit.voiceBundle = null;
+			blueprint.voiceBundle = null;
 		}
 		catch (Exception ex)
 		{
-			Debug.LogWarning((object)("[Zombie] Failed to apply Minotaur vocals: " + ex.Message));
+			Debug.LogWarning("[Zombie] Failed to apply Minotaur vocals: " + ex.Message);
 		}
 	}
 
@@ -843,20 +842,20 @@ public static partial class UManager
 	{
 		// Every key falls through to the generic sword names after its own variants. So an unknown
 		// key returns the sword base whenever "bases" holds one.
-		string[] array = new string[9] { key, key + "Base", "Weapon_" + key, key + "_Base", key.ToLower(), "Sword", "SwordBase", "Unit_Sword", "sword" };
-		for (int i = 0; i < array.Length; i++)
+		string[] candidates = new string[9] { key, key + "Base", "Weapon_" + key, key + "_Base", key.ToLower(), "Sword", "SwordBase", "Unit_Sword", "sword" };
+		for (int i = 0; i < candidates.Length; i++)
 		{
 			try
 			{
 				// The "bases" lookup sits inside the per-candidate try. If it is missing, each
 				// candidate fails quietly and the search moves on to the content database.
-				System.Collections.IDictionary val = (System.Collections.IDictionary)((Dictionary<string, Dictionary<string, object>>)(object)SLMALoader.SDic)["bases"];
-				if (val != null && val.Contains((object)array[i]))
+				System.Collections.IDictionary bases = (System.Collections.IDictionary)SLMALoader.SDic["bases"];
+				if (bases != null && bases.Contains(candidates[i]))
 				{
-					UnityEngine.GameObject val2 = val[(object)array[i]] as UnityEngine.GameObject;
-					if ((UnityEngine.Object)val2 != (UnityEngine.Object)null)
+					UnityEngine.GameObject baseObject = bases[candidates[i]] as UnityEngine.GameObject;
+					if (baseObject != null)
 					{
-						return val2;
+						return baseObject;
 					}
 				}
 			}
@@ -866,28 +865,28 @@ public static partial class UManager
 		}
 		try
 		{
-			Type typeFromHandle = typeof(LandfallContentDatabase);
-			FieldInfo field = typeFromHandle.GetField("Instance", BindingFlags.Static | BindingFlags.Public);
-			if ((object)field != null)
+			Type dbType = typeof(LandfallContentDatabase);
+			FieldInfo instanceField = dbType.GetField("Instance", BindingFlags.Static | BindingFlags.Public);
+			if (instanceField != null)
 			{
-				LandfallContentDatabase landfallContentDatabase = field.GetValue(null) as LandfallContentDatabase;
-				if ((object)landfallContentDatabase != null)
+				LandfallContentDatabase landfallContentDatabase = instanceField.GetValue(null) as LandfallContentDatabase;
+				if (landfallContentDatabase != null)
 				{
-					FieldInfo field2 = typeFromHandle.GetField("m_unitBlueprints", BindingFlags.Instance | BindingFlags.NonPublic);
-					if ((object)field2 != null)
+					FieldInfo blueprintsField = dbType.GetField("m_unitBlueprints", BindingFlags.Instance | BindingFlags.NonPublic);
+					if (blueprintsField != null)
 					{
-						System.Collections.IDictionary val3 = field2.GetValue(landfallContentDatabase) as System.Collections.IDictionary;
-						if (val3 != null)
+						System.Collections.IDictionary blueprints = blueprintsField.GetValue(landfallContentDatabase) as System.Collections.IDictionary;
+						if (blueprints != null)
 						{
 							// The first blueprint whose base name contains the key, ignoring case,
 							// wins. The outcome follows the dictionary's enumeration order when
 							// several match.
-							foreach (DictionaryEntry item in val3)
+							foreach (DictionaryEntry entry in blueprints)
 							{
-								UnitBlueprint val4 = item.Value as UnitBlueprint;
-								if ((UnityEngine.Object)val4 != (UnityEngine.Object)null && (UnityEngine.Object)val4.UnitBase != (UnityEngine.Object)null && ((UnityEngine.Object)val4.UnitBase).name.IndexOf(key, StringComparison.OrdinalIgnoreCase) >= 0)
+								UnitBlueprint blueprint = entry.Value as UnitBlueprint;
+								if (blueprint != null && blueprint.UnitBase != null && blueprint.UnitBase.name.IndexOf(key, StringComparison.OrdinalIgnoreCase) >= 0)
 								{
-									return val4.UnitBase;
+									return blueprint.UnitBase;
 								}
 							}
 						}
@@ -902,30 +901,30 @@ public static partial class UManager
 		{
 			try
 			{
-				Type typeFromHandle2 = typeof(LandfallContentDatabase);
-				FieldInfo field3 = typeFromHandle2.GetField("Instance", BindingFlags.Static | BindingFlags.Public);
-				if ((object)field3 != null)
+				Type dbType = typeof(LandfallContentDatabase);
+				FieldInfo instanceField = dbType.GetField("Instance", BindingFlags.Static | BindingFlags.Public);
+				if (instanceField != null)
 				{
-					LandfallContentDatabase landfallContentDatabase2 = field3.GetValue(null) as LandfallContentDatabase;
-					if ((object)landfallContentDatabase2 != null)
+					LandfallContentDatabase landfallContentDatabase = instanceField.GetValue(null) as LandfallContentDatabase;
+					if (landfallContentDatabase != null)
 					{
-						FieldInfo field4 = typeFromHandle2.GetField("m_unitBlueprints", BindingFlags.Instance | BindingFlags.NonPublic);
-						if ((object)field4 != null)
+						FieldInfo blueprintsField = dbType.GetField("m_unitBlueprints", BindingFlags.Instance | BindingFlags.NonPublic);
+						if (blueprintsField != null)
 						{
-							System.Collections.IDictionary val5 = field4.GetValue(landfallContentDatabase2) as System.Collections.IDictionary;
-							if (val5 != null)
+							System.Collections.IDictionary blueprints = blueprintsField.GetValue(landfallContentDatabase) as System.Collections.IDictionary;
+							if (blueprints != null)
 							{
 								// The sword name list is searched in this order. Each name scans
 								// every blueprint before the next name is tried.
-								string[] array2 = new string[5] { "Sword", "SwordBase", "Unit_Sword", "SwordUnit", "Weapon_Sword" };
-								foreach (string text in array2)
+								string[] swordNames = new string[5] { "Sword", "SwordBase", "Unit_Sword", "SwordUnit", "Weapon_Sword" };
+								foreach (string swordName in swordNames)
 								{
-									foreach (DictionaryEntry item2 in val5)
+									foreach (DictionaryEntry entry in blueprints)
 									{
-										UnitBlueprint val6 = item2.Value as UnitBlueprint;
-										if ((UnityEngine.Object)val6 != (UnityEngine.Object)null && (UnityEngine.Object)val6.UnitBase != (UnityEngine.Object)null && ((UnityEngine.Object)val6.UnitBase).name.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)
+										UnitBlueprint blueprint = entry.Value as UnitBlueprint;
+										if (blueprint != null && blueprint.UnitBase != null && blueprint.UnitBase.name.IndexOf(swordName, StringComparison.OrdinalIgnoreCase) >= 0)
 										{
-											return val6.UnitBase;
+											return blueprint.UnitBase;
 										}
 									}
 								}
@@ -939,7 +938,7 @@ public static partial class UManager
 			}
 		}
 		// Null is returned only after all three searches fail.
-		Debug.LogWarning((object)("[ZombieFull] SafeGetBase fallback for key: " + key));
+		Debug.LogWarning("[ZombieFull] SafeGetBase fallback for key: " + key);
 		return null;
 	}
 }
