@@ -396,7 +396,7 @@ public static partial class UManager
             return false;
         }
         // A renderer counts as clothing when any parent carries a CharacterItem.
-        return (UnityEngine.Object)((UnityEngine.Component)renderer).GetComponentInParent<CharacterItem>() != (UnityEngine.Object)null;
+        return renderer.GetComponentInParent<CharacterItem>() != null;
     }
 
     private static void ApplySpawnerStyle(GameObject go, string unitName)
@@ -422,7 +422,7 @@ public static partial class UManager
         try
         {
             EyeSpawner es = go.GetComponentInChildren<EyeSpawner>();
-            if ((UnityEngine.Object)es != (UnityEngine.Object)null)
+            if (es != null)
             {
                 es.SetEyesVisable(false);
             }
@@ -434,7 +434,7 @@ public static partial class UManager
         try
         {
             Unit u = go.GetComponent<Unit>();
-            if (u != (UnityEngine.Object)null && u.data != (UnityEngine.Object)null)
+            if (u != null && u.data != null)
             {
                 u.data.canFall = false;
                 u.unitType = Unit.UnitType.AiPVE;
@@ -443,9 +443,9 @@ public static partial class UManager
                 u.targetingPriorityMultiplier = (targetable ? 1f : 0f);
             }
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] Spawner unit data failed: " + ex2.Message);
+            Debug.LogWarning("[ZombieFull] Spawner unit data failed: " + ex.Message);
         }
         try
         {
@@ -464,41 +464,41 @@ public static partial class UManager
                 }
             }
         }
-        catch (Exception ex3)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] Spawner physics failed: " + ex3.Message);
+            Debug.LogWarning("[ZombieFull] Spawner physics failed: " + ex.Message);
         }
         try
         {
             // Names containing "Insane" or "Evolved" (any case) spawn 5 objects per volley; every
             // other spawner spawns 10.
-            int num = ((unitName.IndexOf("Insane", StringComparison.OrdinalIgnoreCase) >= 0 || unitName.IndexOf("Evolved", StringComparison.OrdinalIgnoreCase) >= 0) ? 5 : 10);
+            int objectsPerVolley = ((unitName.IndexOf("Insane", StringComparison.OrdinalIgnoreCase) >= 0 || unitName.IndexOf("Evolved", StringComparison.OrdinalIgnoreCase) >= 0) ? 5 : 10);
             RangeWeapon[] rws = go.GetComponentsInChildren<RangeWeapon>(true);
             for (int i = 0; i < rws.Length; i++)
             {
-                if ((UnityEngine.Object)rws[i] == (UnityEngine.Object)null)
+                if (rws[i] == null)
                 {
                     continue;
                 }
                 rws[i].maxRange = 1000f;
-                rws[i].numberOfObjects = num;
+                rws[i].numberOfObjects = objectsPerVolley;
                 rws[i].delayPerSpawn = 1f;
                 rws[i].maxProjectilesPerFrane = 1;
                 rws[i].charge = 0.815f;
                 rws[i].projectileSpeedSpread = 10f;
                 rws[i].spread = 500f;
                 rws[i].internalCooldown = 30f;
-                ((Component)rws[i]).transform.localScale = Vector3.zero;
-                Rigidbody rgb = ((UnityEngine.Component)rws[i]).GetComponent<Rigidbody>();
-                if (rgb != (UnityEngine.Object)null)
+                rws[i].transform.localScale = Vector3.zero;
+                Rigidbody rb = rws[i].GetComponent<Rigidbody>();
+                if (rb != null)
                 {
-                    rgb.detectCollisions = false;
+                    rb.detectCollisions = false;
                 }
             }
         }
-        catch (Exception ex4)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] Spawner weapon tune failed: " + ex4.Message);
+            Debug.LogWarning("[ZombieFull] Spawner weapon tune failed: " + ex.Message);
         }
     }
 
@@ -550,14 +550,14 @@ public static partial class UManager
             string unitName = GetAuthoritativeUnitName(unit);
             if (!string.IsNullOrEmpty(unitName) && unitName.Contains("Spawner"))
             {
-                GameObject go = ((Component)unit).gameObject;
+                GameObject go = unit.gameObject;
                 bool targetable = IsTargetableSpawner(unitName);
                 SpawnerRuntimeLock sl = go.GetComponent<SpawnerRuntimeLock>();
-                if ((UnityEngine.Object)sl == (UnityEngine.Object)null)
+                if (sl == null)
                 {
                     sl = go.AddComponent<SpawnerRuntimeLock>();
                 }
-                if (sl != (UnityEngine.Object)null)
+                if (sl != null)
                 {
                     // targetable must be assigned before Apply so Apply sees the current value.
                     // The lock is added only once per GameObject and reused after that.
@@ -571,7 +571,7 @@ public static partial class UManager
             Debug.LogWarning("[ZombieFull] Spawner lock failed: " + ex.Message);
         }
         try { ApplyRigScalesFor(unit); }
-        catch (Exception ex5) { Debug.LogWarning("[ZombieFull] Rig scaling failed: " + ex5.Message); }
+        catch (Exception ex) { Debug.LogWarning("[ZombieFull] Rig scaling failed: " + ex.Message); }
 
         try
         {
@@ -581,7 +581,7 @@ public static partial class UManager
             if (!string.IsNullOrEmpty(unitName) &&
                 (unitName == "Giant Zombie" || unitName == "Mutated Giant-Seeker Zombie"))
             {
-                Balance bal = ((Component)unit).GetComponentInChildren<Balance>();
+                Balance bal = unit.GetComponentInChildren<Balance>();
                 if (bal != null)
                 {
                     // These multipliers scale whatever values the Balance already holds, so
@@ -618,27 +618,27 @@ public static partial class UManager
             // stacking components.
             if (!string.IsNullOrEmpty(unitName) && Array.IndexOf(ZombieSinkUnitNames, unitName) >= 0)
             {
-                GameObject go = ((Component)unit).gameObject;
+                GameObject go = unit.gameObject;
                 if (unitName == "Zombie Snake")
                 {
                     // Only Zombie Snake has its timed kill disabled before the sink is set up.
-                    KillAfterSeconds kas = ((Component)unit).gameObject.GetComponentInChildren<KillAfterSeconds>();
-                    if ((UnityEngine.Object)kas != (UnityEngine.Object)null)
+                    KillAfterSeconds kas = unit.gameObject.GetComponentInChildren<KillAfterSeconds>();
+                    if (kas != null)
                     {
-                        ((Behaviour)kas).enabled = false;
+                        kas.enabled = false;
                     }
                 }
                 SinkOnDeath s = go.GetComponent<SinkOnDeath>();
-                if ((UnityEngine.Object)s == (UnityEngine.Object)null)
+                if (s == null)
                 {
                     s = go.AddComponent<SinkOnDeath>();
                 }
                 s.time = 10f;
             }
         }
-        catch (Exception ex6)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] Zombie SinkOnDeath failed: " + ex6.Message);
+            Debug.LogWarning("[ZombieFull] Zombie SinkOnDeath failed: " + ex.Message);
         }
         try
         {
@@ -652,13 +652,13 @@ public static partial class UManager
                     {
                         // Only the ReaperWings renderers are turned off. The component itself
                         // stays enabled, and only when the demon's table entry has hasReaper.
-                        ReaperWings reaperWings = ((Component)unit).GetComponentInChildren<ReaperWings>(true);
-                        if ((UnityEngine.Object)reaperWings != (UnityEngine.Object)null)
+                        ReaperWings reaperWings = unit.GetComponentInChildren<ReaperWings>(true);
+                        if (reaperWings != null)
                         {
-                            Renderer[] rends = ((Component)reaperWings).GetComponentsInChildren<Renderer>(true);
+                            Renderer[] rends = reaperWings.GetComponentsInChildren<Renderer>(true);
                             for (int i = 0; i < rends.Length; i++)
                             {
-                                if ((UnityEngine.Object)rends[i] != (UnityEngine.Object)null)
+                                if (rends[i] != null)
                                 {
                                     rends[i].enabled = false;
                                 }
@@ -669,17 +669,17 @@ public static partial class UManager
                 }
             }
         }
-        catch (Exception ex7)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] ReaperWings hide failed: " + ex7.Message);
+            Debug.LogWarning("[ZombieFull] ReaperWings hide failed: " + ex.Message);
         }
         try
         {
             ConfigureSubunits3Unit(unit);
         }
-        catch (Exception ex8)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] ConfigureSubunits3Unit failed: " + ex8.Message);
+            Debug.LogWarning("[ZombieFull] ConfigureSubunits3Unit failed: " + ex.Message);
         }
     }
 
@@ -847,7 +847,7 @@ public static partial class UManager
             }
             Debug.Log("[ZombieFull] Wings destroyed for: " + name);
         }
-        catch (Exception ex2) { Debug.LogWarning("[ZombieFull] Wings destroy failed for " + name + ": " + ex2.Message); }
+        catch (Exception ex) { Debug.LogWarning("[ZombieFull] Wings destroy failed for " + name + ": " + ex.Message); }
 
         // Balance reduce
         try
@@ -864,7 +864,7 @@ public static partial class UManager
             }
             Debug.Log("[ZombieFull] Balance reduced for: " + name);
         }
-        catch (Exception ex3) { Debug.LogWarning("[ZombieFull] Balance reduce failed for " + name + ": " + ex3.Message); }
+        catch (Exception ex) { Debug.LogWarning("[ZombieFull] Balance reduce failed for " + name + ": " + ex.Message); }
 
         TryApplyTeamColor(go);
         TryApplyBalance(go, 0.5f, 140f, 130f);
@@ -874,8 +874,8 @@ public static partial class UManager
         unit.data.health = 1000f;
         // Only the exact name "Fire tornado" gets mass 10 and double speed. "Fire tornado1" to
         // "Fire tornado5" get mass 0.1 and speed 1.
-        setField("massMultiplier", (object)(name == "Fire tornado" ? 10f : 0.1f));
-        setField("movementSpeedMuiltiplier", (object)(name == "Fire tornado" ? 2f : 1f));
+        setField("massMultiplier", name == "Fire tornado" ? 10f : 0.1f);
+        setField("movementSpeedMuiltiplier", name == "Fire tornado" ? 2f : 1f);
         setField("balanceMultiplier", 100000f);
         setField("canFall", false);
         setField("unitType", Unit.UnitType.AiPVE);
@@ -884,15 +884,15 @@ public static partial class UManager
             setField("targetingPriorityMultiplier", 0f);
             // An existing KillAfterSeconds is reused, and its timer is set to 10 seconds.
             KillAfterSeconds kas = go.GetComponent<KillAfterSeconds>();
-            if ((UnityEngine.Object)kas == (UnityEngine.Object)null)
+            if (kas == null)
             {
                 kas = go.AddComponent<KillAfterSeconds>();
             }
             kas.seconds = 10f;
         }
-        catch (Exception ex4)
+        catch (Exception ex)
         {
-            Debug.LogWarning("[ZombieFull] Fire tornado KillAfterSeconds failed for " + name + ": " + ex4.Message);
+            Debug.LogWarning("[ZombieFull] Fire tornado KillAfterSeconds failed for " + name + ": " + ex.Message);
         }
     }
 
@@ -986,7 +986,7 @@ public static partial class UManager
         go.transform.localScale *= 0f;
         try
         {
-            if ((UnityEngine.Object)range != (UnityEngine.Object)null)
+            if (range != null)
             {
                 range.maxRange = 2f;
             }
