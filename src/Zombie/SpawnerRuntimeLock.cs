@@ -385,8 +385,8 @@ public class SwordRingSpawner : MonoBehaviour
         int spawnedCount = 0;
         for (int i = 0; i < n; i++)
         {
-            UnitBlueprint b = ringUnits[i];
-            if (b == null) continue;
+            UnitBlueprint blueprint = ringUnits[i];
+            if (blueprint == null) continue;
 
             // Entries are spaced evenly by index. With n = 4 and start angle 0, they land at 0,
             // 90, 180 and 270 degrees. Angle 0 points along +Z because x uses Sin and z uses Cos.
@@ -405,12 +405,12 @@ public class SwordRingSpawner : MonoBehaviour
 
             try
             {
-                b.Spawn(pos, rot, teamHolder.team, 1f);
+                blueprint.Spawn(pos, rot, teamHolder.team, 1f);
                 spawnedCount++;
             }
             catch (System.Exception e)
             {
-                Debug.LogWarning("[ZombieFull] SwordRingSpawner: spawn failed for " + (b.Entity != null ? b.Entity.Name : "?") + ": " + e.Message);
+                Debug.LogWarning("[ZombieFull] SwordRingSpawner: spawn failed for " + (blueprint.Entity != null ? blueprint.Entity.Name : "?") + ": " + e.Message);
             }
         }
         // n includes null entries, so the count can read below n even when no spawn failed.
@@ -537,8 +537,8 @@ public class ZombieCombatMoveTuning : MonoBehaviour
 
     bool Apply(Unit unit, string unitName)
     {
-        WingTuning wings;
-        bool hasWings = WingTable.TryGetValue(unitName, out wings);
+        WingTuning tuning;
+        bool hasWings = WingTable.TryGetValue(unitName, out tuning);
 
         float dodgeForce;
         bool hasDodge = DodgeTable.TryGetValue(unitName, out dodgeForce);
@@ -560,42 +560,42 @@ public class ZombieCombatMoveTuning : MonoBehaviour
             return true;
         }
 
-        GameObject obj = unit.gameObject;
+        GameObject unitObject = unit.gameObject;
 
         if (hasWings)
         {
-            Wings w = obj.GetComponentInChildren<Wings>();
+            Wings wings = unitObject.GetComponentInChildren<Wings>();
             // Returning false retries next frame. Nothing else in the tables is applied until the
             // wings exist.
-            if (w == null) return false;
+            if (wings == null) return false;
 
             // Scale and flight force are multiplied, so marker components make them one-time. A
             // second pass would compound them: ScaleMul 0.5 applied twice gives 0.25.
-            if (obj.GetComponent<ZombieWingsTuned>() == null)
+            if (unitObject.GetComponent<ZombieWingsTuned>() == null)
             {
-                w.transform.localScale = w.transform.localScale * wings.ScaleMul;
-                obj.AddComponent<ZombieWingsTuned>();
+                wings.transform.localScale = wings.transform.localScale * tuning.ScaleMul;
+                unitObject.AddComponent<ZombieWingsTuned>();
             }
 
-            if (wings.FlightForceMul != 1f)
+            if (tuning.FlightForceMul != 1f)
             {
-                if (obj.GetComponent<ZombieWingsForceTuned>() == null)
+                if (unitObject.GetComponent<ZombieWingsForceTuned>() == null)
                 {
-                    w.flightForce *= wings.FlightForceMul;
-                    obj.AddComponent<ZombieWingsForceTuned>();
+                    wings.flightForce *= tuning.FlightForceMul;
+                    unitObject.AddComponent<ZombieWingsForceTuned>();
                 }
             }
 
             // Plain assignments, so repeating them is harmless.
-            w.heightVariance = wings.HeightVariance;
-            w.legForceMultiplier = wings.LegForce;
-            w.rotationTorque = wings.RotationTorque;
-            w.variationSpeed = wings.VariationSpeed;
+            wings.heightVariance = tuning.HeightVariance;
+            wings.legForceMultiplier = tuning.LegForce;
+            wings.rotationTorque = tuning.RotationTorque;
+            wings.variationSpeed = tuning.VariationSpeed;
 
-            if (w.GetComponent<ZombieWingsTinted>() == null)
+            if (wings.GetComponent<ZombieWingsTinted>() == null)
             {
-                TintCombatMove(w.gameObject);
-                w.gameObject.AddComponent<ZombieWingsTinted>();
+                TintWings(wings.gameObject);
+                wings.gameObject.AddComponent<ZombieWingsTinted>();
             }
         }
 
@@ -603,7 +603,7 @@ public class ZombieCombatMoveTuning : MonoBehaviour
         {
             // A missing component from here on is skipped and never retried, because Apply still
             // returns true.
-            DodgeMove dm = obj.GetComponentInChildren<DodgeMove>();
+            DodgeMove dm = unitObject.GetComponentInChildren<DodgeMove>();
             if (dm != null)
             {
                 dm.forceMultiplier = dodgeForce;
@@ -612,7 +612,7 @@ public class ZombieCombatMoveTuning : MonoBehaviour
 
         if (hasExtraRange)
         {
-            ConditionalEvent ce = obj.GetComponentInChildren<ConditionalEvent>();
+            ConditionalEvent ce = unitObject.GetComponentInChildren<ConditionalEvent>();
             if (ce != null)
             {
                 ce.extraRange = extraRange;
@@ -621,7 +621,7 @@ public class ZombieCombatMoveTuning : MonoBehaviour
 
         if (hasSpawnScale)
         {
-            SpawnObject so = obj.GetComponentInChildren<SpawnObject>();
+            SpawnObject so = unitObject.GetComponentInChildren<SpawnObject>();
             if (so != null && so.GetComponent<ZombieSpawnObjectScaled>() == null)
             {
                 so.transform.localScale = so.transform.localScale * spawnScale;
@@ -631,7 +631,7 @@ public class ZombieCombatMoveTuning : MonoBehaviour
 
         if (hasDelayEvent)
         {
-            DelayEvent de = obj.GetComponentInChildren<DelayEvent>();
+            DelayEvent de = unitObject.GetComponentInChildren<DelayEvent>();
             if (de != null)
             {
                 de.delay = delayEventDelay;
@@ -641,7 +641,7 @@ public class ZombieCombatMoveTuning : MonoBehaviour
         if (hasCombatMoveData)
         {
             // The entries are plain data held in each DodgeMove's moves, not components.
-            DodgeMove[] dodges = obj.GetComponentsInChildren<DodgeMove>(true);
+            DodgeMove[] dodges = unitObject.GetComponentsInChildren<DodgeMove>(true);
             for (int d = 0; d < dodges.Length; d++)
             {
                 CombatMoveDataInstance[] moves = dodges[d].moves;
@@ -664,12 +664,12 @@ public class ZombieCombatMoveTuning : MonoBehaviour
     /// shared material asset is left as it was. Line renderers, trail renderers and outline
     /// materials keep their colours.
     /// </summary>
-    static void TintCombatMove(GameObject moveObject)
+    static void TintWings(GameObject wingsObject)
     {
         try
         {
             Color tealGreen = new Color(0.339906f, 0.860533f, 0.295041f, 1f);
-            Renderer[] renderers = moveObject.GetComponentsInChildren<Renderer>(true);
+            Renderer[] renderers = wingsObject.GetComponentsInChildren<Renderer>(true);
             for (int r = 0; r < renderers.Length; r++)
             {
                 Renderer rend = renderers[r];

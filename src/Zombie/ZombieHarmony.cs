@@ -208,14 +208,14 @@ namespace Zombie
                 }
 
                 // Fallback: manual instantiate + TeamHolder.
-                UnitEffectBase inst2 = Instantiate<UnitEffectBase>(effectPrefab, targetGo.transform);
-                inst2.transform.SetPositionAndRotation(targetGo.transform.position, Quaternion.LookRotation(targetGo.transform.position - transform.position));
-                TeamHolder th = inst2.gameObject.GetComponent<TeamHolder>();
-                if (th == null) th = inst2.gameObject.AddComponent<TeamHolder>();
+                UnitEffectBase manualInstance = Instantiate<UnitEffectBase>(effectPrefab, targetGo.transform);
+                manualInstance.transform.SetPositionAndRotation(targetGo.transform.position, Quaternion.LookRotation(targetGo.transform.position - transform.position));
+                TeamHolder th = manualInstance.gameObject.GetComponent<TeamHolder>();
+                if (th == null) th = manualInstance.gameObject.AddComponent<TeamHolder>();
                 // The TeamHolder marks the instance as this object's team and spawner.
                 th.team = ResolveMyTeam();
                 th.spawner = gameObject;
-                inst2.DoEffect();
+                manualInstance.DoEffect();
                 return true;
             }
             catch (Exception ex)
@@ -232,8 +232,8 @@ namespace Zombie
             if (th != null) return th.team;
             try
             {
-                Unit parent = transform.root.GetComponentInChildren<Unit>();
-                if (parent != null) return parent.Team;
+                Unit rootUnit = transform.root.GetComponentInChildren<Unit>();
+                if (rootUnit != null) return rootUnit.Team;
             }
             catch (Exception) { }
             // Red is the fallback when neither a TeamHolder nor a Unit is found.
@@ -246,22 +246,22 @@ namespace Zombie
             // via its static factory and cache it.
             if (mode == Mode.Spin)
             {
-                GameObject pool = MyPool.GetObject("DemonFear");
-                if (pool == null)
+                GameObject fearObject = MyPool.GetObject("DemonFear");
+                if (fearObject == null)
                 {
                     Debug.LogWarning("[ZombieFull] DemonGlobalEffect: pool object missing DemonFear");
                     return null;
                 }
-                return pool.GetComponentInChildren<UnitEffectBase>();
+                return fearObject.GetComponentInChildren<UnitEffectBase>();
             }
 
             // The prefab is cached in a static field shared by all instances. If the cached object
             // is destroyed, Unity's null check returns true and the prefab is rebuilt.
             if (s_zombificationPrefab == null)
             {
-                Zombification z = Zombification.ConvenientInstance(1f);
-                if (z != null)
-                    s_zombificationPrefab = z.GetComponent<UnitEffectBase>();
+                Zombification zombification = Zombification.ConvenientInstance(1f);
+                if (zombification != null)
+                    s_zombificationPrefab = zombification.GetComponent<UnitEffectBase>();
             }
             return s_zombificationPrefab;
         }

@@ -43,18 +43,18 @@ namespace Zombie
         {
             if (toastTimer <= 0f) return;
             // Opacity falls linearly from 1 to 0 over the 2.5 seconds.
-            float a = Mathf.Clamp01(toastTimer / ToastDuration);
+            float alpha = Mathf.Clamp01(toastTimer / ToastDuration);
             string text = "感染速率 x" + Rates[index].ToString("0.##") + "  (" +
-                          (30f / Rates[index]).ToString("0.#") + " 秒)";
+                          (Zombification.TurnSeconds / Rates[index]).ToString("0.#") + " 秒)";
             GUIStyle style = new GUIStyle(GUI.skin.label);
             style.fontSize = 20;
             style.fontStyle = FontStyle.Bold;
             style.alignment = TextAnchor.UpperLeft;
             Color prev = GUI.color;
             // A dark copy drawn one pixel down and right acts as a drop shadow.
-            GUI.color = new Color(0f, 0f, 0f, a * 0.75f);
+            GUI.color = new Color(0f, 0f, 0f, alpha * 0.75f);
             GUI.Label(new Rect(16f, 16f, 560f, 30f), text, style);
-            GUI.color = new Color(0.55f, 1f, 0.35f, a);
+            GUI.color = new Color(0.55f, 1f, 0.35f, alpha);
             GUI.Label(new Rect(15f, 15f, 560f, 30f), text, style);
             // Restores the colour so other GUI drawing is unaffected.
             GUI.color = prev;
@@ -62,7 +62,7 @@ namespace Zombie
 
         string Describe()
         {
-            return "x" + Rates[index].ToString("0.##") + " = " + (30f / Rates[index]).ToString("0.#") + "s";
+            return "x" + Rates[index].ToString("0.##") + " = " + (Zombification.TurnSeconds / Rates[index]).ToString("0.#") + "s";
         }
 
         static string FormatRates()
@@ -71,7 +71,7 @@ namespace Zombie
             for (int i = 0; i < Rates.Length; i++)
             {
                 if (i > 0) s += " -> ";
-                s += "x" + Rates[i].ToString("0.##") + "(" + (30f / Rates[i]).ToString("0.#") + "s)";
+                s += "x" + Rates[i].ToString("0.##") + "(" + (Zombification.TurnSeconds / Rates[i]).ToString("0.#") + "s)";
             }
             return s;
         }

@@ -91,24 +91,24 @@ namespace Zombie
             Apply();
 
             // Clear any residual velocity from the initial spawn burst once.
-            Rigidbody[] zrigs = GetComponentsInChildren<Rigidbody>(true);
+            Rigidbody[] rigs = GetComponentsInChildren<Rigidbody>(true);
             // The search includes inactive children, so disabled rigs are zeroed too. This runs
             // once, in Start, and later forces are not touched.
-            if (zrigs.Length > 0)
+            if (rigs.Length > 0)
             {
-                for (int i = 0; i < zrigs.Length; i++)
+                for (int i = 0; i < rigs.Length; i++)
                 {
-                    Rigidbody zr = zrigs[i];
-                    if (zr == null)
+                    Rigidbody rig = rigs[i];
+                    if (rig == null)
                     {
                         continue;
                     }
 
-                    zr.velocity = Vector3.zero;
-                    zr.angularVelocity = Vector3.zero;
+                    rig.velocity = Vector3.zero;
+                    rig.angularVelocity = Vector3.zero;
                 }
 
-                Debug.Log("[ZombieFull] NoWalkBack: cleared birth velocity (" + zrigs.Length + " rigs)");
+                Debug.Log("[ZombieFull] NoWalkBack: cleared birth velocity (" + rigs.Length + " rigs)");
             }
         }
 
@@ -212,15 +212,15 @@ namespace Zombie
         {
             // Start scaling in Awake, so the scale is already in place on the first
             // painted frame when the identity is already stamped.
-            ZombieIdentity z = GetComponent<ZombieIdentity>();
-            if (z == null)
+            ZombieIdentity identity = GetComponent<ZombieIdentity>();
+            if (identity == null)
             {
-                z = GetComponentInParent<ZombieIdentity>();
+                identity = GetComponentInParent<ZombieIdentity>();
             }
 
             // Without a stamped name the Awake pass is skipped, and the retry from Start, which
             // uses the overload without a name, takes over.
-            if (z == null || string.IsNullOrEmpty(z.unitName))
+            if (identity == null || string.IsNullOrEmpty(identity.unitName))
             {
                 return;
             }
@@ -239,7 +239,7 @@ namespace Zombie
             try
             {
                 // An exception leaves applied false, so Start still launches the retry loop.
-                applied = UManager.ApplyRigScalesFor(u, z.unitName);
+                applied = UManager.ApplyRigScalesFor(u, identity.unitName);
             }
             catch (Exception)
             {
@@ -382,10 +382,7 @@ namespace Zombie
                     {
                         // Each Apply adds one die action. Apply runs once per component, so one
                         // explosion is armed per ZombieSpawnBehavior.
-                        unit.data.healthHandler.AddDieAction(new Action(delegate ()
-                        {
-                            Explode(unit);
-                        }));
+                        unit.data.healthHandler.AddDieAction(() => Explode(unit));
                     }
                 }
                 catch (Exception exception)

@@ -166,7 +166,7 @@ namespace Zombie
                 }
 
                 Vector3 unitLossy = unit.transform.lossyScale;
-                int set = 0;
+                int changedCount = 0;
 
                 for (int i = 0; i < bones.Count; i++)
                 {
@@ -176,8 +176,8 @@ namespace Zombie
                         continue;
                     }
 
-                    Transform p = bone.parent;
-                    if (p == null)
+                    Transform parent = bone.parent;
+                    if (parent == null)
                     {
                         continue;
                     }
@@ -190,7 +190,7 @@ namespace Zombie
                         unitLossy.y * meshRigFactor.y,
                         unitLossy.z * meshRigFactor.z);
 
-                    Vector3 parentLossy = p.lossyScale;
+                    Vector3 parentLossy = parent.lossyScale;
                     Vector3 newBoneLocal = new Vector3(
                         SafeDiv(target.x, parentLossy.x),
                         SafeDiv(target.y, parentLossy.y),
@@ -201,11 +201,11 @@ namespace Zombie
                     if ((bone.localScale - newBoneLocal).sqrMagnitude > 1e-8f)
                     {
                         bone.localScale = newBoneLocal;
-                        set++;
+                        changedCount++;
                     }
                 }
 
-                return set > 0;
+                return changedCount > 0;
             }
             catch (Exception exception)
             {
@@ -259,15 +259,15 @@ namespace Zombie
                     continue;
                 }
 
-                string n = rigs[i].name;
-                if (string.IsNullOrEmpty(n))
+                string rigName = rigs[i].name;
+                if (string.IsNullOrEmpty(rigName))
                 {
                     continue;
                 }
 
-                if (!nameToRig.ContainsKey(n))
+                if (!nameToRig.ContainsKey(rigName))
                 {
-                    nameToRig[n] = i; // first wins
+                    nameToRig[rigName] = i; // first wins
                 }
             }
 
@@ -292,19 +292,19 @@ namespace Zombie
                         continue; // skip null and duplicates across meshes
                     }
 
-                    Transform p = bone.parent;
-                    if (p == null)
+                    Transform parent = bone.parent;
+                    if (parent == null)
                     {
                         continue;
                     }
 
                     // Only bones whose direct parent is a rig, or is named like one, are
                     // corrected. Deeper bones are skipped.
-                    int rigIdx = IndexOf(rigs, p);
+                    int rigIdx = IndexOf(rigs, parent);
                     if (rigIdx < 0)
                     {
                         // fall back to matching the parent by rig name
-                        if (!nameToRig.TryGetValue(p.name, out rigIdx) || !factors.ContainsKey(rigIdx))
+                        if (!nameToRig.TryGetValue(parent.name, out rigIdx) || !factors.ContainsKey(rigIdx))
                         {
                             continue;
                         }

@@ -42,8 +42,8 @@ namespace Zombie
 
         private void ApplyMinotaurVocal()
         {
-            var us = GetComponentInChildren<UnitSounds>(true);
-            if (us == null) return;
+            var sounds = GetComponentInChildren<UnitSounds>(true);
+            if (sounds == null) return;
             
             try 
             {
@@ -56,7 +56,7 @@ namespace Zombie
                     return;
                 }
 
-                us.VocalPathData = minotaurVocal;
+                sounds.VocalPathData = minotaurVocal;
                 applied = true;
             }
             catch(Exception ex) 

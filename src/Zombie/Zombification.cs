@@ -15,7 +15,7 @@ namespace Zombie
         /// </summary>
         public static float GlobalInfectionRate = 1f;
 
-        const float TurnSeconds = 30f;
+        internal const float TurnSeconds = 30f;
 
         /// <summary>
         /// This template's own rate; the countdown runs at rate * GlobalInfectionRate.
