@@ -27,8 +27,8 @@ public static class STools
     public static void RendererColorChanger(Renderer[] renderers, Color color)
     {
         for (int i = 0; i < renderers.Length; i++)
-            foreach (var r in renderers[i].materials)
-                SafeSetColor(r, color);
+            foreach (var mat in renderers[i].materials)
+                SafeSetColor(mat, color);
     }
 
     public static List<T> ToList<T>(T[] ts)
@@ -41,32 +41,32 @@ public static class STools
     public static void RendererColorChanger(MeshRenderer[] renderers, Color color)
     {
         for (int i = 0; i < renderers.Length; i++)
-            foreach (var r in renderers[i].materials)
-                SafeSetColor(r, color);
+            foreach (var mat in renderers[i].materials)
+                SafeSetColor(mat, color);
     }
 
     public static void RendererColorChanger(SkinnedMeshRenderer[] renderers, Color color)
     {
         for (int i = 0; i < renderers.Length; i++)
-            foreach (var r in renderers[i].materials)
-                SafeSetColor(r, color);
+            foreach (var mat in renderers[i].materials)
+                SafeSetColor(mat, color);
     }
 
-    public static void RendererColorChanger(Renderer[] renderers, Material[] color)
+    public static void RendererColorChanger(Renderer[] renderers, Material[] materials)
     {
         for (int i = 0; i < renderers.Length; i++)
-            renderers[i].materials = color;
+            renderers[i].materials = materials;
     }
 
-    public static void RendererColorChanger(MeshRenderer[] renderers, Material[] color)
+    public static void RendererColorChanger(MeshRenderer[] renderers, Material[] materials)
     {
         for (int i = 0; i < renderers.Length; i++)
-            renderers[i].materials = color;
+            renderers[i].materials = materials;
     }
 
-    public static void RendererColorChanger(SkinnedMeshRenderer[] renderers, Material[] color)
+    public static void RendererColorChanger(SkinnedMeshRenderer[] renderers, Material[] materials)
     {
         for (int i = 0; i < renderers.Length; i++)
-            renderers[i].materials = color;
+            renderers[i].materials = materials;
     }
 }

@@ -115,14 +115,14 @@ public class ZombieBite : MonoBehaviour
         if (selfUnit != null && targetUnit != null && selfUnit.Team == targetUnit.Team)
             return;
 
-        var gibbedTargetGo = targetData.transform.root.gameObject;
-        if (gibbedTargetGo == null)
+        var targetRoot = targetData.transform.root.gameObject;
+        if (targetRoot == null)
             return;
 
         // An existing Zombification is reused, so repeat bites Ping it instead of stacking copies.
-        Zombification zificationHandler = gibbedTargetGo.GetComponentInChildren<Zombification>();
+        Zombification zombification = targetRoot.GetComponentInChildren<Zombification>();
 
-        if (zificationHandler == null)
+        if (zombification == null)
         {
             if (effect == null)
             {
@@ -130,28 +130,28 @@ public class ZombieBite : MonoBehaviour
                 return;
             }
 
-            GameObject gameObject = Object.Instantiate(effect.gameObject, gibbedTargetGo.transform);
-            gameObject.name = "Zombification";
+            GameObject clone = Object.Instantiate(effect.gameObject, targetRoot.transform);
+            clone.name = "Zombification";
             // HideAndDontSave keeps the object out of the hierarchy view and out of scene saving.
-            gameObject.hideFlags = HideFlags.HideAndDontSave;
-            gameObject.SetActive(true);
+            clone.hideFlags = HideFlags.HideAndDontSave;
+            clone.SetActive(true);
 
-            zificationHandler = gameObject.GetComponent<Zombification>();
-            if (zificationHandler == null)
-                zificationHandler = gameObject.GetComponentInChildren<Zombification>();
+            zombification = clone.GetComponent<Zombification>();
+            if (zombification == null)
+                zombification = clone.GetComponentInChildren<Zombification>();
 
-            if (zificationHandler == null)
+            if (zombification == null)
             {
-                Debug.LogError("[Zombie] Could not create Zombification on " + gibbedTargetGo.name);
-                Object.Destroy(gameObject);
+                Debug.LogError("[Zombie] Could not create Zombification on " + targetRoot.name);
+                Object.Destroy(clone);
                 return;
             }
 
-            zificationHandler.DoEffect();
-            Debug.Log("[Zombie] Infection attached to " + gibbedTargetGo.name);
+            zombification.DoEffect();
+            Debug.Log("[Zombie] Infection attached to " + targetRoot.name);
         }
 
-        zificationHandler.Ping();
+        zombification.Ping();
         PlayBiteVocal();
         // The cooldown also starts after the first attach, not only after repeat bites.
         infectionCounter = infectionCooldown;
