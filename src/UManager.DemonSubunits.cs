@@ -168,7 +168,7 @@ public static partial class UManager
             bpDragon = RegisterOwnBlueprint("Dragon", bpDragon);
             // A missing "bases" or "Dragon" entry, or a wrong type, throws here and the outer
             // catch skips every remaining setting for Dragon.
-            bpDragon.UnitBase = (GameObject)((Dictionary<string, Dictionary<string, object>>)SLMALoader.SDic)["bases"]["Dragon"];
+            bpDragon.UnitBase = (GameObject)SLMALoader.SDic["bases"]["Dragon"];
             bpDragon.forceCost = 100;
             bpDragon.health = 1000;
             bpDragon.sizeMultiplier = 1;
@@ -253,13 +253,13 @@ public static partial class UManager
                             }
                             // Inactive rigidbodies are listed too, so the total can be larger than
                             // what is live at runtime.
-                            Rigidbody[] rigify = rigRoot.GetComponentsInChildren<Rigidbody>(true);
+                            Rigidbody[] rigBodies = rigRoot.GetComponentsInChildren<Rigidbody>(true);
                             Debug.Log("[ZombieFull] ==== Rig rigidbody census ====");
-                            Debug.Log("[ZombieFull] rigRoot=" + rigRoot.name + " 刚体总数=" + rigify.Length
+                            Debug.Log("[ZombieFull] rigRoot=" + rigRoot.name + " 刚体总数=" + rigBodies.Length
                                 + " 已被挂点占用=" + claimed.Count);
-                            for (int i = 0; i < rigify.Length; i++)
+                            for (int i = 0; i < rigBodies.Length; i++)
                             {
-                                Rigidbody rb = rigify[i];
+                                Rigidbody rb = rigBodies[i];
                                 if (rb == null) continue;
                                 // Matching uses instance IDs, so two rigidbodies with the same
                                 // name are still told apart.
@@ -291,15 +291,15 @@ public static partial class UManager
                 {
                     // Kept as its own try so a failed probe above does not stop the seat from
                     // being added.
-                    GameObject dragonObj2 = bpDragon.UnitBase;
-                    if (dragonObj2 != null)
+                    GameObject dragonObj = bpDragon.UnitBase;
+                    if (dragonObj != null)
                     {
-                        Transform rigRoot2 = dragonObj2.transform.Find("Rigidbodies/Base/Rig");
-                        if (rigRoot2 != null)
+                        Transform rigRoot = dragonObj.transform.Find("Rigidbodies/Base/Rig");
+                        if (rigRoot != null)
                         {
                             // Pick the first 'End' rigidbody that no MountPos occupies.
                             Rigidbody freeEnd = null;
-                            Rigidbody[] rigAll = rigRoot2.GetComponentsInChildren<Rigidbody>(true);
+                            Rigidbody[] rigAll = rigRoot.GetComponentsInChildren<Rigidbody>(true);
                             for (int i = 0; i < rigAll.Length; i++)
                             {
                                 if (rigAll[i] == null) continue;
@@ -313,7 +313,7 @@ public static partial class UManager
                             if (freeEnd != null)
                             {
                                 // Template: the last MountPos of the base.
-                                MountPos[] mountsForTail = dragonObj2.GetComponentsInChildren<MountPos>(true);
+                                MountPos[] mountsForTail = dragonObj.GetComponentsInChildren<MountPos>(true);
                                 // The template is the last MountPos in GetComponentsInChildren
                                 // order, so the new seat copies its mountType, joint settings and
                                 // animation.
@@ -338,7 +338,7 @@ public static partial class UManager
                                         + " anim=" + (newMp != null && newMp.mountAnimation != null ? newMp.mountAnimation.animationName : "-"));
 
                                     // Re-read the active MountPos count after adding the seat.
-                                    MountPos[] mountsAfter = dragonObj2.GetComponentsInChildren<MountPos>();
+                                    MountPos[] mountsAfter = dragonObj.GetComponentsInChildren<MountPos>();
                                     // The count is only ever raised; a lower reading leaves the
                                     // earlier value in place.
                                     if (mountsAfter != null && mountsAfter.Length > dragonSeats)
@@ -361,9 +361,9 @@ public static partial class UManager
                         }
                     }
                 }
-                catch (Exception dsx5)
+                catch (Exception dsx)
                 {
-                    Debug.LogWarning("[ZombieFull] Dragon 5th seat creation failed, staying at 4: " + dsx5.Message);
+                    Debug.LogWarning("[ZombieFull] Dragon 5th seat creation failed, staying at 4: " + dsx.Message);
                 }
 
                 // The pole carrier count stays at 4 regardless of the seat count.
@@ -572,7 +572,7 @@ public static partial class UManager
                             foreach (System.Collections.DictionaryEntry e in unitDict)
                             {
                                 UnitBlueprint ubp = e.Value as UnitBlueprint;
-                                if (ubp != null && ubp.UnitBase != null && ubp.UnitBase != null)
+                                if (ubp != null && ubp.UnitBase != null)
                                 {
                                     subSwordBase = ubp.UnitBase;
                                     break;
@@ -597,7 +597,7 @@ public static partial class UManager
             // demonBase from the Tree or Dragonrider blueprints.
             foreach (KeyValuePair<string, UnitBlueprint> kvp in OwnBlueprints)
             {
-                if (kvp.Value != null && kvp.Value.UnitBase != null && kvp.Value.UnitBase != null)
+                if (kvp.Value != null && kvp.Value.UnitBase != null)
                 {
                     subSwordBase = kvp.Value.UnitBase;
                     break;
