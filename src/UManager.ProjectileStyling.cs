@@ -37,10 +37,10 @@ public static partial class UManager
         if (projectile == null || unit == null) return;
         string name = GetAuthoritativeUnitName(unit);
         if (string.IsNullOrEmpty(name) || !IsZombieUnit(name)) return;
-        UnitProjectileProfile hp = GetUnitProjectileProfile(name);
-        if (hp.Scale.HasValue) projectile.transform.localScale = hp.Scale.Value;
-        if (!float.IsNaN(hp.ScaleMul)) projectile.transform.localScale = Vector3.Scale(projectile.transform.localScale, new Vector3(hp.ScaleMul, hp.ScaleMul, hp.ScaleMul));
-        if (hp.AddHitEffect)
+        UnitProjectileProfile profile = GetUnitProjectileProfile(name);
+        if (profile.Scale.HasValue) projectile.transform.localScale = profile.Scale.Value;
+        if (!float.IsNaN(profile.ScaleMul)) projectile.transform.localScale = Vector3.Scale(projectile.transform.localScale, new Vector3(profile.ScaleMul, profile.ScaleMul, profile.ScaleMul));
+        if (profile.AddHitEffect)
         {
             ProjectileHitAddEffect effect = FindHitAddEffect(projectile);
             if (effect == null) effect = projectile.AddComponent<ProjectileHitAddEffect>();
@@ -49,24 +49,24 @@ public static partial class UManager
             EnsureHitEffectRegistered(projectile, effect);
         }
         Team ownerTeam = (unit != null) ? unit.Team : Team.Red;
-        ApplyProjectileHitCloud(projectile, hp, ownerTeam);
+        ApplyProjectileHitCloud(projectile, profile, ownerTeam);
         // The cloud step and the unit step share one USpawner on the projectile. The cloud uses
         // its o_ fields and the unit uses its u_ fields.
-        ApplyProjectileSpawnUnit(projectile, hp);
+        ApplyProjectileSpawnUnit(projectile, profile);
         PullStick[] sticks = projectile.GetComponentsInChildren<PullStick>(true);
         for (int i = 0; i < sticks.Length; i++)
         {
             if (sticks[i] == null) continue;
-            if (!float.IsNaN(hp.PullForceMul)) sticks[i].force *= hp.PullForceMul;
-            if (!float.IsNaN(hp.PullForceAmountMul)) sticks[i].forceAmount *= hp.PullForceAmountMul;
+            if (!float.IsNaN(profile.PullForceMul)) sticks[i].force *= profile.PullForceMul;
+            if (!float.IsNaN(profile.PullForceAmountMul)) sticks[i].forceAmount *= profile.PullForceAmountMul;
         }
-        if (!float.IsNaN(hp.RopeSegments))
+        if (!float.IsNaN(profile.RopeSegments))
         {
             Rope[] ropes = projectile.GetComponentsInChildren<Rope>(true);
             // The float count is truncated: 3.9 would give 3 segments.
-            for (int i = 0; i < ropes.Length; i++) if (ropes[i] != null) ropes[i].segments = (int)hp.RopeSegments;
+            for (int i = 0; i < ropes.Length; i++) if (ropes[i] != null) ropes[i].segments = (int)profile.RopeSegments;
         }
-        ApplyProjectileTweaks(projectile, hp);
+        ApplyProjectileTweaks(projectile, profile);
         Renderer[] renderers = projectile.GetComponentsInChildren<Renderer>(true);
         for (int i = 0; i < renderers.Length; i++)
         {
@@ -170,18 +170,18 @@ public static partial class UManager
         p.AddHitEffect = false;
         return p;
     }
-    private static void ApplyProjectileHitCloud(GameObject projectile, UnitProjectileProfile hp, Team ownerTeam)
+    private static void ApplyProjectileHitCloud(GameObject projectile, UnitProjectileProfile profile, Team ownerTeam)
     {
-        if (hp == null || string.IsNullOrEmpty(hp.HitCloud)) return;
+        if (profile == null || string.IsNullOrEmpty(profile.HitCloud)) return;
         try
         {
-            GameObject cloud = MyPool.GetObject(hp.HitCloud);
-            if (cloud == null) { Debug.LogWarning("[ZombieFull] hook cloud missing: " + hp.HitCloud); return; }
+            GameObject cloud = MyPool.GetObject(profile.HitCloud);
+            if (cloud == null) { Debug.LogWarning("[ZombieFull] hook cloud missing: " + profile.HitCloud); return; }
             ProjectileHit hit = projectile.GetComponent<ProjectileHit>();
             // This check guards both paths, so a projectile without a ProjectileHit gets no cloud,
             // even through USpawner.
             if (hit == null) { Debug.LogWarning("[ZombieFull] hook hit missing on " + projectile.name); return; }
-            if (hp.CloudViaUSpawner)
+            if (profile.CloudViaUSpawner)
             {
                 USpawner spawner = projectile.GetComponent<USpawner>();
                 if (spawner == null) spawner = projectile.AddComponent<USpawner>();
@@ -189,7 +189,7 @@ public static partial class UManager
                 cloud = MakeTeamCarryingCloud(cloud, ownerTeam);
                 spawner.objectsToSpawn = new GameObject[] { cloud };
                 // Zero delay and zero cooldown make all CloudNum clouds spawn at once on impact.
-                SetUSpawnerField(spawner, "o_numOfObjects", hp.CloudNum);
+                SetUSpawnerField(spawner, "o_numOfObjects", profile.CloudNum);
                 SetUSpawnerField(spawner, "o_startDelay", 0f);
                 SetUSpawnerField(spawner, "o_cd", 0f);
                 spawner.o_triggerType = USpawner.TriggerType.Impact;
@@ -231,22 +231,22 @@ public static partial class UManager
     /// <summary>
     /// A projectile that already carries Zombie.ZombieSplitSpawner gets no unit spawn added here.
     /// </summary>
-    private static void ApplyProjectileSpawnUnit(GameObject projectile, UnitProjectileProfile hp)
+    private static void ApplyProjectileSpawnUnit(GameObject projectile, UnitProjectileProfile profile)
     {
-        if (hp == null || string.IsNullOrEmpty(hp.SpawnUnit)) return;
+        if (profile == null || string.IsNullOrEmpty(profile.SpawnUnit)) return;
         if (projectile.GetComponent<Zombie.ZombieSplitSpawner>() != null) return;
         try
         {
             // Blueprints come only from OwnBlueprints. An unknown name logs a warning and adds
             // nothing.
-            UnitBlueprint bp; OwnBlueprints.TryGetValue(hp.SpawnUnit, out bp);
-            if (bp == null) { Debug.LogWarning("[ZombieFull] hook spawn blueprint missing: " + hp.SpawnUnit); return; }
+            UnitBlueprint bp; OwnBlueprints.TryGetValue(profile.SpawnUnit, out bp);
+            if (bp == null) { Debug.LogWarning("[ZombieFull] hook spawn blueprint missing: " + profile.SpawnUnit); return; }
             USpawner uSpawner = projectile.GetComponent<USpawner>();
             if (uSpawner == null) uSpawner = projectile.AddComponent<USpawner>();
             if (projectile.GetComponent<TeamHolder>() == null) projectile.AddComponent<TeamHolder>();
             EnsureProjectileComponent(projectile, "spawnUnit");
             uSpawner.unitsToSpawn = new UnitBlueprint[] { bp };
-            SetUSpawnerField(uSpawner, "u_numOfObjects", hp.SpawnUnitNum);
+            SetUSpawnerField(uSpawner, "u_numOfObjects", profile.SpawnUnitNum);
             SetUSpawnerField(uSpawner, "u_startDelay", 0f);
             SetUSpawnerField(uSpawner, "u_cd", 0f);
             uSpawner.u_triggerType = USpawner.TriggerType.Impact;
@@ -257,40 +257,40 @@ public static partial class UManager
     /// Each step runs on its own; if one throws, the steps before it stay applied. GravityMul
     /// multiplies the current gravity, so applying it again compounds it.
     /// </summary>
-    private static void ApplyProjectileTweaks(GameObject projectile, UnitProjectileProfile hp)
+    private static void ApplyProjectileTweaks(GameObject projectile, UnitProjectileProfile profile)
     {
-        if (hp == null) return;
+        if (profile == null) return;
         try
         {
-            if (hp.DisableProjectileRotate)
+            if (profile.DisableProjectileRotate)
             {
                 ProjectileRotate rot = projectile.GetComponentInChildren<ProjectileRotate>();
                 if (rot != null) rot.enabled = false;
             }
-            if (hp.RotationFollowVelocity)
+            if (profile.RotationFollowVelocity)
             {
                 MoveTransform move = projectile.GetComponentInChildren<MoveTransform>();
                 if (move != null) move.rotationFollowVelocity = true;
             }
-            if (hp.ZeroVelocityPrediction)
+            if (profile.ZeroVelocityPrediction)
             {
                 Compensation comp = projectile.GetComponentInChildren<Compensation>();
                 if (comp != null) comp.velocityPrediction = 0f;
             }
-            if (!float.IsNaN(hp.GravityMul))
+            if (!float.IsNaN(profile.GravityMul))
             {
                 MoveTransform move = projectile.GetComponentInChildren<MoveTransform>();
-                if (move != null) move.gravity *= hp.GravityMul;
+                if (move != null) move.gravity *= profile.GravityMul;
             }
-            if (!float.IsNaN(hp.RemoveAfter))
+            if (!float.IsNaN(profile.RemoveAfter))
             {
                 // With RemoveAfterRootOnly, the root's own component is used. If the root has
                 // none, the first one among the children is used instead.
-                RemoveAfterSeconds rem = hp.RemoveAfterRootOnly ? projectile.GetComponent<RemoveAfterSeconds>() : projectile.GetComponentInChildren<RemoveAfterSeconds>();
-                if (rem == null && hp.RemoveAfterRootOnly) { Debug.LogWarning("[ZombieFull] root RemoveAfterSeconds missing on hook projectile, fallback to children"); rem = projectile.GetComponentInChildren<RemoveAfterSeconds>(); }
-                if (rem != null) ApplyRemoveAfterSeconds(rem, hp.RemoveAfter, projectile);
+                RemoveAfterSeconds rem = profile.RemoveAfterRootOnly ? projectile.GetComponent<RemoveAfterSeconds>() : projectile.GetComponentInChildren<RemoveAfterSeconds>();
+                if (rem == null && profile.RemoveAfterRootOnly) { Debug.LogWarning("[ZombieFull] root RemoveAfterSeconds missing on hook projectile, fallback to children"); rem = projectile.GetComponentInChildren<RemoveAfterSeconds>(); }
+                if (rem != null) ApplyRemoveAfterSeconds(rem, profile.RemoveAfter, projectile);
             }
-            if (hp.KeepAliveOnHit)
+            if (profile.KeepAliveOnHit)
             {
                 ProjectileHit hit = projectile.GetComponent<ProjectileHit>();
                 if (hit != null) hit.destroyOnHit = false;
@@ -309,28 +309,28 @@ public static partial class UManager
         if (comp == null) return;
         try
         {
-            System.Reflection.FieldInfo f1 = typeof(RemoveAfterSeconds).GetField("counter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            System.Reflection.FieldInfo f2 = typeof(RemoveAfterSeconds).GetField("extraRandom", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-            System.Reflection.FieldInfo f3 = typeof(RemoveAfterSeconds).GetField("shrink", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-            System.Reflection.FieldInfo f4 = typeof(RemoveAfterSeconds).GetField("defaultSize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            System.Reflection.FieldInfo counterField = typeof(RemoveAfterSeconds).GetField("counter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            System.Reflection.FieldInfo extraRandomField = typeof(RemoveAfterSeconds).GetField("extraRandom", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            System.Reflection.FieldInfo shrinkField = typeof(RemoveAfterSeconds).GetField("shrink", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            System.Reflection.FieldInfo defaultSizeField = typeof(RemoveAfterSeconds).GetField("defaultSize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             float extra = 0f;
-            if (f2 != null) extra = (float)f2.GetValue(comp);
+            if (extraRandomField != null) extra = (float)extraRandomField.GetValue(comp);
             bool shrink = false;
-            if (f3 != null) shrink = (bool)f3.GetValue(comp);
+            if (shrinkField != null) shrink = (bool)shrinkField.GetValue(comp);
             float defaultSize = float.NaN;
-            if (f4 != null) defaultSize = (float)f4.GetValue(comp);
+            if (defaultSizeField != null) defaultSize = (float)defaultSizeField.GetValue(comp);
             comp.seconds = seconds;
             float delay = seconds + UnityEngine.Random.Range(0f, extra);
-            if (f1 != null) f1.SetValue(comp, delay);
+            if (counterField != null) counterField.SetValue(comp, delay);
             // When shrink is on, defaultSize becomes the current x scale. It is taken from the
             // root when this object's scale is near zero, for example after ScaleMul 0. If both
             // are at most 0.0001, shrink is switched off rather than keeping a zero base size.
-            if (f4 != null && shrink)
+            if (defaultSizeField != null && shrink)
             {
                 float s = Mathf.Abs(comp.transform.localScale.x);
                 if (s <= 0.0001f && projRoot != null) s = Mathf.Abs(projRoot.transform.localScale.x);
-                if (s > 0.0001f) f4.SetValue(comp, s);
-                else if (f3 != null) { f3.SetValue(comp, false); shrink = false; }
+                if (s > 0.0001f) defaultSizeField.SetValue(comp, s);
+                else if (shrinkField != null) { shrinkField.SetValue(comp, false); shrink = false; }
             }
         }
         catch (Exception e) { Debug.LogWarning("[ZombieFull] ApplyRemoveAfterSeconds failed: " + e.Message); }
