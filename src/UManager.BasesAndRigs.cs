@@ -16,17 +16,17 @@ public static partial class UManager
     /// </summary>
     private static UnityEngine.GameObject MakeDemonBase()
     {
-        UnityEngine.GameObject obj = null;
+        UnityEngine.GameObject demonBase = null;
         try
         {
-            obj = SLMA.UPool.MyPool.AddObject("DemonBase", SLMALoader.SDic["bases"]["Humanoid"] as UnityEngine.GameObject, true, UnityEngine.HideFlags.DontSave, null, 0, false);
+            demonBase = SLMA.UPool.MyPool.AddObject("DemonBase", SLMALoader.SDic["bases"]["Humanoid"] as UnityEngine.GameObject, true, UnityEngine.HideFlags.DontSave, null, 0, false);
         }
         catch (System.Exception ex)
         {
             UnityEngine.Debug.LogWarning("[ZombieFull] MakeDemonBase clone failed: " + ex.Message);
         }
 
-        if (obj == null)
+        if (demonBase == null)
         {
             UnityEngine.Debug.LogWarning("[ZombieFull] MakeDemonBase fallback -> Zombie base");
             return SLMA.UPool.MyPool.GetObject("Zombie");
@@ -35,10 +35,10 @@ public static partial class UManager
         // This is a separate try, so a failure while preparing materials still returns the clone.
         try
         {
-            Landfall.TABS.TeamColor[] colorsD = obj.GetComponentsInChildren<Landfall.TABS.TeamColor>(true);
-            for (int ti = 0; ti < colorsD.Length; ti++)
+            Landfall.TABS.TeamColor[] teamColors = demonBase.GetComponentsInChildren<Landfall.TABS.TeamColor>(true);
+            for (int ti = 0; ti < teamColors.Length; ti++)
             {
-                Landfall.TABS.TeamColor tc = colorsD[ti];
+                Landfall.TABS.TeamColor tc = teamColors[ti];
                 if (tc == null) continue;
                 // Each TeamColor gets its own material copies, so color changes on this object do
                 // not write into the materials it was cloned from.
@@ -53,7 +53,7 @@ public static partial class UManager
             UnityEngine.Debug.LogWarning("[ZombieFull] MakeDemonBase TeamColor prep failed: " + ex.Message);
         }
 
-        return obj;
+        return demonBase;
     }
     private static UnityEngine.GameObject MakeZombieBase(string objectName, string baseKey)
     {
@@ -61,68 +61,68 @@ public static partial class UManager
     }
     private static UnityEngine.GameObject MakeZombieBase(string objectName, string baseKey, string unitName)
     {
-        UnityEngine.GameObject obj = SLMA.UPool.MyPool.AddObject(
+        UnityEngine.GameObject zombieBase = SLMA.UPool.MyPool.AddObject(
             objectName,
             SLMALoader.SDic["bases"][baseKey] as UnityEngine.GameObject,
             true,
             UnityEngine.HideFlags.DontSave,
             null, 0, false);
-        if (obj == null) return null;
-        UnityEngine.Color norTint = new UnityEngine.Color32(120, 170, 50, 255);
-        UnityEngine.Renderer[] renderers = obj.GetComponentsInChildren<UnityEngine.Renderer>(true);
+        if (zombieBase == null) return null;
+        UnityEngine.Color greenColor = new UnityEngine.Color32(120, 170, 50, 255);
+        UnityEngine.Renderer[] renderers = zombieBase.GetComponentsInChildren<UnityEngine.Renderer>(true);
         foreach (UnityEngine.Renderer r in renderers)
         {
             if (r == null) continue;
             if (r.GetComponent<UnityEngine.TrailRenderer>() != null) continue;
             if (r.GetComponent<UnityEngine.LineRenderer>() != null) continue;
             if (r.GetComponent<UnityEngine.ParticleSystemRenderer>() != null) continue;
-            UnityEngine.Material[] sms = r.sharedMaterials;
-            if (sms == null || sms.Length == 0) continue;
+            UnityEngine.Material[] mats = r.sharedMaterials;
+            if (mats == null || mats.Length == 0) continue;
             bool changed = false;
-            for (int mi = 0; mi < sms.Length; mi++)
+            for (int mi = 0; mi < mats.Length; mi++)
             {
-                UnityEngine.Material src = sms[mi];
+                UnityEngine.Material src = mats[mi];
                 if (src == null) continue;
                 // Outline materials keep their original color.
                 if (IsOutlineMaterial(src)) continue;
                 UnityEngine.Material m = new UnityEngine.Material(src);
                 // _Color and _BaseColor are also set directly, so shaders exposing either property
                 // get the tint.
-                STools.SafeSetColor(m, norTint);
-                if (m.HasProperty("_Color")) m.SetColor("_Color", norTint);
-                if (m.HasProperty("_BaseColor")) m.SetColor("_BaseColor", norTint);
-                sms[mi] = m;
+                STools.SafeSetColor(m, greenColor);
+                if (m.HasProperty("_Color")) m.SetColor("_Color", greenColor);
+                if (m.HasProperty("_BaseColor")) m.SetColor("_BaseColor", greenColor);
+                mats[mi] = m;
                 changed = true;
             }
             // sharedMaterials returns a copy of the array, so the edited array has to be assigned
             // back for the change to take effect.
-            if (changed) r.sharedMaterials = sms;
-            Landfall.TABS.TeamColor tcZ = r.GetComponent<Landfall.TABS.TeamColor>();
-            if (tcZ == null) tcZ = r.gameObject.AddComponent<Landfall.TABS.TeamColor>();
+            if (changed) r.sharedMaterials = mats;
+            Landfall.TABS.TeamColor teamColor = r.GetComponent<Landfall.TABS.TeamColor>();
+            if (teamColor == null) teamColor = r.gameObject.AddComponent<Landfall.TABS.TeamColor>();
             // Both team slots get slot 0's material. That is the tinted copy unless slot 0 was
             // null or an outline material, in which case it is the original. A TeamColor is added
             // even when no material changed.
-            if (sms.Length > 0) { tcZ.redMaterial = sms[0]; tcZ.blueMaterial = sms[0]; tcZ.materialID = 0; }
+            if (mats.Length > 0) { teamColor.redMaterial = mats[0]; teamColor.blueMaterial = mats[0]; teamColor.materialID = 0; }
         }
         // The components below are attached only when a unit name is given. The two-argument
         // overload passes null and produces a tinted clone without them.
         if (!string.IsNullOrEmpty(unitName))
         {
-            Zombie.ZombieIdentity ident = obj.GetComponent<Zombie.ZombieIdentity>();
-            if (ident == null) ident = obj.AddComponent<Zombie.ZombieIdentity>();
+            Zombie.ZombieIdentity ident = zombieBase.GetComponent<Zombie.ZombieIdentity>();
+            if (ident == null) ident = zombieBase.AddComponent<Zombie.ZombieIdentity>();
             ident.unitName = unitName;
-            if (obj.GetComponent<Zombie.ZombieRigScaler>() == null)
-                obj.AddComponent<Zombie.ZombieRigScaler>();
-            if (obj.GetComponent<Zombie.ZombieVoiceOverride>() == null)
-                obj.AddComponent<Zombie.ZombieVoiceOverride>();
-            if (obj.GetComponent<Zombie.ZombieSpawnBehavior>() == null)
-                obj.AddComponent<Zombie.ZombieSpawnBehavior>();
-            if (obj.GetComponent<Zombie.ZombieSkinnedShaper>() == null)
-                obj.AddComponent<Zombie.ZombieSkinnedShaper>();
-            if (obj.GetComponent<Zombie.ZombieCombatMoveTuning>() == null)
-                obj.AddComponent<Zombie.ZombieCombatMoveTuning>();
+            if (zombieBase.GetComponent<Zombie.ZombieRigScaler>() == null)
+                zombieBase.AddComponent<Zombie.ZombieRigScaler>();
+            if (zombieBase.GetComponent<Zombie.ZombieVoiceOverride>() == null)
+                zombieBase.AddComponent<Zombie.ZombieVoiceOverride>();
+            if (zombieBase.GetComponent<Zombie.ZombieSpawnBehavior>() == null)
+                zombieBase.AddComponent<Zombie.ZombieSpawnBehavior>();
+            if (zombieBase.GetComponent<Zombie.ZombieSkinnedShaper>() == null)
+                zombieBase.AddComponent<Zombie.ZombieSkinnedShaper>();
+            if (zombieBase.GetComponent<Zombie.ZombieCombatMoveTuning>() == null)
+                zombieBase.AddComponent<Zombie.ZombieCombatMoveTuning>();
         }
-        return obj;
+        return zombieBase;
     }
     /// <summary>
     /// The blueprint's entity name is tried first, then the unit's entity name. Each is tried
@@ -261,9 +261,9 @@ public static partial class UManager
         {
             if (unit.data != null && ZombieNoFall.Contains(key))
                 unit.data.canFall = false;
-            int ut;
-            if (ZombieUnitType.TryGetValue(key, out ut))
-                unit.unitType = (Landfall.TABS.Unit.UnitType)ut;
+            int unitType;
+            if (ZombieUnitType.TryGetValue(key, out unitType))
+                unit.unitType = (Landfall.TABS.Unit.UnitType)unitType;
         }
         catch (System.Exception cfEx)
         {
@@ -551,8 +551,8 @@ public static partial class UManager
         {
             // Table values go to the first Balance found. The sanity pass that follows then checks
             // every Balance, including inactive ones.
-            Balance balC = unit.GetComponentInChildren<Balance>();
-            if (balC == null) return;
+            Balance balance = unit.GetComponentInChildren<Balance>();
+            if (balance == null) return;
             foreach (var kv in bal)
             {
                 // Item1 true multiplies the current value, as the table's header says, so
@@ -563,16 +563,16 @@ public static partial class UManager
                 switch (kv.Key)
                 {
                     case "forceMultiplier":
-                        balC.forceMultiplier = isAbs ? val : balC.forceMultiplier * val;
+                        balance.forceMultiplier = isAbs ? val : balance.forceMultiplier * val;
                         break;
                     case "allowedLegAngle":
-                        balC.allowedLegAngle = isAbs ? val : balC.allowedLegAngle * val;
+                        balance.allowedLegAngle = isAbs ? val : balance.allowedLegAngle * val;
                         break;
                     case "allowedFootDistance":
-                        balC.allowedFootDistance = isAbs ? val : balC.allowedFootDistance * val;
+                        balance.allowedFootDistance = isAbs ? val : balance.allowedFootDistance * val;
                         break;
                     case "allowedTorsoAngle":
-                        balC.allowedTorsoAngle = isAbs ? val : balC.allowedTorsoAngle * val;
+                        balance.allowedTorsoAngle = isAbs ? val : balance.allowedTorsoAngle * val;
                         break;
                 }
             }
@@ -596,26 +596,26 @@ public static partial class UManager
             int fixedCount = 0;
             for (int bi = 0; bi < all.Length; bi++)
             {
-                Balance bb = all[bi];
-                if (bb == null) continue;
+                Balance balance = all[bi];
+                if (balance == null) continue;
                 bool thisFixed = false;
                 // Any value above 10000 is reset to a fixed default of 140, 130 or 1.3.
-                if (bb.allowedLegAngle > 10000f)
+                if (balance.allowedLegAngle > 10000f)
                 {
-                    UnityEngine.Debug.LogWarning("[ZombieFull] Balance[" + bi + "] legAngle on '" + key + "': " + bb.allowedLegAngle + " -> 140");
-                    bb.allowedLegAngle = 140f;
+                    UnityEngine.Debug.LogWarning("[ZombieFull] Balance[" + bi + "] legAngle on '" + key + "': " + balance.allowedLegAngle + " -> 140");
+                    balance.allowedLegAngle = 140f;
                     thisFixed = true;
                 }
-                if (bb.allowedTorsoAngle > 10000f)
+                if (balance.allowedTorsoAngle > 10000f)
                 {
-                    UnityEngine.Debug.LogWarning("[ZombieFull] Balance[" + bi + "] torsoAngle on '" + key + "': " + bb.allowedTorsoAngle + " -> 130");
-                    bb.allowedTorsoAngle = 130f;
+                    UnityEngine.Debug.LogWarning("[ZombieFull] Balance[" + bi + "] torsoAngle on '" + key + "': " + balance.allowedTorsoAngle + " -> 130");
+                    balance.allowedTorsoAngle = 130f;
                     thisFixed = true;
                 }
-                if (bb.allowedFootDistance > 10000f)
+                if (balance.allowedFootDistance > 10000f)
                 {
-                    UnityEngine.Debug.LogWarning("[ZombieFull] Balance[" + bi + "] footDistance on '" + key + "': " + bb.allowedFootDistance + " -> 1.3");
-                    bb.allowedFootDistance = 1.3f;
+                    UnityEngine.Debug.LogWarning("[ZombieFull] Balance[" + bi + "] footDistance on '" + key + "': " + balance.allowedFootDistance + " -> 1.3");
+                    balance.allowedFootDistance = 1.3f;
                     thisFixed = true;
                 }
                 if (thisFixed) fixedCount++;
