@@ -361,7 +361,7 @@ public static partial class UManager
             int n = 0;
             // Registry keys double as translation keys. Only blueprints whose key has a non-empty
             // translation are renamed, and n counts just the names that actually changed.
-            foreach (var kv in (Dictionary<string, object>)SLMATool.SLMADic)
+            foreach (var kv in SLMATool.SLMADic)
             {
                 var bp = kv.Value as UnitBlueprint;
                 if (bp == null || bp.Entity == null)
@@ -370,14 +370,13 @@ public static partial class UManager
                 if (!strings.Contains(kv.Key))
                     continue;
 
-                string short_;
-                short_ = strings[kv.Key] as string;
-                if (string.IsNullOrEmpty(short_))
+                string translated = strings[kv.Key] as string;
+                if (string.IsNullOrEmpty(translated))
                     continue;
 
-                if (bp.Entity.Name != short_)
+                if (bp.Entity.Name != translated)
                 {
-                    bp.Entity.Name = short_;
+                    bp.Entity.Name = translated;
                     n++;
                 }
             }
@@ -512,7 +511,7 @@ public static partial class UManager
         PerUnitClaws.Clear();
         // This lookup is outside the per-profile try. A missing MinoTaurGrab entry throws out of
         // the method with the map already cleared.
-        GameObject grabDonor = (GameObject)((Dictionary<string, Dictionary<string, object>>)SLMALoader.SDic)["weapons"]["MinoTaurGrab"];
+        GameObject grabDonor = (GameObject)SLMALoader.SDic["weapons"]["MinoTaurGrab"];
         Sprite clawIcon = LoadIcon("weapon_claw");
 
         for (int i = 0; i < ClawProfiles.Length; i++)
@@ -613,9 +612,9 @@ public static partial class UManager
                 // example, Z=0.8 gives (0,0,0.8).
                 if (profile.HoldRelativePositionZ != 0f)
                 {
-                    var holdable2 = weapon.GetComponent<Holdable>();
-                    if (holdable2 != null && holdable2.holdableData != null)
-                        holdable2.holdableData.relativePosition = Vector3.forward * profile.HoldRelativePositionZ;
+                    var holdable = weapon.GetComponent<Holdable>();
+                    if (holdable != null && holdable.holdableData != null)
+                        holdable.holdableData.relativePosition = Vector3.forward * profile.HoldRelativePositionZ;
                 }
 
                 // 触碰感染记在子级 CollisionWeapon 所在对象上，留待稍后处理。
@@ -658,11 +657,11 @@ public static partial class UManager
         if (unitName != null)
         {
             // The single-argument lookup never tries the left-hand key.
-            string[] hands = { PerUnitClawKey(unitName, 1), PerUnitClawKey(unitName, 0) };
-            for (int k = 0; k < hands.Length; k++)
+            string[] keys = { PerUnitClawKey(unitName, 1), PerUnitClawKey(unitName, 0) };
+            for (int k = 0; k < keys.Length; k++)
             {
                 string objName;
-                if (PerUnitClaws.TryGetValue(hands[k], out objName))
+                if (PerUnitClaws.TryGetValue(keys[k], out objName))
                 {
                     var perUnit = SLMA.UPool.MyPool.GetObject(objName);
                     if (perUnit != null)
