@@ -90,12 +90,12 @@ public static partial class UManager
                     hide: HideFlags.DontSave, imitationIcon: hookGunIcon, imitationID: p.Id, isWeapon: true);
                 SetZombieTag(hookGun);
 
-                var meshRenderers = hookGun.GetComponentsInChildren<Renderer>(true);
-                for (int i = 0; i < meshRenderers.Length; i++)
+                var renderers = hookGun.GetComponentsInChildren<Renderer>(true);
+                for (int i = 0; i < renderers.Length; i++)
                 {
-                    if (meshRenderers[i] != null)
+                    if (renderers[i] != null)
                     {
-                        meshRenderers[i].enabled = false;
+                        renderers[i].enabled = false;
                     }
                 }
 
@@ -398,14 +398,14 @@ public static partial class UManager
 
                 // This covers the same ropes as above. The segment count is set before the ropes
                 // and their line renderers are disabled here.
-                Rope[] hRope = go.GetComponentsInChildren<Rope>(true);
-                for (int r = 0; r < hRope.Length; r++)
+                Rope[] harpoonRopes = go.GetComponentsInChildren<Rope>(true);
+                for (int r = 0; r < harpoonRopes.Length; r++)
                 {
-                    if (hRope[r] != null)
+                    if (harpoonRopes[r] != null)
                     {
-                        LineRenderer lr = hRope[r].GetComponent<LineRenderer>();
+                        LineRenderer lr = harpoonRopes[r].GetComponent<LineRenderer>();
                         if (lr != null) { lr.enabled = false; }
-                        hRope[r].enabled = false;
+                        harpoonRopes[r].enabled = false;
                     }
                 }
                 // This also disables line renderers that are not attached to a Rope.
@@ -650,9 +650,9 @@ public static partial class UManager
     /// The unit's private vocalRef becomes the soundRef of the weapon's RangeWeapon. A null or
     /// empty vocalRef, or a weapon without a RangeWeapon, leaves the weapon's sound unchanged.
     /// </summary>
-    private static void ApplyVocalSoundRef(UnitBlueprint unit, GameObject weapon)
+    private static void ApplyVocalSoundRef(UnitBlueprint blueprint, GameObject weapon)
     {
-        if (unit == null || weapon == null)
+        if (blueprint == null || weapon == null)
         {
             return;
         }
@@ -660,7 +660,7 @@ public static partial class UManager
         {
             // The cast throws if the field is not a string. That lands in the catch and leaves the
             // weapon unchanged.
-            string vocal = (string)SLMA.s.GetField<UnitBlueprint>(unit, "vocalRef");
+            string vocal = (string)SLMA.s.GetField<UnitBlueprint>(blueprint, "vocalRef");
             if (!string.IsNullOrEmpty(vocal))
             {
                 RangeWeapon bound = weapon.GetComponent<RangeWeapon>();
