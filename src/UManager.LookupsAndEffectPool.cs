@@ -186,7 +186,7 @@ public static partial class UManager
     /// <summary>构建恶魔系爆炸与状态特效池，最后补挂延迟的触碰感染。</summary>
     private static void BuildDemonEffectPool()
     {
-        BuildOneDemonExplosion("DemonHand", "explosions", "E_ExplosionIceGiant", 48970300, 1.75f, 0.5f, false, 1000f, 0.5f, false, new Color(0.496929f, 0.021949f, 0.014947f), null, false);
+        BuildOneDemonExplosion("DemonHand", "explosions", "E_ExplosionIceGiant", 48970300, 1.75f, 0.5f, false, 1000f, 0.5f, false, DemonColor0, null, false);
         BuildOneDemonExplosion("Cytokinesis", "explosions", "E_Expotion", 48970301, 0.5f, 1f, true, 50f, 1.5f, false, null, "__zombification__", false);
         BuildOneDemonExplosion("TouchandInfect", "explosions", "E_Expotion", 48970302, 0.15f, 0.1f, true, 1f, 0.15f, false, null, "__zombification__", false);
         BuildOneDemonExplosion("DemonInfect", "explosions", "E_Expotion", 48970303, 0.15f, 0.1f, true, 1f, 0.15f, true, null, "__zombification__", false);
@@ -412,7 +412,7 @@ public static partial class UManager
     /// 从资源表克隆一个爆炸进池，按参数调整力度、半径、伤害、缩放；
     /// 可选：缩短延迟、挂接效果（__zombification__ 表示僵尸化）、隐藏渲染、染色。
     /// </summary>
-    private static void BuildOneDemonExplosion(string poolName, string srcDict, string srcKey, int id, float forceMul, float radiusMul, bool automatic, float damage, float scaleMul, bool hideRenderers, Color? tint, string linkEffect, bool treeshakeDelay)
+    private static void BuildOneDemonExplosion(string poolName, string srcDict, string srcKey, int id, float forceMul, float radiusMul, bool automatic, float damage, float scaleMul, bool hideRenderers, Color? tint, string linkEffect, bool shortenDelay)
     {
         try
         {
@@ -426,10 +426,10 @@ public static partial class UManager
             if (src == null) return;
             // Ids in this method run consecutively from 48970300 to 48970322, one per pooled
             // object, including the five status effects.
-            GameObject g = UPool.MyPool.AddObject(poolName, src, true, HideFlags.DontSave, null, id, false);
-            if (g == null) return;
+            GameObject pooled = UPool.MyPool.AddObject(poolName, src, true, HideFlags.DontSave, null, id, false);
+            if (pooled == null) return;
 
-            Explosion exp = g.GetComponent<Explosion>();
+            Explosion exp = pooled.GetComponent<Explosion>();
             if (exp != null)
             {
                 // Force and radius scale the source's values, but damage replaces it outright. For
@@ -442,9 +442,9 @@ public static partial class UManager
                 // Every explosion built here ignores teammates, whatever the parameters are.
                 exp.ignoreTeamMates = true;
             }
-            if (treeshakeDelay)
+            if (shortenDelay)
             {
-                DelayEvent d = g.GetComponent<DelayEvent>();
+                DelayEvent d = pooled.GetComponent<DelayEvent>();
                 if (d != null)
                 {
                     // This cuts the source delay to 1%, so 2 seconds becomes 0.02 seconds.
@@ -453,7 +453,7 @@ public static partial class UManager
             }
             if (linkEffect != null)
             {
-                AddObjectEffect add = g.GetComponentInChildren<AddObjectEffect>();
+                AddObjectEffect add = pooled.GetComponentInChildren<AddObjectEffect>();
                 if (add != null)
                 {
                     UnitEffectBase effect = null;
@@ -482,7 +482,7 @@ public static partial class UManager
             }
             if (hideRenderers)
             {
-                foreach (Renderer r in g.GetComponentsInChildren<Renderer>())
+                foreach (Renderer r in pooled.GetComponentsInChildren<Renderer>())
                 {
                     r.enabled = false;
                 }
@@ -491,7 +491,7 @@ public static partial class UManager
             // doesn't reach the shared source materials.
             if (tint.HasValue)
             {
-                foreach (Renderer r in g.GetComponentsInChildren<Renderer>())
+                foreach (Renderer r in pooled.GetComponentsInChildren<Renderer>())
                 {
                     Material[] mats = r.materials;
                     for (int i = 0; i < mats.Length; i++)
@@ -503,14 +503,14 @@ public static partial class UManager
                     }
                 }
             }
-            ParticleSystem ps = g.GetComponentInChildren<ParticleSystem>();
+            ParticleSystem ps = pooled.GetComponentInChildren<ParticleSystem>();
             if (ps != null)
             {
                 ps.playbackSpeed *= 1f;
             }
             // Scaling is done last. A scaleMul of 0 collapses the pooled object, as in
             // DemonStopTimeExp, DemonUpExp and the other linked-effect explosions that pass 0.
-            g.transform.localScale *= scaleMul;
+            pooled.transform.localScale *= scaleMul;
         }
         catch (Exception e)
         {
