@@ -85,11 +85,10 @@ public static partial class UManager
 					// usUnits: resolve every blueprint name in the list.
 					if (spec.usUnits != null)
 					{
-						string[] names = spec.usUnits;
 						System.Collections.Generic.List<UnitBlueprint> bps = new System.Collections.Generic.List<UnitBlueprint>();
-						foreach (string un in names)
+						foreach (string blueprintName in spec.usUnits)
 						{
-							UnitBlueprint bp = FindBlueprint(un);
+							UnitBlueprint bp = FindBlueprint(blueprintName);
 							if (bp == null)
 							{
 								// Self-heal: create the blueprint on the fly if it is missing.
@@ -98,17 +97,17 @@ public static partial class UManager
 									// Creates the missing blueprint and registers it, so later
 									// lookups of the same name find it. A failure here is
 									// swallowed, and the name is then logged as missing.
-									bp = SLMATool.CreateUnit(un, null, null, null);
+									bp = SLMATool.CreateUnit(blueprintName, null, null, null);
 									if (bp != null)
 									{
-										RegisterOwnBlueprint(un, bp);
-										Debug.Log("[ZombieFull] DemonProj: created missing blueprint " + un);
+										RegisterOwnBlueprint(blueprintName, bp);
+										Debug.Log("[ZombieFull] DemonProj: created missing blueprint " + blueprintName);
 									}
 								}
 								catch { }
 							}
 							if (bp != null) bps.Add(bp);
-							else Debug.LogWarning("[ZombieFull] DemonProj: blueprint missing " + un);
+							else Debug.LogWarning("[ZombieFull] DemonProj: blueprint missing " + blueprintName);
 						}
 						// If no name resolved, the spawner and TeamHolder remain on the projectile
 						// with whatever configuration they already had.
@@ -197,8 +196,7 @@ public static partial class UManager
 				try
 				{
 					// Includes inactive children, so disabled movers are rescaled too.
-					MoveTransform[] mts = proj.GetComponentsInChildren<MoveTransform>(true);
-					foreach (MoveTransform mt in mts)
+					foreach (MoveTransform mt in proj.GetComponentsInChildren<MoveTransform>(true))
 					{
 						if (mt == null) continue;
 						// Rescales each vector to a magnitude of speedOverride and keeps its
@@ -271,9 +269,9 @@ public static partial class UManager
 						// Looks on the firing unit's root first, then on children including
 						// inactive ones. Every projectile collider ignores only that single
 						// collider.
-						Collider ignoreMaster = ((Component)unit).GetComponent<Collider>();
+						Collider ignoreMaster = unit.GetComponent<Collider>();
 						if (ignoreMaster == null)
-							ignoreMaster = ((Component)unit).GetComponentInChildren<Collider>(true);
+							ignoreMaster = unit.GetComponentInChildren<Collider>(true);
 						if (ignoreMaster != null)
 						{
 							foreach (Collider c in proj.GetComponentsInChildren<Collider>(true))
@@ -291,11 +289,11 @@ public static partial class UManager
 			{
 				try
 				{
-					RangeWeapon proj_rw = proj.GetComponent<RangeWeapon>();
-					if (proj_rw != null)
+					RangeWeapon rangeWeapon = proj.GetComponent<RangeWeapon>();
+					if (rangeWeapon != null)
 					{
 						// Only a RangeWeapon on the projectile root is affected.
-						proj_rw.spread = 15f;
+						rangeWeapon.spread = 15f;
 						Debug.Log("[ZombieFull] 1st Age Demon/Prop projectile spread forced to 15f");
 					}
 
@@ -493,15 +491,15 @@ public static partial class UManager
 			System.Type t = comp.GetType();
 			// Each field is optional, and a missing one is skipped. Values are boxed floats, so a
 			// field of another type throws, and that is swallowed with all other errors.
-			System.Reflection.FieldInfo f1 = t.GetField("velocityPrediction",
+			System.Reflection.FieldInfo velocityField = t.GetField("velocityPrediction",
 				System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			if (f1 != null) f1.SetValue(comp, velocityPrediction);
-			System.Reflection.FieldInfo f2 = t.GetField("upwardsRangeCompensation",
+			if (velocityField != null) velocityField.SetValue(comp, velocityPrediction);
+			System.Reflection.FieldInfo upwardField = t.GetField("upwardsRangeCompensation",
 				System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			if (f2 != null) f2.SetValue(comp, upward);
-			System.Reflection.FieldInfo f3 = t.GetField("positionPredictionAmount",
+			if (upwardField != null) upwardField.SetValue(comp, upward);
+			System.Reflection.FieldInfo positionField = t.GetField("positionPredictionAmount",
 				System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			if (f3 != null) f3.SetValue(comp, positionPrediction);
+			if (positionField != null) positionField.SetValue(comp, positionPrediction);
 		}
 		catch (System.Exception) { }
 	}
