@@ -1139,15 +1139,15 @@ public static partial class UManager
     static Color ZombieHookGreen = new Color(0.339906f, 0.860533f, 0.295041f);
 
     /// <summary>
-    /// This holds the same values as redDemonColor, written as floats. The two names differ only in
-    /// case. This field is not readonly, so any code can reassign it at run time, while the
+    /// This is initialised from redDemonColor, so it holds the same values. The two names differ
+    /// only in case. This field is not readonly, so any code can reassign it at run time, while the
     /// readonly one cannot change.
     /// </summary>
-    static Color RedDemonColor  = new Color(0.92156863f, 0.25882354f, 0.21176471f);
+    static Color RedDemonColor  = redDemonColor;
     /// <summary>
     /// This holds the same values as blueDemonColor and, unlike it, is not readonly.
     /// </summary>
-    static Color BlueDemonColor = new Color(0.5019608f, 0.1254902f, 0.08627451f);
+    static Color BlueDemonColor = blueDemonColor;
 
     /// <summary>
     /// This holds eight scale vectors, one per field. Each Rig call in DemonRigTable passes the
