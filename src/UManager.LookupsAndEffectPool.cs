@@ -519,7 +519,7 @@ public static partial class UManager
     }
 
     /// <summary>召唤者蓝图：血量、服装、投矛武器、造价，以及经反射写入的平衡/质量/胜负/双手字段。</summary>
-    private static void SetupSpawner116(UnitBlueprint bp, float maxHealth, GameObject[] clothes, int unitCost, float balanceMultiplier, bool excludeFromWinCondition)
+    private static void SetupSpawner(UnitBlueprint bp, float maxHealth, GameObject[] clothes, int unitCost, float balanceMultiplier, bool excludeFromWinCondition)
     {
         // A null blueprint leaves everything untouched, including the unit cost.
         if (bp == null) return;

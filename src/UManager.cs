@@ -1181,7 +1181,7 @@ public static partial class UManager
             spawnerBp.forceCost = 100;
             // The hat names are resolved to clothing through SafeGetClothes before the spawner is
             // configured.
-            SetupSpawner116(spawnerBp, cfg.health, SafeGetClothes(cfg.hats), cfg.cost, cfg.balanceMultiplier, cfg.excludeFromWinCondition);
+            SetupSpawner(spawnerBp, cfg.health, SafeGetClothes(cfg.hats), cfg.cost, cfg.balanceMultiplier, cfg.excludeFromWinCondition);
             zombieSpawners[i] = spawnerBp;
 
             // Hidden spear in the right hand.
@@ -1207,7 +1207,7 @@ public static partial class UManager
                     spearClone.AddComponent<SpawnerSpearHider>();
                     spawnerBp.RightWeapon = spearClone;
                     // The left hand is cleared only when a spear was made. Otherwise both hands
-                    // keep what SetupSpawner116 left.
+                    // keep what SetupSpawner left.
                     spawnerBp.LeftWeapon = null;
                 }
             }
