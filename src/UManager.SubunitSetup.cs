@@ -777,7 +777,7 @@ public static partial class UManager
 	private static bool TryGetDemonClothColor(string name, int index, out Color color)
 	{
 		// Alpha 0 means "leave this slot untinted". Color.clear is the default and also the result
-		// for a table entry with zero alpha that DemonClothTypoIndex4 does not fill. The result is
+		// for a table entry with zero alpha that DemonClothSlot4Colors does not fill. The result is
 		// false for a negative or out-of-range index or an unknown name.
 		color = Color.clear;
 		if (index < 0)
@@ -796,7 +796,7 @@ public static partial class UManager
 		// Slot 4 of the 6th, 7th, 9th and 10th Age pairs is clear in the table; its colour is here.
 		if (index == 4 && color.a <= 0f)
 		{
-			DemonClothTypoIndex4.TryGetValue(name, out color);
+			DemonClothSlot4Colors.TryGetValue(name, out color);
 		}
 		return color.a > 0f;
 	}

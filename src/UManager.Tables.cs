@@ -402,12 +402,12 @@ public static partial class UManager
     static readonly Color DemonColor7 = new Color(0.0546875f, 0.5859375f, 0.1953125f);                      // 绿
     /// <summary>
     /// This fills the 6th Age pair's slots except slot 4. That slot is Color.clear in
-    /// DemonClothTable, and the colour comes from DemonClothTypoIndex4 instead.
+    /// DemonClothTable, and the colour comes from DemonClothSlot4Colors instead.
     /// </summary>
     static readonly Color DemonColor8 = new Color(0.99609375f, 0.0390625f, 0.66015625f);                    // 粉
     /// <summary>
     /// This fills the 7th Age pair's slots except slot 4. For the 6th, 7th, 9th and 10th Age pairs,
-    /// slot 4 in DemonClothTable is Color.clear. DemonClothTypoIndex4 holds the matching age colour
+    /// slot 4 in DemonClothTable is Color.clear. DemonClothSlot4Colors holds the matching age colour
     /// for exactly those eight keys, so the two tables must be changed together.
     /// </summary>
     static readonly Color DemonColor9 = new Color(0.984375f, 0.01171875f, 0.01171875f);                     // 红橙
@@ -450,7 +450,7 @@ public static partial class UManager
         { "12th Age Demon", new Color[] { DemonColor0, DemonColor7, DemonColor2, DemonColor1, DemonColor3,DemonColor6, DemonColor5 } },
     };
     // 第 4 槽的染色值
-    static readonly Dictionary<string, Color> DemonClothTypoIndex4 = new Dictionary<string, Color>(StringComparer.Ordinal)
+    static readonly Dictionary<string, Color> DemonClothSlot4Colors = new Dictionary<string, Color>(StringComparer.Ordinal)
     {
         { "6th Age Demon", DemonColor8 },
         { "6th Age Prop", DemonColor8 },
